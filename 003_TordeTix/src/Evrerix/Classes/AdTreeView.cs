@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace Evrerix.Classes
+{
+  public class AdTreeView : TreeView
+  {
+    public AdTreeView()
+    {
+    }
+  }
+}
