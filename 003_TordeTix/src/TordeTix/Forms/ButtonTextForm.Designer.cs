@@ -29,7 +29,7 @@ namespace TordeTix.Forms
         private void InitializeComponent()
         {
             flpButtons = new FlowLayoutPanel();
-            button1 = new adsharpcontrols8.GroupButton();
+            button1 = new AdSharpControls.GroupButton();
             panWorkspace = new Panel();
             textMessage = new RichTextBox();
             flpButtons.SuspendLayout();
@@ -104,7 +104,7 @@ namespace TordeTix.Forms
         #endregion
 
         private FlowLayoutPanel flpButtons;
-        private adsharpcontrols8.GroupButton button1;
+        private AdSharpControls.GroupButton button1;
         private Panel panWorkspace;
         private RichTextBox textMessage;
     }

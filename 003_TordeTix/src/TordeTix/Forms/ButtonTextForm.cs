@@ -2,7 +2,7 @@
  * Adds a column of action buttons and a read-only message log to the embedded base form. Callers
  * create buttons with AddButton and write output through Message and the Append methods.
  */
-using adsharpcontrols8;
+using AdSharpControls;
 
 namespace TordeTix.Forms
 {

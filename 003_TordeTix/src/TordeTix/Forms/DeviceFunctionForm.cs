@@ -5,7 +5,7 @@
  * connected. Each of the first three handlers clears the form's Message text before it runs and
  * then writes its result or error there.
  */
-using adsharpcontrols8;
+using AdSharpControls;
 using TordeTix.IO;
 using TordeTix.Utils;
 using System.ComponentModel;

@@ -8,7 +8,7 @@ using TordeTix.IO.Exceptions;
 using TordeTix.IO.Ports;
 using TordeTix.Utils;
 
-using adsharpcontrols8;
+using AdSharpControls;
 
 using Serilog;
 

@@ -5,7 +5,7 @@
  * then logs the device update report and shows it as the subtitle. One shared form is exposed
  * through the static Instance field.
  */
-using adsharpcontrols8;
+using AdSharpControls;
 using TordeTix.IO;
 using TordeTix.Utils;
 using TordeTix.Xml;
@@ -21,8 +21,8 @@ namespace TordeTix.Forms
         private System.Windows.Forms.ToolTip toolTip1;
         public System.Windows.Forms.DataGridView dataGridView1;
         private System.Windows.Forms.FlowLayoutPanel flowLayoutPanel1;
-        private adsharpcontrols8.GroupButton buttonUpdate;
-        private adsharpcontrols8.GroupButton buttonCheckUpdates;
+        private AdSharpControls.GroupButton buttonUpdate;
+        private AdSharpControls.GroupButton buttonCheckUpdates;
 
         private garnolia.Net.Updater Updater => garnolia.Net.Updater.Instance;
         private static XmlHeaderFile XmlHeaderFile => XmlHeaderFile.Instance;
@@ -133,8 +133,8 @@ namespace TordeTix.Forms
             dataGridView1 = new System.Windows.Forms.DataGridView();
             toolTip1 = new System.Windows.Forms.ToolTip(components);
             flowLayoutPanel1 = new FlowLayoutPanel();
-            buttonUpdate = new adsharpcontrols8.GroupButton();
-            buttonCheckUpdates = new adsharpcontrols8.GroupButton();
+            buttonUpdate = new AdSharpControls.GroupButton();
+            buttonCheckUpdates = new AdSharpControls.GroupButton();
             ((System.ComponentModel.ISupportInitialize)dataGridView1).BeginInit();
             flowLayoutPanel1.SuspendLayout();
             SuspendLayout();

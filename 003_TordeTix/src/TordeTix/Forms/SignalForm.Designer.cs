@@ -41,10 +41,10 @@ namespace TordeTix.Forms
             this.tabPageGrafik = new System.Windows.Forms.TabPage();
             this.scottPlot = new ScottPlot.FormsPlot();
             this.panBreadcrumbs = new System.Windows.Forms.Panel();
-            this.buttonClear = new adsharpcontrols8.GroupButton();
-            this.buttonStopLog = new adsharpcontrols8.GroupButton();
+            this.buttonClear = new AdSharpControls.GroupButton();
+            this.buttonStopLog = new AdSharpControls.GroupButton();
             this.linkLabelLogfile = new System.Windows.Forms.LinkLabel();
-            this.buttonStartLog = new adsharpcontrols8.GroupButton();
+            this.buttonStartLog = new AdSharpControls.GroupButton();
             this.label1 = new System.Windows.Forms.Label();
             ((System.ComponentModel.ISupportInitialize)(this.splitContainer1)).BeginInit();
             this.splitContainer1.Panel1.SuspendLayout();
@@ -437,7 +437,7 @@ namespace TordeTix.Forms
         private System.Windows.Forms.Panel panBreadcrumbs;
         private System.Windows.Forms.TreeView treeViewParameter;
         private System.Windows.Forms.DataGridView dataGridViewTable;
-        private adsharpcontrols8.GroupButton buttonStartLog;
+        private AdSharpControls.GroupButton buttonStartLog;
         private System.Windows.Forms.CheckedListBox checkedListSignals;
         private System.Windows.Forms.Panel panSignals;
         private System.Windows.Forms.CheckBox checkBoxAllSignals;
@@ -446,8 +446,8 @@ namespace TordeTix.Forms
         private System.Windows.Forms.TabPage tabPageGrafik;
         private ScottPlot.FormsPlot scottPlot;
         private System.Windows.Forms.LinkLabel linkLabelLogfile;
-        private adsharpcontrols8.GroupButton buttonStopLog;
-        private adsharpcontrols8.GroupButton buttonClear;
+        private AdSharpControls.GroupButton buttonStopLog;
+        private AdSharpControls.GroupButton buttonClear;
         private System.Windows.Forms.TabPage tabPageMesswerte;
         private System.Windows.Forms.DataGridView dataGridViewMesswerte;
         private System.Windows.Forms.DataGridViewTextBoxColumn ColumnSignal;

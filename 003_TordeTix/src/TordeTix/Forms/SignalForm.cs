@@ -12,7 +12,7 @@ using TordeTix.Utils;
 using TordeTix.Xml;
 using garnolia.Interfaces;
 using garnolia.Utils;
-using adsharpcontrols8;
+using AdSharpControls;
 using ScottPlot;
 using System;
 using System.Collections.Generic;

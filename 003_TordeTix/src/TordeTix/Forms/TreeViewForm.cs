@@ -17,7 +17,7 @@ namespace TordeTix.Forms
   using garnolia.Interfaces;
   using garnolia.Utils;
 
-  using adsharpcontrols8;
+  using AdSharpControls;
 
   using System.ComponentModel;
   using System.Windows.Controls;
@@ -383,9 +383,9 @@ namespace TordeTix.Forms
 	  this.buttonTreeMenuExpand = new System.Windows.Forms.Button();
 	  this.flowLayoutPanel1 = new System.Windows.Forms.FlowLayoutPanel();
 	  this.panDetailLabel = new System.Windows.Forms.Panel();
-	  this.buttonHelp = new adsharpcontrols8.GroupButton();
-	  this.buttonCancel = new adsharpcontrols8.GroupButton();
-	  this.buttonOK = new adsharpcontrols8.GroupButton();
+	  this.buttonHelp = new AdSharpControls.GroupButton();
+	  this.buttonCancel = new AdSharpControls.GroupButton();
+	  this.buttonOK = new AdSharpControls.GroupButton();
 	  ((System.ComponentModel.ISupportInitialize)(this.splitCont)).BeginInit();
 	  this.splitCont.Panel1.SuspendLayout();
 	  this.splitCont.Panel2.SuspendLayout();
@@ -655,9 +655,9 @@ namespace TordeTix.Forms
     /// them directly.
     /// </summary>
     public System.Windows.Forms.SplitContainer splitCont;
-    public adsharpcontrols8.GroupButton buttonCancel;
-    public adsharpcontrols8.GroupButton buttonOK;
-    public adsharpcontrols8.GroupButton buttonHelp;
+    public AdSharpControls.GroupButton buttonCancel;
+    public AdSharpControls.GroupButton buttonOK;
+    public AdSharpControls.GroupButton buttonHelp;
     private System.Windows.Forms.FlowLayoutPanel flowLayoutPanel1;
   }
 }
