@@ -83,6 +83,7 @@ partial class AdListControl
         // 
         Controls.Add(tableLayoutPanel1);
         Name = "_AdListControl";
+        Size = new Size(600, 40);
         tableLayoutPanel1.ResumeLayout(false);
         ResumeLayout(false);
     }

@@ -106,6 +106,7 @@ partial class AdScalarControl
         BackColor = SystemColors.ControlLight;
         Controls.Add(tableLayoutPanel1);
         Name = "AdScalarControl";
+        Size = new Size(600, 40);
         tableLayoutPanel1.ResumeLayout(false);
         ((System.ComponentModel.ISupportInitialize)numericUpDown1).EndInit();
         ResumeLayout(false);

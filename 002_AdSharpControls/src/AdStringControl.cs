@@ -145,6 +145,7 @@ namespace AdSharpControls
             // 
             Controls.Add(tableLayoutPanel1);
             Name = "_AdStringControl";
+            Size = new System.Drawing.Size(600, 40);
             tableLayoutPanel1.ResumeLayout(false);
             tableLayoutPanel1.PerformLayout();
             ResumeLayout(false);

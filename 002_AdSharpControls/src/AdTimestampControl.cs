@@ -190,6 +190,7 @@ namespace AdSharpControls
             Controls.Add(tableLayoutPanel1);
             Margin = new Padding(0, 2, 0, 0);
             Name = "_AdTimestampControl";
+            Size = new Size(600, 40);
             tableLayoutPanel1.ResumeLayout(false);
             tableLayoutPanel1.PerformLayout();
             ResumeLayout(false);

@@ -88,7 +88,7 @@ namespace garnolia.Utils
                     // Keeps only the low byte, so 0x0101 reads as 1.
                     return (byte)register[0];
                 case DataTypes.s08:
-                    return register[0];
+                    return (sbyte)register[0];
                 case DataTypes.single:
                     return GetSingle(register[0], register[1]);
                 case DataTypes.@double:
@@ -136,7 +136,7 @@ namespace garnolia.Utils
                     res = new ushort[] { b[0] };
                     break;
                 case DataTypes.s08:
-                    b = BitConverter.GetBytes(Convert.ToChar(data));
+                    b = BitConverter.GetBytes((short)Convert.ToSByte(data));
                     res = new ushort[] { b[0] };
                     break;
                 case DataTypes.single:

@@ -7,13 +7,7 @@
  * device picture and shows or hides the progress panel. Clicking a link downloads a PDF or text
  * file into the download folder before opening it, or opens an HTML address directly.
  */
-using garnolia.Configuration;
-using garnolia.Devices;
-using garnolia.Devices.Enums;
-using garnolia.Devices.Events;
-using garnolia.Devices.Interfaces;
 using garnolia.Interfaces;
-using garnolia.Manager;
 using garnolia.Net;
 using garnolia.Utils;
 using TordeTix.IO;

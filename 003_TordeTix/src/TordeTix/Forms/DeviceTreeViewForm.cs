@@ -9,6 +9,7 @@
 using garnolia.Interfaces;
 using TordeTix.IO;
 using TordeTix.Xml;
+using TordeTix.Utils;
 using Serilog;
 using System.ComponentModel;
 using System.Windows.Controls;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using TordeTix.IO;
 using TordeTix.Utils;
 
-using TordeTix.XmlClasses;
 
 using Serilog;
 #pragma warning disable CS1591

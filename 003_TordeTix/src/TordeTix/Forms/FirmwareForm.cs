@@ -4,8 +4,6 @@ using System.IO.Compression;
 using System.Windows.Forms;
 
 using TordeTix.IO;
-using TordeTix.IO.Exceptions;
-using TordeTix.IO.Ports;
 using TordeTix.Utils;
 
 using AdSharpControls;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using TordeTix.IO;
-using TordeTix.IO.Ports;
 using TordeTix.Utils;
 
 using Serilog;

@@ -17,7 +17,6 @@ using garnolia;
 using garnolia.Events;
 using garnolia.Interfaces;
 using TordeTix.Xml;
-using QuestPDF;
 using Serilog;
 using System;
 using System.Collections.Generic;
@@ -495,7 +494,7 @@ namespace TordeTix.Forms
             {
                 string nextStatus = "";
                 string path = FileUtils.CreateTempFileName(DeviceManager.DeviceFile);
-                if (FileUtils.TryDeleteFile(path, ref nextStatus))
+                if (FileUtils.TryDeleteFile(path, out nextStatus))
                 {
                     List<SpecCategory> categories = new List<SpecCategory>();
                     GetSpecCategoriesRecursiv(DeviceManager.DeviceFile?.ParameterTree, categories, null);

@@ -3,8 +3,6 @@
  * Instance creates the form on first access, and the constructor fills the tree from the shared
  * settings object.
  */
-using adsharp.Forms;
-using adsharp.IO;
 using TordeTix.Xml;
 using System.ComponentModel;
 

@@ -4,8 +4,6 @@
  * file or connected state rebuilds the tree from DeviceFile, and the connected state also sets up
  * the workspace.
  */
-using adsharp.Controls;
-using adsharpcontrols.Classes;
 using TordeTix.IO;
 using System.ComponentModel;
 

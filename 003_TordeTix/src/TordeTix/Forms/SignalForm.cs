@@ -37,7 +37,7 @@ namespace TordeTix.Forms
         /// Runs on the UI thread; its Enabled flag also serves as the "logging active" test for the
         /// crosshair and the start button.
         /// </summary>
-        private Timer LogTimer = new Timer();
+        private System.Windows.Forms.Timer LogTimer = new System.Windows.Forms.Timer();
 
         /// <summary>
         /// Cell indexes into dataGridViewMesswerte, matching the designer column order Signal,
@@ -507,7 +507,7 @@ namespace TordeTix.Forms
             dgv.Columns.Clear();
             dgv.SuspendLayout();
             // Batches the column rebuild so layout runs once, at EndInit and ResumeLayout.
-            dgv.BeginInit();
+            ((System.ComponentModel.ISupportInitialize)dgv).BeginInit();
             dgv.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
             // Index 0 is the timestamp column; column i takes the header of signals[i-1].
             DataGridViewColumn[] columns = new DataGridViewColumn[signals.Count + 1];// 1 for timestap
@@ -525,7 +525,7 @@ namespace TordeTix.Forms
                 };
             }
             dgv.Columns.AddRange(columns);
-            dgv.EndInit();
+            ((System.ComponentModel.ISupportInitialize)dgv).EndInit();
             dgv.ResumeLayout();
         }
 

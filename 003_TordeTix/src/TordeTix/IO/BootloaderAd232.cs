@@ -61,7 +61,7 @@ public class BootloaderAd232(string hexfile, int flashsize, int flashpage, IDevi
             OnInfo("Bootloader: 'BootloaderAd232'");
             byte[] flash = Hex.GetData(0, Hex.GetBytesToWrite());
             int pagecount = GetPageCount(flash.Length);
-            OnProcessStateChanged(ToString(), ProcessType.UPDATE, ProcessState.START, pagecount);
+            OnProcessStateChanged(ToString(), ProcessType.FirmwareUpdate, ProcessState.Started, pagecount);
 
             OnInfo($"Gültige Geräte-ID gefunden: '{DeviceDriver.SlaveId}' in '{string.Join(";", fwid)}'.");
             string bootecho = DeviceDriver.CallBootLoader();
@@ -94,7 +94,7 @@ public class BootloaderAd232(string hexfile, int flashsize, int flashpage, IDevi
             Exit();
 
             OnInfo($"Restore Port: '{DeviceDriver.Port}'.");
-            OnProcessStateChanged("Update beendet.", ProcessType.UPDATE, ProcessState.STOP, pagecount);
+            OnProcessStateChanged("Update beendet.", ProcessType.FirmwareUpdate, ProcessState.Finished, pagecount);
         }
         else throw new KeyNotFoundException("Update(" + string.Join(";", fwid) + ")");
     }

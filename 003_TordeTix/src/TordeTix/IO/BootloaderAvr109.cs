@@ -50,7 +50,7 @@ public class BootloaderAvr109(string hexfile, int flashsize, int flashpage, IDev
 
             byte[] flash = Hex.GetData(0, Hex.GetBytesToWrite());
             int pagecount = GetPageCount(flash.Length);
-            OnProcessStateChanged(ToString(), ProcessType.UPDATE, ProcessState.START, pagecount);
+            OnProcessStateChanged(ToString(), ProcessType.FirmwareUpdate, ProcessState.Started, pagecount);
                 
             OnInfo($"Gültige Geräte-ID gefunden: '{DeviceDriver.SlaveId}' in '{string.Join(";", fwid)}'.");
             string bootecho = DeviceDriver.CallBootLoader();
@@ -71,7 +71,7 @@ public class BootloaderAvr109(string hexfile, int flashsize, int flashpage, IDev
             Exit();
             DeviceDriver.RestorePort();
             
-            OnProcessStateChanged("Update beendet.", ProcessType.UPDATE, ProcessState.STOP, pagecount); 
+            OnProcessStateChanged("Update beendet.", ProcessType.FirmwareUpdate, ProcessState.Finished, pagecount); 
         }
         else throw new KeyNotFoundException("Update(" + string.Join(";", fwid) + ")");
     }
@@ -130,7 +130,7 @@ public class BootloaderAvr109(string hexfile, int flashsize, int flashpage, IDev
         byte[] readback;
         bool retVal = false;
         int pagecount = GetPageCount(flsh.Length);
-        OnProcessStateChanged("Verify()", ProcessType.UPDATE, ProcessState.START, pagecount);
+        OnProcessStateChanged("Verify()", ProcessType.FirmwareUpdate, ProcessState.Started, pagecount);
 
         string bootecho = DeviceDriver.CallBootLoader();
         flsh = Hex.GetData(0, Hex.GetBytesToWrite());
@@ -156,7 +156,7 @@ public class BootloaderAvr109(string hexfile, int flashsize, int flashpage, IDev
         // Exit and RestorePort run whether the contents matched or not.
         Exit();  
         DeviceDriver.RestorePort();
-        OnProcessStateChanged("Verify() beendet", ProcessType.UPDATE, ProcessState.STOP, pagecount);
+        OnProcessStateChanged("Verify() beendet", ProcessType.FirmwareUpdate, ProcessState.Finished, pagecount);
 
         return retVal;
     }
@@ -164,7 +164,7 @@ public class BootloaderAvr109(string hexfile, int flashsize, int flashpage, IDev
     /// <summary></summary>
     public override void WriteFlash(byte[] flash, int addressOffset)
     {
-        string setup = DeviceDriver.SerialSetting;
+        var setup = DeviceDriver.SerialSetting;
         if (FlashSize < flash.Length) throw new Exception($"Flashsize {FlashSize} < Programsize {flash.Length}.");
 
         // Erasing comes before any page is written, and each step must be acknowledged with 13 or

@@ -127,7 +127,7 @@ namespace TordeTix.IO
                 // Any exception here, including a missing reply, is swallowed, and in that case
                 // the START event is not raised.
                 DeviceDriver.CallBootLoader();
-                OnProcessStateChanged($"SAMBA aufgerufen.", ProcessType.Update, ProcessState.START);
+                OnProcessStateChanged($"SAMBA aufgerufen.", ProcessType.FirmwareUpdate, ProcessState.Started);
             }
             catch
             {
@@ -141,7 +141,7 @@ namespace TordeTix.IO
             Exit();
 
             // COMPLETED is raised whatever the batch file and Exit commands returned.
-            OnProcessStateChanged($"SAMBA beendet.", ProcessType.Update, ProcessState.COMPLETED);
+            OnProcessStateChanged($"SAMBA beendet.", ProcessType.FirmwareUpdate, ProcessState.Finished);
         }
         public bool Verify()
         {

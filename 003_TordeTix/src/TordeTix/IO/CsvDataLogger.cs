@@ -8,7 +8,6 @@
  */
 using garnolia.Csv;
 using garnolia.Interfaces;
-using garnolia.Materials;
 using garnolia.Utils;
 using Serilog;
 using System;

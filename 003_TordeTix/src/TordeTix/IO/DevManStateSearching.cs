@@ -92,7 +92,7 @@ namespace TordeTix.IO
         {
             // The serial settings entry is chosen by protocol. List.Find returns null when no
             // entry matches, and that value is passed on to SetupPort as it is.
-            var ss = XmlHeaderFile.Instance.SerialSettingList.Find(list => list.Protocol == garnolia.Utils.CommunicationProtocol.AD_232);
+            var ss = XmlHeaderFile.Instance.SerialSettingList.Find(list => list.Protocol == garnolia.Utils.CommunicationProtocol.Ad232);
             foreach (var port in PortManager.Ports)
             {
                 var drv = new DeviceDriverAd232(port);
@@ -110,7 +110,7 @@ namespace TordeTix.IO
         /// <param name="addresses">The addresses<see cref="int[]"/>.</param>
         private void ScanSerialAdModbusDevices(int[] addresses)
         {
-            var ss = XmlHeaderFile.Instance.SerialSettingList.Find(list => list.Protocol == garnolia.Utils.CommunicationProtocol.AD_ModBus);
+            var ss = XmlHeaderFile.Instance.SerialSettingList.Find(list => list.Protocol == garnolia.Utils.CommunicationProtocol.AdModbus);
             foreach (var port in PortManager.Ports)
             {
                 // One driver per port is reused for every address by changing its SlaveAddress

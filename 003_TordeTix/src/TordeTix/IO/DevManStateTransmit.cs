@@ -1,348 +1,358 @@
 /*
- * Lists the operations a caller can request and carries them out against the active driver and
- * device file. Flash operations build a bootloader for the active driver through
- * DeviceManager.CreateBootloader, whose progress and messages surface through the manager's
- * events, and they return to Connected when done. Parameter operations read or write the file's
- * parameter samples through the driver, or exchange them with an XML file. Confirmations are asked
- * through the manager's OnError, and its Response decides whether to go on.
+ * Carries out one device transfer while the device manager is in its transmit state: reading or
+ * writing the whole parameter tree, a firmware update from a zip archive, or one round of reading
+ * logged signals. StartTransmit picks the job, and each job reports byte counts through one shared
+ * ProgressData object via Context.OnProgressChanged. The tree walks log and skip per-parameter
+ * Modbus errors, so skipped nodes leave progress short of its total. After every job except
+ * logging, that shortfall decides whether the manager moves on to the connected state or falls
+ * back to the file state.
  */
-using System;
-using TordeTix.Xml;
+using garnolia.Events;
 using garnolia.Interfaces;
-using System.IO;
-using TordeTix.Utils;
-using garnolia.Net;
 using garnolia.Utils;
 using Serilog;
+using System;
+using System.IO;
+using System.IO.Compression;
 
 namespace TordeTix.IO
 {
-    /// <summary>
-    /// StartTransmit has no case for ResetDevice, OpenFile or SaveFile, so these reach its default
-    /// exception.
-    /// </summary>
-    public enum TransmitRequest
+    // Uebertragung 
+    public class DevManStateTransmit(DeviceManager context) : DevManState(context)
     {
-        EraseFlash,
-        ProgramFlash,
-        VerifyFlash,
-        ReadFlash,
-        LoadParameters,
-        SaveParameters,
-        RebootIntoAppl,
-        RebootIntoBootl,
-        ResetDevice,
-        OpenFile,
-        SaveFile
-    }
+        /// <summary>
+        /// Shared by all jobs. Each job replaces it with a fresh object whose Total is the expected
+        /// byte count and whose Value grows as nodes are transferred.
+        /// </summary>
+        private ProgressData? Progress;
+        /// <summary>
+        /// True when every expected byte was counted, e.g. 120 of 120. When Progress is still null,
+        /// both sides are null and the comparison also yields true.
+        /// </summary>
+        private bool TransmitSuccessfull => Progress?.Value == Progress?.Total;
 
-    public class DevManStateTransmit : DevManState
-    {
-        public DevManStateTransmit(DeviceManager context) : base(context) { }
-
+        #region IDevManState Members
+        /// <summary>
+        /// Runs the chosen job synchronously and then leaves the transmit state. Logging is the
+        /// exception: it keeps the state unchanged until StopTransmit or Disconnect is called.
+        /// </summary>
         public override void StartTransmit(TransmitRequest request, string fileName)
         {
-            // For the parameter requests, an empty file name means talking to the device, while a
-            // path means the XML file. For example, SaveParameters with "" writes to the device.
-            // The parameter cases do not leave this state; StopTransmit returns to Connected.
             switch (request)
             {
-                case TransmitRequest.EraseFlash:
-                    EraseFlash();
+                case TransmitRequest.Read:
+                    ReadDeviceParTree();
                     break;
-                case TransmitRequest.ProgramFlash:
-                    DoProgramFlash();
+                case TransmitRequest.Write:
+                    WriteDeviceParTree();
                     break;
-                case TransmitRequest.VerifyFlash:
-                    DoVerifyFlash();
+                case TransmitRequest.FirmwareUpdate:
+                    BootloaderFirmwareUpdate(fileName);
                     break;
-                case TransmitRequest.RebootIntoAppl:
-                    RebootDevice(RebootTarget.Application);
+                case TransmitRequest.Logging:
+                    // The driver is opened here only for logging; the other jobs use the driver
+                    // without opening it.
+                    Context.DeviceDriver?.Open();
+                    ReadLogSignals();
                     break;
-                case TransmitRequest.RebootIntoBootl:
-                    RebootDevice(RebootTarget.Bootloader);
-                    break;
-                case TransmitRequest.LoadParameters:
-                    if (fileName == "")
-                        ReadParameters();
-                    else
-                    {
-                        OpenParameters(fileName);
-                    }
-                    break;
-                case TransmitRequest.SaveParameters:
-                    if (fileName == "")
-                        WriteParameters();
-                    else
-                    {
-                        SaveParameters(fileName);
-                    }
-                    break;
-                case TransmitRequest.ReadFlash:
-                    ReadFlash();
-                    break;
-                default:
-                    // DeviceManager.StartTransmit catches this exception and moves back to
-                    // Connected before rethrowing.
-                    throw new Exception($"Unbekanntes Transmit-Request: '{request}'.");
             }
-        }
-
-        public override void StopTransmit()
-        {
-            Context.ExecuteTransition(Context.DeviceManagerStateConnected);
-        }
-
-        private void EraseFlash()
-        {
-            // The erase target is derived from the variant and the driver, and the DFU setting
-            // overrides it with the whole chip.
-            EraseTarget target = DeviceDriverSettingsUtils.CalculateEraseTarget(
-                Context.DeviceFile.VariantInfo,
-                Context.DeviceDriver);
-
-            if (XmlAppSettings.Instance.Dfu == true)
+            // An exception thrown by a job propagates out before this point, so in that case no
+            // transition is executed.
+            if (request != TransmitRequest.Logging)
             {
-                target = EraseTarget.Chip;
-            }
-            // When the answer is no, or when there is no subscriber, the method returns before
-            // erasing and the state stays Transmit.
-            if (!Context.OnError("Flashbereich vollständig löschen?\r\n\r\nAlle im Gerät gespeicherten Daten werden gelöscht !"))
-            {
-                return;
-            }
-
-            // Flash freigeben
-            var bootloader = Context.CreateBootloader(null, Context.DeviceFile.VariantInfo);
-            // The bootloader is created with a null path because erasing needs no firmware file.
-            bootloader.EraseFlash(target);
-
-            // wieder einschalten !!
-            Context.DeviceDriver.Find(null);
-            Context.ExecuteTransition(Context.DeviceManagerStateConnected);
-        }
-
-        private void DoProgramFlash()
-        {
-            if (Context.DeviceFile == null)
-            {
-                throw new Exception("Es ist keine Geräte-Datei geladen.");
-            }
-
-            // A variant without EEPROM uses FlashSize as the range length, and a variant with
-            // EEPROM uses NumberOfParameterSamples. The end index is inclusive: FlashStart 512 and
-            // size 1024 give the range 512 to 1535.
-            var firmwareFile = Context.DeviceFile.VariantInfo.PathToFirmwareFile;
-            bool flashEnd = !Context.DeviceFile.VariantInfo.Eeprom;
-            
-            if (!File.Exists(firmwareFile))
-            {
-                throw new FileNotFoundException("Firmwaredatei '" + firmwareFile + "' nicht gefunden");
-            }
-            // For a variant without EEPROM, a warning naming flashsamples is logged before
-            // programming.
-            if (flashEnd)
-            {
-                string msg = "pages";
-                if (flashEnd == true)
+                if (TransmitSuccessfull)
                 {
-                    if (Context.DeviceFile.VariantInfo.Eeprom == true)
+                    Context.ExecuteTransition(Context.DeviceManagerStateConnected);
+                }
+                else
+                {
+                    Context.ExecuteTransition(Context.DeviceManagerStateFile);
+                }
+            }
+        }
+        public override void StopTransmit() => Context.ExecuteTransition(Context.DeviceManagerStateConnected);
+        public override void Disconnect() => Context.ExecuteTransition(Context.DeviceManagerStateFile);
+        #endregion
+
+        #region private
+        /// <summary>
+        /// One logging round: sums the byte size of the logged signals, then reads each one and
+        /// advances progress by its size.
+        /// </summary>
+        private void ReadLogSignals()
+        {
+            var signals = CsvDataLogger.Instance.Signals;
+
+            // Counts only signals with Enable, LogEnable and Read all set; e.g. two such signals
+            // of 4 and 2 bytes give a total of 6.
+            int size = 0;
+            foreach (Signal signal in signals)
+            {
+                bool enabled = signal.ScalarPar.Enable && signal.ScalarPar.LogEnable && signal.ScalarPar.Read;
+                size += enabled ? signal.ScalarPar.ReadByteSize : 0;
+            }
+
+            Progress = new(0, size, "Bytes")
+            {
+                Title = $"{Utils.AppStrings.LogData}, {Xml.XmlAppSettings.Instance.LoggingInterval}ms"
+            };
+            Context?.OnProgressChanged(Progress);
+
+            foreach (var signal in signals)
+            {
+                if (signal.ScalarPar.Enable && signal.ScalarPar.LogEnable)
+                {
+                    Context?.DeviceDriver?.ReadParNode(signal.ScalarPar);
+                    Context?.OnProgressChanged(Progress.Inc(signal.ScalarPar.ReadByteSize));
+                }
+            }
+            // Reported once more after the loop so listeners see the final state even when no
+            // signal was read.
+            Context?.OnProgressChanged(Progress);
+        }
+        /// <summary>
+        /// Synchronized stays false while reading and is set true only after every expected byte
+        /// has arrived.
+        /// </summary>
+        private void ReadDeviceParTree()
+        {
+            if (Context.DeviceFile == null) return;
+
+            Context.DeviceFile.Synchronized = false;
+
+            var node = Context.DeviceFile.ParameterTree;
+            // GetReadSize gives the expected byte total that the progress value must reach.
+            int n = node.GetReadSize();
+
+            Progress = new(0, n, "Bytes")
+            {
+                Title = Utils.AppStrings.ReadDevice
+            };
+            Context.OnProgressChanged(Progress);
+
+            // Reading the complete node structure
+            ReadDeviceParTreeRec(node);
+
+            // Nodes whose read failed with a logged error were not counted. A shortfall here
+            // therefore turns those skipped errors into one IOException; Synchronized then stays
+            // false and StartTransmit runs no transition.
+            if (Progress.Value < n)
+            {
+                throw new IOException($"Es wurden nicht alle Daten gelesen [{Progress.Value}/{n}]");
+            }
+            Log.Information($"{Progress.Value}/{n} Bytes gelesen.");
+            Context.DeviceFile.Synchronized = true;
+        }
+        /// <summary>
+        /// rekursives Lesen alle NodePars, die in Varianten mit IsInVariants() == true 
+        /// </summary>
+        /// <param name="group">IGroupNode </param>
+        private void ReadDeviceParTreeRec(IGroupNode group)
+        {
+            // Groups without children are skipped, and groups not in the current variants are
+            // skipped together with their whole subtree.
+            if (group.Childs == null) return;
+
+            if (group.IsInVariants())
+            {
+                foreach (var child in group.Childs)
+                {
+                    // Subgroups recurse without a variant check here because the recursive call
+                    // performs it.
+                    if (child is IGroupNode)
                     {
-                        msg = "eepromsamples";
+                        ReadDeviceParTreeRec((IGroupNode)child);
                     }
-                    else
+                    else if (child.IsInVariants())
                     {
-                        msg = "flashsamples";
+                        // Modbus, format and timeout errors are logged and the node is left out,
+                        // so progress stays short. Any other error aborts the whole read, with the
+                        // node named in the message.
+                        try
+                        {
+                            Context?.DeviceDriver?.ReadParNode(child);
+                            Context?.OnProgressChanged(Progress.Inc(child.ReadByteSize));
+                        }
+                        catch (NModbus.SlaveException ex)
+                        {
+                            Log.Warning($"Lesefehler[{child}]; Function Code:'{ex.FunctionCode:X2}; 'Exception Code:'{ex.SlaveExceptionCode}'");
+                        }
+                        catch (FormatException ex)
+                        {
+                            Log.Warning($"Lesefehler[{child}]; Message:'{ex.Message}'");
+                        }
+                        catch (NModbus.InvalidModbusRequestException ex)
+                        {
+                            Log.Warning($"Lesefehler[{child}]; 'Exception Code:'{ex.ExceptionCode}'");
+                        }
+                        catch (TimeoutException)
+                        {
+                            Log.Warning($"Unerwarteter Timeout beim Lesen nach erfolgreicher Verbindung '{Context?.DeviceDriver?.SlaveId}'. Daten [{child}].");
+                        }
+                        catch (Exception ex)
+                        {
+                            throw new Exception($"ReadDeviceParTreeRec(), Data[{child}]", ex);
+                        }
                     }
                 }
-                Log.Warning("flashend-Wert wird ignoriert. Benutze die Anzahl " + msg + ".");
             }
-            int startIndex = Context.DeviceFile.VariantInfo.FlashStart;
-            int size = flashEnd ? Context.DeviceFile.VariantInfo.FlashSize : Context.DeviceFile.VariantInfo.NumberOfParameterSamples;
-            int endIndex = startIndex + size - 1;
-            int pageSize = Context.DeviceFile.VariantInfo.PageSize;
-            // If Program throws, Disconnect is skipped and the exception reaches
-            // DeviceManager.StartTransmit, which restores Connected.
-            var bootloader = Context.CreateBootloader(firmwareFile, Context.DeviceFile.VariantInfo);
-            bootloader.Program(startIndex, endIndex, pageSize);
-            bootloader.Disconnect();
-
-            Context.ExecuteTransition(Context.DeviceManagerStateConnected);
         }
-
-        private void DoVerifyFlash()
+        /// <summary>
+        /// ParTree auf des Device schreiben
+        /// </summary>
+        private void WriteDeviceParTree()
         {
-            if (Context.DeviceFile == null)
+            if (Context.DeviceFile == null) return;
+
+            // Set false before writing and true only after the final progress check, so an aborted
+            // write leaves the file marked unsynchronized.
+            Context.DeviceFile.Synchronized = false;
+
+            try
             {
-                throw new Exception("Es ist keine Geräte-Datei geladen");
-            }
-            var firmwareFile = Context.DeviceFile.VariantInfo.PathToFirmwareFile;
-            bool flashEnd = !Context.DeviceFile.VariantInfo.Eeprom;
+                var node = Context.DeviceFile.ParameterTree;
+                int n = node.GetWriteSize();
 
-            if (File.Exists(firmwareFile) == false)
-                throw new FileNotFoundException("Firmwaredatei '" + firmwareFile + "' nicht gefunden");
-
-            // Verify returns the count of mismatches. Zero is reported as info, and any other
-            // count as a warning with that number.
-            var errors = 0;
-            int startIndex = Context.DeviceFile.VariantInfo.FlashStart;
-            int size = flashEnd ? Context.DeviceFile.VariantInfo.FlashSize : Context.DeviceFile.VariantInfo.NumberOfParameterSamples;
-            int endIndex = startIndex + size - 1;
-            int pageSize = Context.DeviceFile.VariantInfo.PageSize;
-
-            var boot = Context.CreateBootloader(firmwareFile, Context.DeviceFile.VariantInfo);
-            errors = boot.Verify(startIndex, endIndex, pageSize);
-            boot.Disconnect();
-            if (errors == 0)
-                Context.OnInfo("Verify erfolgreich.");
-            else
-                Context.OnWarning($"Anzahl Fehler: {errors}.");
-
-            Context.ExecuteTransition(Context.DeviceManagerStateConnected);
-        }
-
-        private void ReadFlash()
-        {
-            if (Context.DeviceFile == null)
-            {
-                throw new Exception("Keine Geräte-Datei vorhanden");
-            }
-            // The firmware file must exist here too, and its path is given to the bootloader
-            // together with the same inclusive range used for programming.
-            var firmwareFile = Context.DeviceFile.VariantInfo.PathToFirmwareFile;
-            if (File.Exists(firmwareFile) == false)
-                throw new FileNotFoundException("Firmwaredatei '" + firmwareFile + "' nicht gefunden");
-            bool flashEnd = !Context.DeviceFile.VariantInfo.Eeprom;
-
-            if (flashEnd == true)
-            {
-                string msg = "pages";
-                if (flashEnd == true)
+                Progress = new(0, n, "Bytes")
                 {
-                    if (Context.DeviceFile.VariantInfo.Eeprom == true)
+                    Title = Utils.AppStrings.WriteDevice
+                };
+                Context.OnProgressChanged(Progress);
+
+                WriteDeviceParTreeRec(node);
+
+                // Skipped nodes leave Value below n. The resulting IOException is wrapped by the
+                // catch below like any other failure.
+                if (Progress.Value < n)
+                {
+                    throw new IOException("Es wurden nicht alle Daten geschrieben.");
+                }
+                Log.Information($"{Progress.Value}/{n} Bytes geschrieben.");
+            }
+            catch (Exception ex)
+            {
+                // Every failure, including the shortfall above, is rethrown wrapped with the
+                // method name.
+                Context.DeviceFile.Synchronized = false;
+                throw new Exception("WriteDeviceParTree()", ex);
+            }
+            Context.DeviceFile.Synchronized = true;
+        }
+        private void WriteDeviceParTreeRec(IGroupNode group)
+        {
+            if (group.Childs == null) return;
+
+            if (group.IsInVariants())
+            {
+                foreach (var child in group.Childs)
+                {
+                    // Unlike the read walk, disabled nodes and disabled groups are not written at
+                    // all.
+                    if (child.Enable)
                     {
-                        msg = "eepromsamples";
-                    }
-                    else
-                    {
-                        msg = "flashsamples";
+                        if (child is IGroupNode)
+                        {
+                            WriteDeviceParTreeRec((IGroupNode)child);
+                        }
+                        else if (child.IsInVariants())
+                        {
+                            // Same handling as reading: logged Modbus and timeout errors skip the
+                            // node, and anything else aborts the write.
+                            try
+                            {
+                                Context?.DeviceDriver?.WriteParNode(child);
+                                Context?.OnProgressChanged(Progress.Inc(child.WriteByteSize));
+                            }
+                            catch (NModbus.SlaveException ex)
+                            {
+                                Log.Warning($"Schreibfehler[{child}]; Function Code:'{ex.FunctionCode:X2}; 'Exception Code:'{ex.SlaveExceptionCode}'");
+                            }
+                            catch (NModbus.InvalidModbusRequestException ex)
+                            {
+                                Log.Warning($"Schreibfehler[{child}]; 'Exception Code:'{ex.ExceptionCode}'");
+                            }
+                            catch (TimeoutException)
+                            {
+                                Log.Warning($"Unerwarteter Timeout beim Schreiben nach erfolgreicher Verbindung '{Context?.DeviceDriver?.SlaveId}'. Daten [{child}].");
+                            }
+                            catch (Exception ex)
+                            {
+                                throw new Exception($"WriteDeviceParTreeRec(), Data[{child}]", ex);
+                            }
+                        }
                     }
                 }
-                Log.Warning("flashend-Wert wird ignoriert. Benutze die Anzahl " + msg + ".");
             }
-
-            var variant = Context.DeviceFile.VariantInfo;
-            int size = flashEnd ? variant.FlashSize : variant.NumberOfParameterSamples;
-            int startIndex = variant.FlashStart;
-            int endIndex = startIndex + size - 1;
-            int pageSize = variant.PageSize;
-            var bootloader = Context.CreateBootloader(firmwareFile, variant);
-            bootloader.Open(startIndex, endIndex, pageSize);
-            bootloader.Disconnect();
-            Context.ExecuteTransition(Context.DeviceManagerStateConnected);
         }
-
         /// <summary>
-        /// The confirmation text depends on the target, and an unknown target throws. When the
-        /// answer is not true, the method returns to Connected without rebooting.
+        /// Reads firmware.xml from the archive and shows its details, then asks through a warning
+        /// dialog. Only when that call returns true does it extract the named firmware file and run
+        /// the bootloader with the variant's firmware id.
         /// </summary>
-        private void RebootDevice(RebootTarget target)
+        private void BootloaderFirmwareUpdate(string zipFileName)
         {
-            bool ans;
-            switch (target)
-            {
-                case RebootTarget.Bootloader:
-                    ans = Context.OnError("Gerät '" + Context.DeviceFile.VariantInfo + "' in den Bootloader neustarten ?");
-                    break;
-                case RebootTarget.Application:
-                    ans = Context.OnError("Gerät '" + Context.DeviceFile.VariantInfo + "' zurücksetzen ?");
-                    break;
-                default:
-                    throw new Exception($"Reboottarget '{target}' unbekannt.");
-            }
-
-            if (ans != true)
-            {
-                Context.ExecuteTransition(Context.DeviceManagerStateConnected);
-                return;
-            }
-            var bootloader = Context.CreateBootloader(null, Context.DeviceFile.VariantInfo);
-            if (bootloader == null) return;
-            bootloader.Reboot(target);
-
-            Context.ExecuteTransition(Context.DeviceManagerStateConnected);
-        }
-
-
-
-
-
-        /// <summary>
-        /// Reads the device values into the device file's parameter samples through the active
-        /// driver, and does nothing when there are no samples. Failures are only logged, so the
-        /// caller sees no error, and the state stays Transmit.
-        /// </summary>
-        private void ReadParameters()
-        {
-            var df = Context.DeviceFile;
-            var params_ = df.ParameterSamples;
-            var drv = Context.DeviceDriver;
-            var addr = Context.DeviceDriver.SlaveAddress;
-
-            if (params_ == null)
-                return;
             try
             {
-                drv.ReadParameters(ref params_);
+                var deviceFile = Context.DeviceFile;
+                var deviceDriver = Context.DeviceDriver;
+
+                var info = GetFirmwareInfoFromZip(zipFileName);
+                Context.OnInfo(info.GetVerbose());
+
+                // The prompt shows the variant label, the version read from the device, and the
+                // revision and file name taken from the archive.
+                if (MessageUtils.Warning(string.Format(Utils.AppStrings.TemplateFirmwareUpdate, deviceFile.VariantInfo.Label, deviceDriver.ReadSlaveVersion(), info.CurrentRevision, info.Name), true))
+                {
+                    var file = GetFileFromZip(zipFileName, info.Name, PathSettings.DownloadPath);
+                    var bld = Context.CreateBootloader(file, info);
+
+                    bld.Update(deviceFile.VariantInfo.FwId);
+                }
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                Log.Error($"DoReadParameters(): {e.Message}\n");
-                return;
+                throw new Exception("BootloaderFirmwareUpdate(" + zipFileName + ")", ex);
             }
         }
-
-        /// <summary>
-        /// Writes the device file's parameter samples to the device through the active driver. Null
-        /// samples skip the write, and failures are logged but not rethrown.
-        /// </summary>
-        private void WriteParameters()
+        private IFirmwareInfo GetFirmwareInfoFromZip(string zip)
         {
-            var df = Context.DeviceFile;
-
-            var params_ = df.ParameterSamples;
-            var drv = Context.DeviceDriver;
-
-            if (params_ == null)
-            {
-                return;
-            }
             try
             {
-                drv.WriteParameters(ref params_);
+                var file = GetFileFromZip(zip, "firmware.xml", PathSettings.DownloadPath);
+                var info = new Xml.XmlFirmwareInfo(file);
+                return info;
             }
-            catch (Exception e)
+            catch (Exception ex)
             {
-                Log.Error($"DoWriteParameters(): {e.Message}\n");
-                return;
+                // Any failure while extracting or parsing firmware.xml is rethrown wrapped, and
+                // BootloaderFirmwareUpdate wraps it again with the zip name.
+                throw new Exception("", ex);
             }
-        }
-
-        private void OpenParameters(string path)
-        {
-            var ps = Context.DeviceFile.ParameterSamples;
-            var x = new Xml.XmlParameterFile();
-            ps = x.ImportParameter(path);
         }
         /// <summary>
-        /// The whole current device file is handed to XmlParameterFile, which exports it to the
-        /// given path.
+        /// Extracts one entry into destpath under its entry name and returns the full path; a
+        /// missing entry throws.
         /// </summary>
-        private void SaveParameters(string path)
+        private string GetFileFromZip(string zipPath, string file, string destpath)
         {
-            var xp = new XmlParameterFile();
-            xp.ExportParameter(path, Context.DeviceFile);
+            using ZipArchive archive = ZipFile.Open(zipPath, ZipArchiveMode.Read);
+            ZipArchiveEntry? firmwareEntry = archive.GetEntry(file);
+            if (firmwareEntry == null)
+            {
+                throw new Exception($"Die Datei '{file}' wurde nicht im Archiv '{zipPath}' gefunden.");
+            }
+
+            string targetFilePath = Path.Combine(destpath, file);
+
+            // ExtractToFile without overwrite fails on an existing file, so an earlier copy is
+            // deleted first. Extracting from the same archive twice therefore replaces the file.
+            if (File.Exists(targetFilePath))
+            {
+                File.Delete(targetFilePath);
+            }
+            firmwareEntry.ExtractToFile(targetFilePath);
+            return targetFilePath;
         }
+        #endregion
     }
-
 }

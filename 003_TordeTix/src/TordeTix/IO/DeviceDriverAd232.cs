@@ -278,19 +278,19 @@ namespace TordeTix.IO
         {
             switch (type)
             {
-                case DataTypes.UINT8:
+                case DataTypes.u08:
                     return register[0];
 
-                case DataTypes.UINT16:
+                case DataTypes.u16:
                     return BitConverter.ToUInt16(register, 0);
 
-                case DataTypes.INT16:
+                case DataTypes.s16:
                     return BitConverter.ToInt16(register, 0);
 
-                case DataTypes.UINT32:
+                case DataTypes.u32:
                     return BitConverter.ToUInt32(register, 0);
 
-                case DataTypes.INT32:
+                case DataTypes.s32:
                     return BitConverter.ToInt32(register, 0);
 
                 default:
@@ -307,18 +307,18 @@ namespace TordeTix.IO
         {
             switch (type)
             {
-                case DataTypes.UINT8:
+                case DataTypes.u08:
                     return new byte[] { (byte)data };
 
-                case DataTypes.UINT16:
+                case DataTypes.u16:
                     return BitConverter.GetBytes(Convert.ToUInt16(data));
 
-                case DataTypes.INT16:
+                case DataTypes.s16:
                     return BitConverter.GetBytes(Convert.ToInt16(data));
-                case DataTypes.UINT32:
+                case DataTypes.u32:
                     return BitConverter.GetBytes(Convert.ToUInt32(data));
 
-                case DataTypes.INT32:
+                case DataTypes.s32:
                     return BitConverter.GetBytes(Convert.ToInt32(data));
 
                 default:

@@ -53,13 +53,13 @@ namespace TordeTix.IO
         /// </summary>
         public override Version ReadSlaveVersion()
         {
-            ushort ver = (ushort)Read(0xBFDF, DataTypes.UINT16);
+            ushort ver = (ushort)Read(0xBFDF, DataTypes.u16);
             return new Version(ver >> 8, ver & 0xFF);
         }
 
         public override uint ReadSerialNumber()
         {
-            return (UInt32)Read(0xBFDD, DataTypes.UINT32);
+            return (UInt32)Read(0xBFDD, DataTypes.u32);
         }
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace TordeTix.IO
 
                 try
                 {
-                    OnTime = (UInt32)Read(49180, DataTypes.UINT32);
+                    OnTime = (UInt32)Read(49180, DataTypes.u32);
                 }
                 catch
                 {
@@ -92,7 +92,7 @@ namespace TordeTix.IO
 
                 try
                 {
-                    LoopTime = (UInt32)Read(49179, DataTypes.UINT32);
+                    LoopTime = (UInt32)Read(49179, DataTypes.u32);
                 }
                 catch
                 {

@@ -120,7 +120,7 @@ namespace TordeTix.IO
         public override Version ReadSlaveVersion()
         {
             // Reads as an unsigned short and converted to a Version. (upper Byte= Version, lower Byte=Revision)
-            ushort val = (ushort)Read(49119, DataTypes.Unsigned16);
+            ushort val = (ushort)Read(49119, DataTypes.u16);
             // The high byte is the major part and the low byte the minor part, so 0x0203 (515)
             // becomes version 2.3.
             return new Version(val >> 8, val & 0xFF);
@@ -129,7 +129,7 @@ namespace TordeTix.IO
         public override uint ReadSerialNumber()
         {
             // Reads as an unsigned int
-            return (uint)Read(49117, DataTypes.Unsigned32);
+            return (uint)Read(49117, DataTypes.u32);
         }
 
         public override void Open()
@@ -342,12 +342,12 @@ namespace TordeTix.IO
         {
             // Both commands write a zero to one 16-bit register through Write, so failures are
             // logged only.
-            Write(49102, DataTypes.Unsigned16, 0);
+            Write(49102, DataTypes.u16, 0);
         }
 
         public override void SetFactorySettings()
         {
-            Write(49104, DataTypes.Unsigned16, 0);
+            Write(49104, DataTypes.u16, 0);
         }
 
         public override string ToString()
@@ -391,13 +391,13 @@ namespace TordeTix.IO
                         {
                             // The counter reads are optional. Their failures are swallowed so that
                             // a device without them still counts as found.
-                            OnTime = (uint)Read(49180, DataTypes.Unsigned32);
+                            OnTime = (uint)Read(49180, DataTypes.u32);
                         }
                         catch { }
 
                         try
                         {
-                            LoopTime = (uint)Read(49179, DataTypes.Unsigned32);
+                            LoopTime = (uint)Read(49179, DataTypes.u32);
                         }
                         catch { }
                     }

@@ -21,7 +21,6 @@ using garnolia.Utils;
 using TordeTix.Utils;
 using TordeTix.Xml;
 using System.ComponentModel;
-using System.Reflection.Metadata;
 using System.Linq;
 using System.Net.NetworkInformation;
 

@@ -2,7 +2,6 @@
  * Plain data holders for a specification sheet: named categories, each with a list of parameter
  * items, as printed by QuestPdfFile.
  */
-using garnolia.Base;
 
 namespace TordeTix.IO
 {

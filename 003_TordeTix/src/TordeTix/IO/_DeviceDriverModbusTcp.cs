@@ -75,7 +75,7 @@ namespace TordeTix.IO
         {
             // Read returns a double. Casting back to ushort keeps all 16 bits, because a 16-bit
             // value fits a double exactly.
-            var val = (ushort)Read(49119, DataTypes.Unsigned16);
+            var val = (ushort)Read(49119, DataTypes.u16);
             // The high byte is the major part and the low byte the minor part, so a raw value of
             // 0x0203 (515) becomes version 2.3.
             return new Version(val >> 8, val & 0xFF);
@@ -89,7 +89,7 @@ namespace TordeTix.IO
         {
             // Takes the same path as any Read: ModbusUtils decides the register count for
             // Unsigned32 and combines the registers, then the double is cast back to uint.
-            return (uint)Read(49117, DataTypes.Unsigned32);
+            return (uint)Read(49117, DataTypes.u32);
         }
 
         /// <summary>
@@ -316,7 +316,7 @@ namespace TordeTix.IO
         {
             // Both device commands are a zero written to a single 16-bit register. Because they go
             // through Write, a failed command is logged and not reported.
-            Write(49102, DataTypes.Unsigned16, 0);
+            Write(49102, DataTypes.u16, 0);
         }
 
         /// <summary>
@@ -324,7 +324,7 @@ namespace TordeTix.IO
         /// </summary>
         public override void SetFactorySettings()
         {
-            Write(49104, DataTypes.Unsigned16, 0);
+            Write(49104, DataTypes.u16, 0);
         }
 
         /// <summary>
@@ -377,13 +377,13 @@ namespace TordeTix.IO
                         {
                             // The counter reads are optional. Their failures are swallowed so that
                             // a device without these registers still counts as found.
-                            OnTime = (uint)Read(49180, DataTypes.Unsigned32);
+                            OnTime = (uint)Read(49180, DataTypes.u32);
                         }
                         catch { }
 
                         try
                         {
-                            LoopTime = (uint)Read(49179, DataTypes.Unsigned32);
+                            LoopTime = (uint)Read(49179, DataTypes.u32);
                         }
                         catch { }
                     }

@@ -128,9 +128,9 @@ namespace TordeTix.Xml
 				// Unrecognised stored text reads as admodbus.
 				return protocol switch
 				{
-					"admodbus" => CommunicationProtocol.admodbus,
-					"ad232" => CommunicationProtocol.ad232,
-					_ => CommunicationProtocol.admodbus,
+					"admodbus" => CommunicationProtocol.AdModbus,
+					"ad232" => CommunicationProtocol.Ad232,
+					_ => CommunicationProtocol.AdModbus,
 				};
 			}
 			set
@@ -139,8 +139,8 @@ namespace TordeTix.Xml
 				// and reading it back yields ad232.
 				protocol = value switch
 				{
-					CommunicationProtocol.admodbus => "admodbus",
-					CommunicationProtocol.ad232 => "ad232",
+					CommunicationProtocol.AdModbus => "admodbus",
+					CommunicationProtocol.Ad232 => "ad232",
 					_ => "ad232",
 				};
 			}

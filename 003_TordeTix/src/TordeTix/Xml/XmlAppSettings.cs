@@ -8,12 +8,9 @@
  * instance's in-memory document back to the settings file.
  */
 using garnolia;
-using garnolia.Devices;
 using garnolia.Interfaces;
 using garnolia.Net;
 using garnolia.Utils;
-using TordeTix.Devices;
-using TordeTix.Ini;
 using TordeTix.IO;
 using Microsoft.ClearScript.V8;
 using Serilog;

@@ -10,7 +10,6 @@
 using garnolia.Interfaces;
 using garnolia.Utils;
 using garnolia.Xml;
-using TordeTix.Devices;
 using Microsoft.ClearScript.V8;
 using System.ComponentModel;
 using System.Globalization;

@@ -24,7 +24,7 @@ namespace TordeTix.Xml
         public DataTypes DataType { get; }
         public int Value
         {
-            get => XmlUtils.GetS32(xmlNode, XmlAttributeNames.Value);
+            get => XmlUtils.GetS32(xmlNode, XmlAttributeNames.Value, 0);
             set
             {
                 // Compared with the stored attribute, so setting the same value neither notifies

@@ -44,7 +44,7 @@ namespace TordeTix.Xml
         //
         public XmlDateTimeRtcParNode(XmlNode x, XmlDeviceFile deviceFile) : base(x, deviceFile)
         {
-            DataType = DataTypes.REALTIMECLOCK;
+            DataType = DataTypes.datetime;
             TotalByteSize = 12;
             Address = XmlUtils.GetAddress(x, XmlAttributeNames.Address, 0);
         }

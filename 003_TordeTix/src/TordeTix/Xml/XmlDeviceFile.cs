@@ -12,7 +12,6 @@ using Microsoft.ClearScript.V8;
 using System.Linq;
 using System.Windows;
 using TordeTix.IO;
-using TordeTix.Workspace;
 namespace TordeTix.Xml
 {
 	public class XmlDeviceFile : PropertyChangedComponent, IDeviceFile
@@ -611,17 +610,17 @@ namespace TordeTix.Xml
 
 		public void ShowInfo(string message)
         {
-			MessageBox.Show(message, PathSettings.ExeNameWithoutExtension, MessageBoxButton.OK, MessageBoxImage.Information);
+			System.Windows.MessageBox.Show(message, PathSettings.ExeNameWithoutExtension, MessageBoxButton.OK, MessageBoxImage.Information);
         }
 
         public void ShowWarning(string message)
         {
-			MessageBox.Show(message, PathSettings.ExeNameWithoutExtension, MessageBoxButton.OK, MessageBoxImage.Warning);
+			System.Windows.MessageBox.Show(message, PathSettings.ExeNameWithoutExtension, MessageBoxButton.OK, MessageBoxImage.Warning);
 		}
 
         public void ShowError(string message)
         {
-			MessageBox.Show(message, PathSettings.ExeNameWithoutExtension, MessageBoxButton.OK, MessageBoxImage.Error);
+			System.Windows.MessageBox.Show(message, PathSettings.ExeNameWithoutExtension, MessageBoxButton.OK, MessageBoxImage.Error);
 		}
 
         private V8ScriptEngine CreateScriptEngine()

@@ -28,7 +28,7 @@ namespace TordeTix.Xml
         public XmlIp4ParNode(XmlNode x, XmlDeviceFile deviceFile)
             : base(x, deviceFile)
         {
-            DataType = DataTypes.Ip4;
+            DataType = DataTypes.ip4;
             TotalByteSize = 4;
             // Writing back the value just read from the same attribute is a no-op: the setter
             // finds it equal and neither writes nor raises events.

@@ -26,9 +26,9 @@ namespace TordeTix.Xml
 				// An unknown protocol name falls back to admodbus instead of failing.
 				this.Protocol = p switch
 				{
-					"admodbus" => CommunicationProtocol.admodbus,
-					"ad232" => CommunicationProtocol.ad232,
-					_ => CommunicationProtocol.admodbus,
+					"admodbus" => CommunicationProtocol.AdModbus,
+					"ad232" => CommunicationProtocol.Ad232,
+					_ => CommunicationProtocol.AdModbus,
 				};
 				this.Baud = XmlUtils.GetS32(node, "baud", 19200);
 				this.Databits = XmlUtils.GetS32(node, "databits", 8);

@@ -45,7 +45,7 @@ namespace TordeTix.Xml
 			set { if (rowCount != value) rowCount = value; this.OnPropertyChanged("RowCount"); }
 		}
 
-		private DataTypes[] dataType = new DataTypes[] { DataTypes.DT_Q15, DataTypes.DT_Q15 };
+		private DataTypes[] dataType = new DataTypes[] { DataTypes.s16, DataTypes.s16 };
 		public DataTypes[] DataType
 		{
 			get => dataType;

@@ -20,7 +20,7 @@ namespace TordeTix.Xml
 
 		public XmlTimestampParNode(XmlNode x, XmlDeviceFile deviceFile) : base(x, deviceFile)
 		{
-			DataType = DataTypes.DT_U32;
+			DataType = DataTypes.u32;
 			TotalByteSize = 4;
 			Value = XmlUtils.GetU32(x, XmlAttributeNames.Value, 0);
 			Address = XmlUtils.GetAddress(x, XmlAttributeNames.Address, 0);
