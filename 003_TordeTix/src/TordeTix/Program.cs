@@ -34,7 +34,7 @@ namespace TordeTix
         {
             // Called first, before any window is created, because the process DPI awareness has to
             // be set before the interface starts.
-            SetProcessDpiAwarenessContext(DPI_AWARENESS_CONTEXT_UNAWARE_GDISCALED);
+            try { SetProcessDpiAwarenessContext(DPI_AWARENESS_CONTEXT_UNAWARE_GDISCALED); } catch (EntryPointNotFoundException) { }
 
             // To customize application configuration such as set high DPI settings or default font,
             // see https://aka.ms/applicationconfiguration.

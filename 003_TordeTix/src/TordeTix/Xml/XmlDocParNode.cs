@@ -10,7 +10,7 @@ namespace TordeTix.Xml
 	{
 		public XmlDocParNode(XmlNode? x, XmlDeviceFile deviceFile) : base(x, deviceFile)
 		{
-			ArgumentNullException.ThrowIfNull(x, nameof(x));
+			if (x == null) throw new ArgumentNullException(nameof(x));
 			TotalByteSize = 0;
 		}
 
