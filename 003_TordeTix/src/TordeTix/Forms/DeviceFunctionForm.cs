@@ -58,16 +58,16 @@ namespace TordeTix.Forms
         }
 
         /// <summary>
-        /// Each case is a type pattern on the class of DeviceManager.CurrentState. Only the
+        /// Each case is a type pattern on the class of the state being entered. Only the
         /// connected state enables the four buttons, and every other listed state disables them
         /// all. A state class that is not listed throws NotImplementedException.
         /// </summary>
-        private void DeviceManager_StateChanged(object sender, EventArgs e)
+        private void DeviceManager_StateChanged(object sender, IO.TransitionEventArgs e)
         {
             var devclass = DeviceManager.DeviceFile;
             var ddrv = DeviceManager.DeviceDriver;
 
-            switch (DeviceManager.CurrentState)
+            switch (e.Transition.To)
             {
                 case IO.DevManStateStart:
                     buttonReset.Enabled = false;
