@@ -2,9 +2,10 @@
  * Loads semicolon-separated text files into a header row and data rows, mirrors them into a
  * DataTable exposed through a BindingSource for display, and writes them back. The file
  * constructor reads all lines, finds the header by matching column counts, turns the lines after
- * it into rows and fills the table once. The append methods and MergeFiles add to Rows only, so
- * later rows reach Save and the indexers but not the DataTable. Indexers and column helpers read
- * cells by position or by name.
+ * it into rows and fills the table once. AppendRows(CsvFile), and so MergeFiles, adds the other
+ * file's rows to the DataTable too; the other append methods add to Rows only, so those rows reach
+ * Save and the indexers but not the DataTable. Indexers and column helpers read cells by position
+ * or by name.
  */
 using garnolia.Events;
 using System.Data;
@@ -271,6 +272,7 @@ public class CsvFile : PropertyChangedComponent
         {
             // Adds the other file's row objects themselves, untrimmed and in their original order.
             Rows.AddRange(csv.Rows);
+            dataTable.Merge(csv.dataTable);
         }
         else
         {

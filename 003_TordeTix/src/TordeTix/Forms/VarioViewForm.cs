@@ -60,6 +60,7 @@ namespace TordeTix.Forms
 
 			checkedListSignals.ItemCheck += CheckedListSignals_ItemCheck;
 			checkBoxAllSignals.CheckedChanged += CheckBoxAllSignals_CheckedChanged;
+			scottPlot.MouseMove += formsPlot1_MouseMove;
 
 			// An empty CsvFile gives the grid a binding source before any file is opened.
 			Csv = new CsvFile();
