@@ -11,7 +11,8 @@ namespace Evrerix.Classes
 
         public static void SetTreeViewTheme(IntPtr treeHandle)
         {
-            SetWindowTheme(treeHandle, "Explorer", null);
+            try { SetWindowTheme(treeHandle, "Explorer", null); }
+            catch (DllNotFoundException) { }
 
         }
     }

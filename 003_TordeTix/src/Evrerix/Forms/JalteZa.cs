@@ -1569,6 +1569,7 @@ namespace Evrerix.Forms
                 }
                 cbSlaveAdress.SelectedIndex = 0;
                 UpdateGui(JalteZaStates.Start);
+                if (App.Device != null) { RegisterDeviceEvents(App.Device); UpdateGui(JalteZaStates.FileLoad); }
 
                 Load += delegate (object s, EventArgs e)
                 {
