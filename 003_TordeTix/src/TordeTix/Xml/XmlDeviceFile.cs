@@ -358,6 +358,12 @@ namespace TordeTix.Xml
 			XmlNodeList? destlist = XmlDoc.SelectNodes(xpath);
 			CopyNodes(srclist, destlist);
 
+			// Copy Check-Values from the from-file to the new file-structure
+			xpath = "//group[@cat='parameter']//check";
+			srclist = from3.SelectNodes(xpath);
+			destlist = XmlDoc.SelectNodes(xpath);
+			CopyNodes(srclist, destlist);
+
 			// Copy Scalar-Values from the from-file to the new file-structure
 			xpath = "//group[@cat='parameter']//scalar";
 			srclist = from3.SelectNodes(xpath);
