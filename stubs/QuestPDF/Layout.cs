@@ -3,6 +3,7 @@
  * padding, ...), breaks the content between bands onto pages under header and footer, then draws every
  * page with PDFsharp, so page numbers and the total are known. Fonts: DejaVu where that folder exists.
  */
+using System.Globalization;
 using System.Text.RegularExpressions;
 using PdfSharp.Drawing;
 using PdfSharp.Fonts;
@@ -255,6 +256,9 @@ namespace QuestPDF.Infrastructure
 				laidOut.Add((d, width, pages));
 			}
 
+			// PdfPage asks for RegionInfo.CurrentRegion, which Mono cannot make from a neutral culture (TordeTix sets "de"/"en")
+			var culture = CultureInfo.CurrentCulture;
+			if (culture.IsNeutralCulture) CultureInfo.CurrentCulture = CultureInfo.CreateSpecificCulture(culture.Name);
 			var document = new PdfDocument();
 			ctx.Total = laidOut.Sum(l => l.Pages.Count);
 			ctx.Page = 0;
@@ -275,6 +279,7 @@ namespace QuestPDF.Infrastructure
 					Draw(g, d.PageMargin, d.PageSize.Height - d.PageMargin - footer.Sum(b => b.Height), footer);
 				}
 			}
+			CultureInfo.CurrentCulture = culture;
 			document.Save(file);
 		}
 	}
