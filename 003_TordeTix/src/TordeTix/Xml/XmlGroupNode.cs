@@ -313,6 +313,9 @@ namespace TordeTix.Xml
                             case ITimestampParNode time:
                                 size += time.ReadByteSize;
                                 break;
+                            case IDateTimeRtcParNode rtc:
+                                size += rtc.ReadByteSize;
+                                break;
                             case IDocParNode:
                                 break;
                             case IGroupNode group:
@@ -373,6 +376,9 @@ namespace TordeTix.Xml
                                 break;
                             case ITimestampParNode time:
                                 size += time.WriteByteSize;
+                                break;
+                            case IDateTimeRtcParNode rtc:
+                                size += rtc.WriteByteSize;
                                 break;
                             case IDocParNode:
                                 break;
