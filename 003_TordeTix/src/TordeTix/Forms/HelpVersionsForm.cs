@@ -44,7 +44,6 @@ namespace TordeTix.Forms
 
             buttonCheckUpdates.Click += buttonCheckUpdates_Click;
             buttonCheckUpdates.DataBindings.Add("Enabled", garnolia.Net.NetUtils.Instance, nameof(garnolia.Net.NetUtils.Instance.InternetAvailable));
-            dataGridView1.DataSource = updateTableBindingSource;
 
             // Handle the VisibleChanged event
             VisibleChanged += HelpVersionsForm_VisibleChanged;
@@ -92,6 +91,8 @@ namespace TordeTix.Forms
             // Passed by ref, so the updater may fill this table or replace it before it is bound.
             Updater.GetUpdateInfosTable(ref updateTable);
             updateTableBindingSource.DataSource = updateTable;
+            // Bound once the source holds a table: Mono's grid makes no columns for a source bound while empty.
+            dataGridView1.DataSource = updateTableBindingSource;
 
             string report = DeviceManager.GetUpdateReport(", ");
             Serilog.Log.Information(report);
