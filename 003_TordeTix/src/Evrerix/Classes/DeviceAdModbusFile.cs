@@ -45,7 +45,7 @@ namespace Evrerix.Classes
         /// <param name="app">The jalteza application needed for connection to ToolStripStatusLabel etc</param>
         /// <param name="fn">The filepath where the file is stored</param>
         public DeviceAdModbusFile(JalteZaApp app, string fn)
-            : base(null, null, null, null)
+            : base(null, app.Device.DeviceFile, app.VariantNode, null)
         {
                        
             fileName = fn;
@@ -252,7 +252,7 @@ namespace Evrerix.Classes
             {
                 string line = file.ReadLine();
 
-                if (line.Contains(adr))
+                if (line.StartsWith(adr + "="))
                 {
                     file.Close();
                     string[] keyValue = line.Split('=');

@@ -1037,7 +1037,7 @@ namespace Evrerix.Forms
                 
                 string s = "";
                 
-                for (int i = 1; i < listBoxEvents.Items.Count; i++)
+                for (int i = 0; i < listBoxEvents.Items.Count; i++)
                 {
                     s = s + listBoxEvents.Items[i] + "\r\n";
                 }

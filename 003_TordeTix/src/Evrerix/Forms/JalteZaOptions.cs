@@ -80,6 +80,9 @@ namespace Evrerix.Forms
                 }
             }
             Settings.Default.SelectedLanguage = comboLanguage.SelectedIndex;
+            // Mono saves a string setting never set as empty: the language lists are set so that they are kept
+            Settings.Default.LanguageNames = Settings.Default.LanguageNames;
+            Settings.Default.LanguageShortNames = Settings.Default.LanguageShortNames;
             Settings.Default.Save();
         }
     }
