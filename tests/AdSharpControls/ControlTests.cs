@@ -2,10 +2,8 @@ using AdSharpControls;
 using garnolia.Interfaces;
 using garnolia.Net;
 using garnolia.Utils;
-using System.Diagnostics;
 using System.Globalization;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using Tests.TordeTix;
@@ -120,34 +118,18 @@ public sealed class ControlTests
     [Fact]
     public void FunctionControlReadsAndWritesTheDevice()
     {
-        string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStandIn.exe");
-        using var standIn = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" --fwid AD100-P-0100 --version 0.1.0 --tcp 1503 --ip 127.0.0.1") { UseShellExecute = false });
-        var driver = new DeviceDriverModbusTcp(new EndPointInfo("AD100-P-0100", new IPEndPoint(IPAddress.Loopback, 1503), new IPEndPoint(IPAddress.Loopback, 0)), 1503);
-        try
-        {
-            for (int i = 0; i < 100 && !Listening(1503); i++) Thread.Sleep(100);
-            driver.Write(3002, DataTypes.u08, 7);
-            var node = (IScalarParNode)Find(file.FunctionTree, "fn_test_output");
-            using var form = new Form();
-            var control = Create(node, driver, true);
-            form.Controls.Add(control);
-            form.Show();
-            Assert.Equal(7, node.Value);
-            Enter(control, "42");
-            Child<Button>(control, "buttonUpdate").PerformClick();
-            Assert.Equal(42, driver.Read(3002, DataTypes.u08));
-            Assert.Equal(42, node.Value);
-        }
-        finally
-        {
-            driver.Dispose();
-            standIn.Kill();
-        }
-    }
-
-    private static bool Listening(int port)
-    {
-        try { using var c = new TcpClient("127.0.0.1", port); return true; }
-        catch (SocketException) { return false; }
+        using var standIn = new StandInProcess("--fwid AD100-P-0100 --version 0.1.0 --tcp 1503 --ip 127.0.0.1");
+        using var driver = new DeviceDriverModbusTcp(new EndPointInfo("AD100-P-0100", new IPEndPoint(IPAddress.Loopback, 1503), new IPEndPoint(IPAddress.Loopback, 0)), 1503);
+        driver.Write(3002, DataTypes.u08, 7);
+        var node = (IScalarParNode)Find(file.FunctionTree, "fn_test_output");
+        using var form = new Form();
+        var control = Create(node, driver, true);
+        form.Controls.Add(control);
+        form.Show();
+        Assert.Equal(7, node.Value);
+        Enter(control, "42");
+        Child<Button>(control, "buttonUpdate").PerformClick();
+        Assert.Equal(42, driver.Read(3002, DataTypes.u08));
+        Assert.Equal(42, node.Value);
     }
 }

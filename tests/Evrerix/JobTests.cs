@@ -31,10 +31,8 @@ namespace Tests.Evrerix
         public const byte Slave = 5;
         public static readonly string Web = Path.Combine(ProgramData.Repo, "003_TordeTix", "src", "Evrerix", "WebServer");
         public readonly string Data = Path.Combine(Path.GetTempPath(), "EvrerixJobTests");
-        public readonly StringBuilder Ad232Out = new StringBuilder(), ModbusOut = new StringBuilder();
-        readonly List<Process> processes = new List<Process>();
+        public StandInProcess Ad232, Modbus;
         readonly HttpListener http = new HttpListener();
-        static readonly string[] Links = { Ad232Port, ModbusPort, "/tmp/devside_i13a", "/tmp/devside_i13b" };
 
         public static ApplicationSettingsBase Settings => (ApplicationSettingsBase)typeof(JalteZaApp).Assembly
             .GetType("Evrerix.Properties.JalteZa").GetProperty("Default").GetValue(null);
@@ -51,17 +49,12 @@ namespace Tests.Evrerix
                 Directory.CreateDirectory(Data);
                 foreach (string f in Directory.GetFiles(Path.Combine(Path.GetDirectoryName(typeof(JalteZaApp).Assembly.Location), "Data")))
                     File.WriteAllText(Path.Combine(Data, Path.GetFileName(f)), File.ReadAllText(f).Replace("127.0.0.1:8000", "127.0.0.1:8100"));
-                foreach (string l in Links) File.Delete(l);
-                Start("socat", $"pty,raw,echo=0,link={Ad232Port} pty,raw,echo=0,link={Links[2]}", null);
-                Start("socat", $"pty,raw,echo=0,link={ModbusPort} pty,raw,echo=0,link={Links[3]}", null);
-                Wait(() => Links.All(File.Exists));
-                string standIn = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStandIn.exe");
-                Start("mono", $"{standIn} --fwid R232 --version 0.1.0 --tcp 0 --serial {Links[2]} --protocol ad232", Ad232Out);
-                Start("mono", $"{standIn} --fwid MB200 --version 0.1.0 --tcp 0 --serial {Links[3]} --slave {Slave} --bootloader avr109", ModbusOut);
+                Ad232 = new StandInProcess("--fwid R232 --version 0.1.0 --protocol ad232", Ad232Port, "/tmp/devside_i13a");
+                Modbus = new StandInProcess($"--fwid MB200 --version 0.1.0 --slave {Slave} --bootloader avr109", ModbusPort, "/tmp/devside_i13b");
                 http.Prefixes.Add("http://127.0.0.1:8100/");
                 http.Start();
                 new Thread(Serve) { IsBackground = true }.Start();
-                Wait(() => Output(Ad232Out).Contains(" on ") && Output(ModbusOut).Contains(" on "));
+                Wait(() => Ad232.Output.Contains(" on ") && Modbus.Output.Contains(" on "));
             }
             catch (Exception)
             {
@@ -87,18 +80,6 @@ namespace Tests.Evrerix
             catch (Exception) when (!http.IsListening) { }
         }
 
-        void Start(string exe, string args, StringBuilder output)
-        {
-            Process p = new Process { StartInfo = new ProcessStartInfo(exe, args) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true } };
-            p.OutputDataReceived += (s, e) => { if (output != null) lock (output) output.AppendLine(e.Data); };
-            p.Start();
-            p.BeginOutputReadLine();
-            p.BeginErrorReadLine();
-            processes.Add(p);
-        }
-
-        public static string Output(StringBuilder output) { lock (output) return output.ToString(); }
-
         public static void Wait(Func<bool> done)
         {
             for (int i = 0; i < 200 && !done(); i++) Thread.Sleep(50);
@@ -107,12 +88,9 @@ namespace Tests.Evrerix
 
         public void Dispose()
         {
-            foreach (Process p in processes)
-            {
-                try { p.Kill(); p.WaitForExit(5000); } catch (InvalidOperationException) { }
-            }
+            Ad232?.Dispose();
+            Modbus?.Dispose();
             http.Close();
-            foreach (string l in Links) File.Delete(l);
             Directory.Delete(Data, true);
             Settings.Reset();
         }
@@ -289,8 +267,8 @@ namespace Tests.Evrerix
                 app.TryUpload();
                 Assert.Equal("0", Value(app, "//data[@id='setpoint']/value").InnerText);
             }
-            Assert.Contains("reset", EvrerixStandIns.Output(si.Ad232Out));
-            Assert.Contains("reset", EvrerixStandIns.Output(si.ModbusOut));
+            Assert.Contains("reset", si.Ad232.Output);
+            Assert.Contains("reset", si.Modbus.Output);
         }
 
         [Fact]
@@ -384,7 +362,7 @@ namespace Tests.Evrerix
             Assert.Equal(File.ReadAllText(Path.Combine(EvrerixStandIns.Web, "firmware", "MB.hex")), File.ReadAllText(hex));
 
             JalteZaApp ad = Select("R232", Ad232Port, 1);
-            foreach (var (app, file, output, flash) in new[] { (mb, hex, si.ModbusOut, 512), (ad, Path.Combine(EvrerixStandIns.Web, "firmware", "R232.hex"), si.Ad232Out, 384) })
+            foreach (var (app, file, standIn, flash) in new[] { (mb, hex, si.Modbus, 512), (ad, Path.Combine(EvrerixStandIns.Web, "firmware", "R232.hex"), si.Ad232, 384) })
             {
                 string aborted = null;
                 int pages = 0;
@@ -394,7 +372,7 @@ namespace Tests.Evrerix
                 app.Device.UpdateFirmware(file);
                 Assert.Null(aborted);
                 Assert.Equal(flash / app.Device.DeviceFile.ControllerNode.PageSize, pages);
-                EvrerixStandIns.Wait(() => EvrerixStandIns.Output(output).Contains($"application, flash image {flash} bytes"));
+                EvrerixStandIns.Wait(() => standIn.Output.Contains($"application, flash image {flash} bytes"));
                 Assert.True(app.TryConnect());
             }
         }

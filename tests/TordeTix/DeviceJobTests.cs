@@ -2,7 +2,6 @@ using AdSharpControls;
 using garnolia.Interfaces;
 using garnolia.Net;
 using garnolia.Utils;
-using System.Diagnostics;
 using System.Net;
 using System.Reflection;
 using System.Xml;
@@ -19,9 +18,8 @@ public sealed class DeviceJobTests : IDisposable
     private const string Tty = "/dev/ttyUSB90", DevSide = "/tmp/devside_i10a";
     private static DeviceManager Dm => DeviceManager.Instance;
     private static XmlAppSettings Settings => XmlAppSettings.Instance;
-    private readonly List<Process> processes = new();
+    private StandInProcess? standIn;
     private readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
-    private readonly List<string> output = new();
     private readonly (bool, bool, string) settings = (Settings.ComPortUseAd232, Settings.ScanAllPorts, Settings.DefaultSerialPort);
 
     /// <summary>Serial search on the stand-in's port only (other ptys may be open while tests are written).</summary>
@@ -40,36 +38,12 @@ public sealed class DeviceJobTests : IDisposable
         Dm.Disconnect();
         CsvDataLogger.Instance.Clear();
         (Settings.ComPortUseAd232, Settings.ScanAllPorts, Settings.DefaultSerialPort) = settings;
-        foreach (var p in processes.AsEnumerable().Reverse())
-        {
-            try { p.Kill(); p.WaitForExit(2000); } catch (InvalidOperationException) { }
-            p.Dispose();
-        }
-        Array.ForEach(new[] { Tty, DevSide }, File.Delete);
+        standIn?.Dispose();
         Directory.Delete(dir, true);
     }
 
     /// <summary>The stand-in (Modbus TCP off unless args say otherwise) on the device side of a socat pty pair.</summary>
-    private void StandIn(string args)
-    {
-        Array.ForEach(new[] { Tty, DevSide }, File.Delete);
-        processes.Add(Process.Start("socat", $"pty,raw,echo=0,link={Tty} pty,raw,echo=0,link={DevSide}"));
-        for (int i = 0; i < 50 && !File.Exists(DevSide); i++) Thread.Sleep(100);
-        var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStandIn.exe");
-        var p = Process.Start(new ProcessStartInfo("mono", $"{exe} --tcp 0 --serial {DevSide} {args}") { UseShellExecute = false, RedirectStandardOutput = true });
-        processes.Add(p);
-        p.OutputDataReceived += (s, e) => { lock (output) output.Add(e.Data); };
-        p.BeginOutputReadLine();
-        Output(DevSide);
-    }
-
-    /// <summary>Waits up to 5 s for a line of the stand-in's output that contains text.</summary>
-    private string Output(string text)
-    {
-        for (int i = 0; i < 50; i++, Thread.Sleep(100))
-            lock (output) if (output.Find(l => l?.Contains(text) == true) is string line) return line;
-        return null;
-    }
+    private void StandIn(string args) => standIn = new StandInProcess(args, Tty, DevSide);
 
     private static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(o);
     private static T Invoke<T>(object o, string name, params object[] args) => (T)o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(o, args);
@@ -244,8 +218,8 @@ public sealed class DeviceJobTests : IDisposable
         Field<GroupButton>(form, "buttonExtendedDeviceInfo").PerformClick();
         Assert.Contains("Firmware-ID: 'AD100-P-0100'", form.Message);
         Assert.Contains("OEM: Evrerix", form.Message);
-        Assert.NotNull(Output("reset"));
-        Assert.NotNull(Output("factory settings"));
+        Assert.True(standIn!.Said("reset"));
+        Assert.True(standIn!.Said("factory settings"));
 
         var disconnect = Field<GroupButton>(form, "buttonVerbindungTrennen");
         disconnect.PerformClick();
@@ -277,7 +251,7 @@ public sealed class DeviceJobTests : IDisposable
         StandIn("--fwid AD100-P-0100 --version 0.1.0 --bootloader ad232");
         Dm.Search();
         var bld = Assert.IsType<BootloaderAd232>(FirmwareUpdate("ad100.zip"));
-        Assert.NotNull(Output("application, flash image 128 bytes"));
+        Assert.True(standIn!.Said("application, flash image 128 bytes"));
         Assert.True(bld.Verify());
     }
 
@@ -287,7 +261,7 @@ public sealed class DeviceJobTests : IDisposable
         StandIn("--fwid AD200-0100 --version 0.1.0 --bootloader avr109");
         Dm.Search();
         var bld = Assert.IsType<BootloaderAvr109>(FirmwareUpdate("ad200.zip"));
-        Assert.NotNull(Output("application, flash image 128 bytes"));
+        Assert.True(standIn!.Said("application, flash image 128 bytes"));
         // read back as its Verify does; Verify itself (no caller) compares whole pages with the image length
         bld.SetupPort(bld.DeviceDriver.CallBootLoader());
         var image = bld.Hex.GetData(0, bld.Hex.GetBytesToWrite());

@@ -21,6 +21,7 @@ public sealed class UpdateTests : IDisposable
 {
     private static readonly DateTime ListDate = new(2025, 6, 1, 12, 0, 0);
     private readonly List<Process> processes = new();
+    private StandInProcess? standIn;
     private Form? host;
     private readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
     private static string Installed(string name) => Path.Combine(PathSettings.ProgramDataPath, name);
@@ -52,9 +53,7 @@ public sealed class UpdateTests : IDisposable
             host.Dispose();
         }
         processes.ForEach(p => { try { p.Kill(); p.WaitForExit(); } catch (InvalidOperationException) { } });
-        // socat, killed, leaves its links behind
-        File.Delete("/dev/ttyUSB94");
-        File.Delete("/tmp/devside_i11");
+        standIn?.Dispose();
         Directory.Delete(dir, true);
     }
 
@@ -129,9 +128,7 @@ public sealed class UpdateTests : IDisposable
     /// <summary>The stand-in AD-100 Plus (firmware 1.0) on /dev/ttyUSB94, taken as the serial search and DeviceManager.Search take a found device.</summary>
     private void ConnectStandIn()
     {
-        Start("socat", "pty,raw,echo=0,link=/dev/ttyUSB94 pty,raw,echo=0,link=/tmp/devside_i11");
-        for (int i = 0; i < 50 && !File.Exists("/tmp/devside_i11"); i++) Thread.Sleep(100);
-        Start("mono", $"\"{Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStandIn.exe")}\" --fwid AD100-P-0100 --version 0.1.0 --tcp 0 --serial /tmp/devside_i11");
+        standIn = new StandInProcess("--fwid AD100-P-0100 --version 0.1.0", "/dev/ttyUSB94", "/tmp/devside_i11");
         var drv = new DeviceDriverModbusRtu(new AdSerialPort("/dev/ttyUSB94")) { SlaveAddress = XmlAppSettings.Instance.SlaveAddress };
         drv.SetupPort(XmlHeaderFile.Instance.SerialSettingList.Find(s => s.Protocol == CommunicationProtocol.AdModbus));
         for (int i = 0; i < 50 && !(drv.TestConnection() && drv.Ping()); i++) Thread.Sleep(100);
