@@ -1,9 +1,9 @@
 /*
  * Shows a labelled drop-down of a list parameter's item labels, where the selected index stands
  * for the node's integer Value. The constructor fills and widens the combo box and, for function
- * rows, reads the node from the driver and wires an Update button that opens, writes, reads back
- * and reselects. Selection changes call the base OnValueChanged, and Save copies the selection
- * into the node.
+ * rows, reads the node from the driver and wires an Update button that opens, stores the selection,
+ * writes, reads back and reselects. Selection changes call the base OnValueChanged, and Save
+ * copies the selection into the node.
  */
 using garnolia.Interfaces;
 
@@ -37,6 +37,7 @@ public partial class AdListControl : AdBaseControl
             DeviceDriver?.ReadParNode(listParNode);
             buttonUpdate.Click += (s, e) => {
                 DeviceDriver?.Open();
+                listParNode.Value = comboBoxListItems.SelectedIndex;
                 DeviceDriver?.WriteParNode(listParNode);
                 DeviceDriver?.ReadParNode(listParNode);
                 comboBoxListItems.SelectedIndex = listParNode.Value;

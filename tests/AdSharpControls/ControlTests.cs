@@ -131,5 +131,12 @@ public sealed class ControlTests
         Child<Button>(control, "buttonUpdate").PerformClick();
         Assert.Equal(42, driver.Read(3002, DataTypes.u08));
         Assert.Equal(42, node.Value);
+        // the list row sends the item picked ("Selbsttest") and keeps it shown
+        var list = Create(Find(file.FunctionTree, "fn_command"), driver, true);
+        form.Controls.Add(list);
+        Enter(list, "2");
+        Child<Button>(list, "buttonUpdate").PerformClick();
+        Assert.Equal(2, driver.Read(3000, DataTypes.u16));
+        Assert.Equal(2, Child<ComboBox>(list, "comboBoxListItems").SelectedIndex);
     }
 }
