@@ -42,6 +42,9 @@ namespace Tests.Evrerix
             try
             {
                 Settings["SelectedLanguage"] = 0;
+                // the first start's language choice saves the language lists (JalteZaOptions); a save under Mono keeps only what was set
+                foreach (string name in new[] { "LanguageNames", "LanguageShortNames" })
+                    Settings[name] = Settings.Properties[name].DefaultValue;
                 Settings["MessageOnConnectionEnabled"] = false;
                 Settings["SecurityQueryOnLoadEnabled"] = false;
                 Settings["SecurityQueryOnInternetAccessEnabled"] = false;

@@ -20,12 +20,13 @@ public sealed class DeviceJobTests : IDisposable
     private static XmlAppSettings Settings => XmlAppSettings.Instance;
     private StandInProcess? standIn;
     private readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
-    private readonly (bool, bool, string) settings = (Settings.ComPortUseAd232, Settings.ScanAllPorts, Settings.DefaultSerialPort);
+    private readonly (bool, bool, string) settings;
 
     /// <summary>Serial search on the stand-in's port only (other ptys may be open while tests are written).</summary>
     public DeviceJobTests()
     {
         ProgramData.Install();
+        settings = (Settings.ComPortUseAd232, Settings.ScanAllPorts, Settings.DefaultSerialPort);
         Settings.CommunicationInterface = 0;
         Settings.ScanAllPorts = false;
         Settings.ComPortUseAd232 = false;
