@@ -167,7 +167,7 @@ public static class Modbus
         return crc;
     }
 
-    /// <summary>Answers every datagram on port 44444 with "ID MAC ip:port". Run it only inside a network namespace.</summary>
+    /// <summary>Answers every datagram on port 44444 with "ID MAC ip:port" (ID: --udp-id, else --fwid). Run it only inside a network namespace.</summary>
     public static void ServeUdp(Device dev, int tcpPort)
     {
         using var udp = new UdpClient(new IPEndPoint(IPAddress.Any, 44444));
@@ -184,7 +184,7 @@ public static class Modbus
             }
             var nic = NetworkInterface.GetAllNetworkInterfaces().FirstOrDefault(n => n.GetIPProperties().UnicastAddresses.Any(u => u.Address.Equals(ip)));
             string mac = BitConverter.ToString(nic?.GetPhysicalAddress().GetAddressBytes() ?? new byte[6]);
-            byte[] txt = Encoding.Default.GetBytes($"{dev.FwId} {mac} {ip}:{tcpPort}");
+            byte[] txt = Encoding.Default.GetBytes($"{dev.Get("udp-id", dev.FwId)} {mac} {ip}:{tcpPort}");
             udp.Send(txt, txt.Length, from);
         }
     }

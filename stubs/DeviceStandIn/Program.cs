@@ -164,7 +164,7 @@ public static class Program
         if (!opt.ContainsKey("fwid"))
         {
             Console.Error.WriteLine("DeviceStandIn --fwid ID [--version 4.66.28] [--serial-number N] [--company TEXT] [--date 'Dec 18 2025 10:37:00']\n" +
-                "  [--tcp 502 (0: off)] [--ip 127.0.0.1] [--udp] [--file device.xml]\n" +
+                "  [--tcp 502 (0: off)] [--ip 127.0.0.1] [--udp [--udp-id ID]] [--file device.xml]\n" +
                 "  [--serial PTY --protocol modbus|ad232 --slave 1 --baud 19200 --parity e|n|o --bootloader ad232|avr109 --boot-id TEXT --page 128]");
             return 2;
         }

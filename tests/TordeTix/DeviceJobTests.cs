@@ -49,11 +49,11 @@ public sealed class DeviceJobTests : IDisposable
     private static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(o);
     private static T Invoke<T>(object o, string name, params object[] args) => (T)o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(o, args);
 
-    /// <summary>A copy of ad100.xml whose value attributes the stand-in takes as its start values.</summary>
-    private string DeviceValues(params (string id, string value)[] values)
+    /// <summary>A copy of a shipped device file whose value attributes the stand-in takes as its start values.</summary>
+    private string DeviceValues(string name, params (string id, string value)[] values)
     {
         var doc = new XmlDocument();
-        doc.Load(Path.Combine(ProgramData.DataDir, "ad100.xml"));
+        doc.Load(Path.Combine(ProgramData.DataDir, name));
         foreach (var (id, value) in values) ((XmlElement)doc.SelectSingleNode($"//*[@id='{id}']")!).SetAttribute("value", value);
         string file = Path.Combine(dir, "device.xml");
         doc.Save(file);
@@ -82,7 +82,7 @@ public sealed class DeviceJobTests : IDisposable
     [Fact]
     public void SearchAd232FindsTheStandInSpeakingAd232()
     {
-        StandIn("--fwid AD100-B-0100 --version 0.1.0 --protocol ad232");
+        StandIn("--fwid AD100-B-0100 --version 0.1.0 --protocol ad232 --file " + DeviceValues("ad100b.xml", ("par_ramp", "-500")));
         Settings.ComPortUseAd232 = true;
 
         Dm.Search();
@@ -92,12 +92,24 @@ public sealed class DeviceJobTests : IDisposable
         Assert.StartsWith("AD100-B-0100", drv.SlaveId);
         Assert.Same(drv, Dm.DeviceDriver);
         Assert.Equal("ad100-basic", Dm.DeviceFile.VariantInfo.Id);
+        ReadAndWriteAll("par_ramp", -500);
+    }
+
+    /// <summary>Read all, then write all, with the shipped device file of the connected device.</summary>
+    private static void ReadAndWriteAll(string id, double value)
+    {
+        Dm.StartTransmit(TransmitRequest.Read);
+        Assert.True(Dm.DeviceFile.Synchronized);
+        Assert.Equal(value, Dm.DeviceFile.Scalar(id).Value);
+        Dm.StartTransmit(TransmitRequest.Write);
+        Assert.IsType<DevManStateConnected>(Dm.CurrentState);
+        Assert.True(Dm.DeviceFile.Synchronized);
     }
 
     [Fact]
     public void ModbusTcpDriverFindsTheStandInOnLoopback()
     {
-        StandIn("--fwid AD200-0100 --version 1.2.3 --serial-number 99 --company Evrerix --tcp 502");
+        StandIn("--fwid AD200-0100 --version 1.2.3 --serial-number 99 --company Evrerix --tcp 502 --file " + DeviceValues("ad200.xml", ("par_samples", "250")));
         var form = DeviceSearchForm.Instance;
         // ScanLanDevices for the endpoint UdpDeviceFinder makes of the stand-in's answer (the broadcast runs only in a network namespace)
         var ep = new EndPointInfo("AD200-0100 00-00-00-00-00-00 127.0.0.1:502", new IPEndPoint(IPAddress.Loopback, 502), new IPEndPoint(IPAddress.Loopback, 0));
@@ -110,16 +122,19 @@ public sealed class DeviceJobTests : IDisposable
         var rows = Field<DataGridView>(form, "dgvDevices").Rows;
         Assert.Equal(new object[] { "AD-200", "AD200-0100", drv.Version, 99u, "lo", "http://127.0.0.1:80", "00-00-00-00-00-00" },
             rows[rows.Count - 1].Cells.Cast<DataGridViewCell>().Select(c => c.Value));
-        // Search then makes the device file from the driver
+        // Search then makes the device file from the driver and connects
         Assert.True(Dm.CurrentState.TryCreateDeviceFile(drv, out var file));
         Assert.Equal("ad200", file.VariantInfo.Id);
+        (Dm.DeviceDriver, Dm.DeviceFile) = (drv, file);
+        Dm.ExecuteTransition(Dm.DeviceManagerStateConnected);
+        ReadAndWriteAll("par_samples", 250);
         Dm.ClearDrivers();
     }
 
     [Fact]
     public void ReadAllBringsTheStandInValuesIntoTheParameterTree()
     {
-        StandIn("--fwid AD100-P-0100 --file " + DeviceValues(("par_device_name", "Kessel 7"), ("par_mode", "2"), ("par_options", "6"),
+        StandIn("--fwid AD100-P-0100 --file " + DeviceValues("ad100.xml", ("par_device_name", "Kessel 7"), ("par_mode", "2"), ("par_options", "6"),
             ("par_ip", "167772161"), ("par_operating_hours", "12345"), ("par_hysteresis", "17"), ("par_manual_output", "42"),
             ("par_gain", "2,25"), ("par_offset", "-3"), ("par_ramp", "-500"), ("par_commissioning", "1750000000"), ("par_alarm_limit", "650")));
         Dm.Search();
@@ -182,7 +197,7 @@ public sealed class DeviceJobTests : IDisposable
     [Fact]
     public void LoggingWritesOneCsvRowPerTickWithTheStandInSignals()
     {
-        StandIn("--fwid AD100-P-0100 --serial-number 12 --file " + DeviceValues(("sig_temperature", "215"), ("sig_cycles", "77")));
+        StandIn("--fwid AD100-P-0100 --serial-number 12 --file " + DeviceValues("ad100.xml", ("sig_temperature", "215"), ("sig_cycles", "77")));
         Dm.Search();
         // what SignalForm does: the enabled scalars of the signal tree, ticked, and the logger initialised on connect
         var signals = Dm.DeviceFile.SignalTree.Childs.OfType<IScalarParNode>().Where(s => s.IsInVariants()).Select(s => new Signal(s)).ToList();

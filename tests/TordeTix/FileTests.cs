@@ -55,7 +55,8 @@ public sealed class FileTests : IDisposable
         Assert.True(Opened.Group("grp_alarm").IsInVariants());
         Assert.Equal(Path.Combine(PathSettings.ProgramDataPath, "ad100.png"), Opened.VariantInfo?.Pic);
         ChooseVariant("ad100-basic");
-        Assert.False(Opened.Group("grp_alarm").IsInVariants());
+        Assert.Equal(("ad100-basic", "ad232settings_default"), (Opened.VariantId, Opened.SerialSettingId));
+        Assert.Null(Opened.Group("grp_alarm"));
     }
 
     [Fact]
