@@ -22,7 +22,7 @@ public sealed class DeviceJobTests : IDisposable
     private readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
     private readonly (bool, bool, string) settings;
 
-    /// <summary>Serial search on the stand-in's port only (other ptys may be open while tests are written).</summary>
+    /// <summary>Serial search stops at the stand-in's port, listed first (other ptys may be open while tests are written).</summary>
     public DeviceJobTests()
     {
         ProgramData.Install();
@@ -39,6 +39,7 @@ public sealed class DeviceJobTests : IDisposable
         Dm.Disconnect();
         CsvDataLogger.Instance.Clear();
         (Settings.ComPortUseAd232, Settings.ScanAllPorts, Settings.DefaultSerialPort) = settings;
+        Dm.Addresses = new int[] { Settings.SlaveAddress };
         standIn?.Dispose();
         Directory.Delete(dir, true);
     }
@@ -65,11 +66,15 @@ public sealed class DeviceJobTests : IDisposable
     {
         StandIn("--fwid AD100-P-0100 --version 0.1.0 --serial-number 4711");
         var form = DeviceSearchForm.Instance;
+        // listed first: a port whose device answers at slave address 9 only; then addresses 1 and 2 on each port
+        using var other = new StandInProcess("--fwid AD100-P-0100 --slave 9", "/dev/ttyUSB93", "/tmp/devside_i10b");
+        Settings.DefaultSerialPort = "/dev/ttyUSB93";
+        Dm.Addresses = new[] { 1, 2 };
 
         Dm.Search();
         Assert.IsType<DevManStateConnected>(Dm.CurrentState);
         var drv = Assert.IsType<DeviceDriverModbusRtu>(Assert.Single(Dm.DeviceDrivers));
-        Assert.Equal(("AD100-P-0100", new Version(1, 0), 4711u), (drv.SlaveId, drv.Version, drv.SerialNumber));
+        Assert.Equal(("AD100-P-0100", new Version(1, 0), 4711u, (byte)1), (drv.SlaveId, drv.Version, drv.SerialNumber, drv.SlaveAddress));
 
         // a click on the row: SelectionChanged opens the file for that driver
         Invoke<object>(form, "SelectionChanged", 0, 0);
@@ -128,6 +133,10 @@ public sealed class DeviceJobTests : IDisposable
         (Dm.DeviceDriver, Dm.DeviceFile) = (drv, file);
         Dm.ExecuteTransition(Dm.DeviceManagerStateConnected);
         ReadAndWriteAll("par_samples", 250);
+        // the device gone: factory settings (DeviceFunctionForm's button) fail instead of passing as done
+        standIn!.Dispose();
+        standIn = null;
+        Assert.ThrowsAny<Exception>(drv.SetFactorySettings);
         Dm.ClearDrivers();
     }
 
@@ -217,6 +226,11 @@ public sealed class DeviceJobTests : IDisposable
         Assert.Equal(4, lines.Length);
         Assert.Equal((215.0, 77.0), (signals[0].ScalarPar.Value, signals[3].ScalarPar.Value));
         Assert.All(lines.Skip(1), l => Assert.Equal(signals.Select(s => s.ScalarPar.Format()), l.Split(';').Skip(1)));
+        // another device's log, then this device's existing file again: the row goes into this file
+        CsvDataLogger.Instance.Init(signals, "other", dir);
+        CsvDataLogger.Instance.Init(signals, Dm.DeviceFile.Label, dir, Dm.DeviceDriver.SerialNumber);
+        CsvDataLogger.Instance.Update();
+        Assert.Equal(5, File.ReadAllLines(CsvDataLogger.Instance.LogFilename).Length);
     }
 
     [Fact]

@@ -122,6 +122,7 @@ public abstract class BaseDeviceDriver : PropertyChangedComponent, IDeviceDriver
             if (this.receivedOem != value)
             {
                 this.receivedOem = value;
+                OnPropertyChanged(nameof(Oem));
             }
         }
     }

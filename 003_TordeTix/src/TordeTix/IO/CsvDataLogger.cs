@@ -161,7 +161,7 @@ namespace TordeTix.IO
 
             if (File.Exists(LogFilename))
             {
-                if (CurrentCsvFile == null)
+                if (CurrentCsvFile?.FileName != LogFilename)
                 {
                     CurrentCsvFile = new CsvFile(LogFilename);
                 }

@@ -113,19 +113,20 @@ namespace TordeTix.IO
             var ss = XmlHeaderFile.Instance.SerialSettingList.Find(list => list.Protocol == garnolia.Utils.CommunicationProtocol.AdModbus);
             foreach (var port in PortManager.Ports)
             {
-                // One driver per port is reused for every address by changing its SlaveAddress
-                // before each probe.
-                var droRtu = new DeviceDriverModbusRtu(port);
-                droRtu.SetupPort(ss);
+                bool found = false;
                 foreach (var address in addresses)
                 {
+                    // Each address gets its own driver on the port, so a found driver keeps its
+                    // SlaveAddress while the next addresses are probed.
+                    var droRtu = new DeviceDriverModbusRtu(port);
+                    droRtu.SetupPort(ss);
                     // The cast keeps only the low byte, so an address of 300 is probed as 44.
                     droRtu.SlaveAddress = (byte)address;
-                    TryAddDriver(droRtu);
+                    found |= TryAddDriver(droRtu);
                 }
-                // With ScanAllPorts off, only the first listed port is probed for Modbus, whether
-                // or not a device answered there.
-                if (!XmlAppSettings.Instance.ScanAllPorts)
+                // With ScanAllPorts off, the scan stops at the first port where a device answers,
+                // as the AD-232 scan does.
+                if (found && !XmlAppSettings.Instance.ScanAllPorts)
                     return;
             }
         }

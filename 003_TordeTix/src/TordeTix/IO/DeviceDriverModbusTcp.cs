@@ -231,8 +231,8 @@ namespace TordeTix.IO
                 return;
             }
 
-            // Failures that remain after all retries are only logged. So ResetDevice and
-            // SetFactorySettings never tell the caller whether the command arrived.
+            // Failures that remain after all retries are logged and passed on, so the caller of
+            // ResetDevice, SetFactorySettings or a write learns that the command did not arrive.
             try
             {
                 ushort numRegisters = ModbusUtils.GetNumberOfRegisters(desired_type);
@@ -245,6 +245,7 @@ namespace TordeTix.IO
             catch (Exception ex)
             {
                 Serilog.Log.Error(ex, "DeviceDriverModbusTcp.Write");
+                throw;
             }
         }
 
@@ -341,7 +342,7 @@ namespace TordeTix.IO
         public override void ResetDevice()
         {
             // Both commands write a zero to one 16-bit register through Write, so failures are
-            // logged only.
+            // logged and thrown to the caller.
             Write(49102, DataTypes.u16, 0);
         }
 
@@ -352,8 +353,8 @@ namespace TordeTix.IO
 
         public override string ToString()
         {
-            // Requires EndPointInfo and RemoteEndPoint to be non-null, unlike GetVerbose.
-            return $"IP={EndPointInfo.RemoteEndPoint.Address}:{EndPointInfo.RemoteEndPoint.Port}, FWID='{SlaveId}'";
+            // Null-safe like GetVerbose, so a driver without an endpoint prints empty fields.
+            return $"IP={EndPointInfo?.RemoteEndPoint?.Address}:{EndPointInfo?.RemoteEndPoint?.Port}, FWID='{SlaveId}'";
         }
 
         public override bool Ping()

@@ -145,10 +145,9 @@ namespace TordeTix.IO
             // Every ping restarts the port through Open.
             Open();
 
-            // SerialNumber is not cleared here, so it keeps an earlier value when identification
-            // fails.
             SlaveId = "";
             Version = null;
+            SerialNumber = 0;
             ResponseTime = TimeSpan.MaxValue;
 
             DateTime dt = DateTime.Now;

@@ -36,10 +36,10 @@ namespace TordeTix.IO
             var list = new FTDI.FT_DEVICE_INFO_NODE[NumberOfDevices];
             status = ftdi.GetDeviceList(list);
 
-            // Any handle left open is closed first, since each device is opened in turn below.
-            if (ftdi.IsOpen) ftdi.Close();
             for (uint i = 0; i < list.Length; i++)
             {
+                // Any handle left open is closed first, since each device is opened in turn.
+                if (ftdi.IsOpen) ftdi.Close();
                 status = ftdi.OpenBySerialNumber(list[i].SerialNumber);
                 if (status != FTDI.FT_STATUS.FT_OK)
                 {

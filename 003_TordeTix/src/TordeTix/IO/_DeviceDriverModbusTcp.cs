@@ -5,8 +5,8 @@
  * disposes the client on return. Open therefore does nothing, and Close only clears
  * ConnectionInfo. Ping builds on these calls: it reads firmware ID, version, serial number, OEM
  * text and two counters in turn, and stores them in the base class state that GetVerbose and
- * ToString report. Failures differ by call: Read throws, Write logs, and ReadString wraps and
- * rethrows.
+ * ToString report. Failures differ by call: Read throws, Write logs and rethrows, and ReadString
+ * wraps and rethrows.
  */
 using TordeTix.Utils;
 using garnolia.Net;
@@ -155,8 +155,8 @@ namespace TordeTix.IO
             {
                 return;
             }
-            // Every failure, from connect to the Modbus reply, ends in the catch below and is only
-            // logged, so Write never throws.
+            // Every failure, from connect to the Modbus reply, ends in the catch below and is
+            // logged, then rethrown to the caller.
             try
             {
                 using TcpClient client = new TcpClient(EndPointInfo.LocalEndPoint);
@@ -172,6 +172,7 @@ namespace TordeTix.IO
             catch (Exception ex)
             {
                 Log.Error(ex, "DeviceDriverModbusTcp.Write");
+                throw;
             }
         }
 
@@ -315,7 +316,7 @@ namespace TordeTix.IO
         public override void ResetDevice()
         {
             // Both device commands are a zero written to a single 16-bit register. Because they go
-            // through Write, a failed command is logged and not reported.
+            // through Write, a failed command is logged and thrown to the caller.
             Write(49102, DataTypes.u16, 0);
         }
 
@@ -332,9 +333,9 @@ namespace TordeTix.IO
         /// </summary>
         public override string ToString()
         {
-            // Requires EndPointInfo and its RemoteEndPoint to be set, unlike GetVerbose, which
-            // tolerates nulls.
-            return $"IP={EndPointInfo.RemoteEndPoint.Address}:{EndPointInfo.RemoteEndPoint.Port}, FWID='{SlaveId}'";
+            // Tolerates a missing EndPointInfo or RemoteEndPoint like GetVerbose, printing empty
+            // fields.
+            return $"IP={EndPointInfo?.RemoteEndPoint?.Address}:{EndPointInfo?.RemoteEndPoint?.Port}, FWID='{SlaveId}'";
         }
 
         /// <summary>
