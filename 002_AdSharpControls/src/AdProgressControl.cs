@@ -69,8 +69,9 @@ public partial class AdProgressControl : UserControl
         {
             if (value <= Total && value >= 0 && Total > 0)
             {
-                // Setting the same value again skips the redraw and the text update.
-                if (progress != value)
+                // Setting the same value again skips the redraw and the text update, unless a
+                // reset has emptied the text.
+                if (progress != value || ProgressText == "")
                 {
                     progress = value;
                     DrawProgressBar(value);

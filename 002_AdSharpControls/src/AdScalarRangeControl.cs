@@ -114,7 +114,7 @@ namespace AdSharpControls
         public void SetLabels(string begin, string end)
         {
             // With no header text at all, the header row collapses to zero and the control shrinks
-            // to the 40-pixel input row.
+            // to the 40-pixel input row; header text brings back the 20-pixel header row.
             if (string.IsNullOrEmpty(begin) && string.IsNullOrEmpty(end))
             {
                 labelBegin.Visible = false;
@@ -122,6 +122,12 @@ namespace AdSharpControls
                 tableLayoutPanel1.RowStyles[0].Height = 0;
                 tableLayoutPanel1.RowStyles[1].Height = 40;
                 Height = 40;
+            }
+            else
+            {
+                labelBegin.Visible = labelEnd.Visible = true;
+                tableLayoutPanel1.RowStyles[0].Height = 20;
+                Height = 58;
             }
             labelBegin.Text = begin;
             labelEnd.Text = end;

@@ -100,7 +100,7 @@ namespace AdSharpControls
                 // Clearing first means that assigning RowCount again replaces the rows instead of
                 // appending to them.
                 dataGridView1.Rows.Clear();
-                dataGridView1.Rows.Add(value);
+                if (value > 0) dataGridView1.Rows.Add(value);
                 for (int i = 0; i < value; i++)
                 {
                     // Row headers count from one, so the row at index 0 shows "1".

@@ -61,8 +61,9 @@ namespace AdSharpControls
 
             if (isFunction)
             {
-                // The device value is cast to uint and stored in the node.
+                // The device value is cast to uint, stored in the node and shown.
                 timestampParNode.Value = (uint)DeviceDriver.Read(timestampParNode.Address, timestampParNode.DataType);
+                textBox1.Text = timestampParNode.Format();
                 buttonUpdate.Click += (s, e) =>
                 {
                     // Open is called before each write, and the write and read-back use the same
@@ -70,8 +71,9 @@ namespace AdSharpControls
                     DeviceDriver.Open();
                     DeviceDriver.Write(timestampParNode.Address, timestampParNode.DataType, timestampParNode.Parse(textBox1.Text));
                     // Reading back after the write puts the value the device actually holds into
-                    // the node, rather than the typed text.
+                    // the node and the box, rather than the typed text.
                     timestampParNode.Value = (uint)DeviceDriver.Read(timestampParNode.Address, timestampParNode.DataType);
+                    textBox1.Text = timestampParNode.Format();
                 };
             }
 

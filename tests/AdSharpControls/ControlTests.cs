@@ -138,5 +138,28 @@ public sealed class ControlTests
         Child<Button>(list, "buttonUpdate").PerformClick();
         Assert.Equal(2, driver.Read(3000, DataTypes.u16));
         Assert.Equal(2, Child<ComboBox>(list, "comboBoxListItems").SelectedIndex);
+        // the timestamp row shows the time the device holds, not the one in the file
+        driver.Write(1060, DataTypes.timestamp, 1735819200);
+        var stamp = (ITimestampParNode)Find(file.ParameterTree, "par_commissioning");
+        var row = Create(stamp, driver, true);
+        form.Controls.Add(row);
+        Assert.Equal(1735819200u, stamp.Value);
+        Assert.Equal(stamp.Format(), Child<TextBox>(row, "textBox1").Text);
+    }
+
+    [Fact]
+    public void TableWithoutLimitsOrRowsIsEdited()
+    {
+        var x = (System.Xml.XmlElement)file.XmlDoc.SelectSingleNode("//table[@id='par_curve']");
+        x.RemoveAttribute("min");
+        x.RemoveAttribute("max");
+        var node = new XmlTableParNode(x, file);
+        using var control = Create(node, null, false);
+        Enter(control, "1;1;45");
+        control.Save();
+        Assert.Equal("0;0|500;450|1000;1000", Stored(node));
+        x.SetAttribute("value", "");
+        using var empty = (AdTableControl)Create(new XmlTableParNode(x, file), null, false);
+        Assert.Equal(0, empty.RowCount);
     }
 }

@@ -31,8 +31,8 @@ namespace TordeTix.Xml
 			TotalByteSize = RowCount * (DataUtils.DataSize[DataType[0]] + DataUtils.DataSize[DataType[1]]);
 
 			Address = XmlUtils.GetAddressTable(x);
-			Min = XmlUtils.GetDoubles(x, XmlAttributeNames.Min, new double[] { MinValue, MaxValue });
-			Max = XmlUtils.GetDoubles(x, XmlAttributeNames.Max, new double[] { MinValue, MaxValue });
+			Min = XmlUtils.GetDoubles(x, XmlAttributeNames.Min, new double[] { MinValue, MinValue });
+			Max = XmlUtils.GetDoubles(x, XmlAttributeNames.Max, new double[] { MaxValue, MaxValue });
 			Factor = XmlUtils.GetDoubles(x, XmlAttributeNames.Factor, new double[] { 1, 1 });
 		}
 
