@@ -100,5 +100,22 @@ public sealed class FileTests : IDisposable
         Assert.Equal(450, Opened.Table("par_curve")[1, 1]);
         Assert.Equal(750, Opened.Scalar("par_alarm_limit").Value);
         Assert.True(Opened.Scalar("par_manual_output").Enable);
+        // a list without its value is passed over, the lists after it are still imported
+        v2 = Path.Combine(dir, "ad100-v2.xml");
+        File.WriteAllText(v2, File.ReadAllText(Path.Combine(ProgramData.DataDir, "ad100-v2.xml"))
+            .Replace("<list id=\"par_mode\"><type>u16</type><value>1</value>", "<list id=\"par_mode\"><type>u16</type>")
+            .Replace("<value>1</value></list>", "<value>0</value></list>"));
+        manager.OpenFileFromFilesystem(v2);
+        Assert.Equal((0, 0), (Opened.List("par_mode").Value, Opened.List("par_alarm_enable").Value));
+    }
+
+    [Fact]
+    public void EscapedStringInDeviceFileIsReadAsIs()
+    {
+        var path = Path.Combine(dir, "ad100.xml");
+        File.WriteAllText(path, File.ReadAllText(Path.Combine(ProgramData.DataDir, "ad100.xml")).Replace("value=\"Kessel 1\"", "value=\"Kessel &amp;amp; Co\""));
+        var file = new XmlDeviceFile(path, "ad100-plus");
+        Assert.Equal("Kessel & Co", file.String("par_device_name").Value);
+        Assert.Equal("Kessel &amp; Co", file.XmlDoc.SelectSingleNode("//scalar[@id='par_device_name']/@value")!.Value);
     }
 }

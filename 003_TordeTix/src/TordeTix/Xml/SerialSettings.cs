@@ -86,7 +86,7 @@ namespace TordeTix.Xml
 		public SerialSettings(string bitprotocol)
 		{
 			// Example: "19200,8,e,1" gives 19200 baud, 8 data bits, even parity and one stop bit.
-			// The parity field is lowercased but not trimmed, so " e" falls through to no parity.
+			// Every field is trimmed, so "19200, 8, e, 1" reads the same.
 			try
 			{
 				// N81-> 19200,8,n,1, bitprotocol are set in connection.xml or via GUI
@@ -94,9 +94,9 @@ namespace TordeTix.Xml
 				Baud = int.Parse(s[0].Trim());
 				Databits = int.Parse(s[1].Trim());
 
-				if (s[2].ToLower() == "e")
+				if (s[2].Trim().ToLower() == "e")
 					Parity = Parity.Even;
-				else if (s[2].ToLower() == "o")
+				else if (s[2].Trim().ToLower() == "o")
 					Parity = Parity.Odd;
 				else
 					Parity = Parity.None;

@@ -97,10 +97,11 @@ namespace TordeTix.Xml
             LanguageIdx = idx;
             XmlDocument doc = new XmlDocument();
             doc.Load(PathSettings.SettingsFilename);
-            // Edits the file on disk directly, independent of the in-memory document held by
-            // Instance.
+            // Edits the file on disk directly, and the shared instance's node too, so that a later
+            // Save of the instance keeps the new index.
             doc.DocumentElement.SelectSingleNode("//list[@id='setting_language']").Attributes["value"].Value = idx.ToString();
             doc.Save(PathSettings.SettingsFilename);
+            if (instance != null) instance.List("setting_language").Value = idx;
         }
 
         //

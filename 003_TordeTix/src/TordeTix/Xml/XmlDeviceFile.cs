@@ -241,7 +241,7 @@ namespace TordeTix.Xml
 					{
 						if (lst.Attributes?["id"]?.Value != "" && dest.Attributes?["id"]?.Value != "")
 						{
-							if (lst.Attributes?["id"]?.Value == dest.Attributes?["id"]?.Value)
+							if (lst.Attributes?["id"]?.Value == dest.Attributes?["id"]?.Value && dest.Attributes?["value"] != null && lst.SelectSingleNode("value") != null)
 							{
 								dest.Attributes!["value"]!.Value = lst.SelectSingleNode("value")!.InnerText;
 								count++;
@@ -270,7 +270,7 @@ namespace TordeTix.Xml
 				{
 					foreach (XmlNode dest in destlist)
 					{
-						if (lst?.Attributes?["id"]?.Value == dest?.Attributes?["id"]?.Value)
+						if (lst?.Attributes?["id"]?.Value == dest?.Attributes?["id"]?.Value && dest?.Attributes?["value"] != null && lst?.SelectSingleNode("value") != null)
 						{
 							dest!.Attributes!["value"]!.Value = lst?.SelectSingleNode("value")?.InnerText;
 							count++;
@@ -298,7 +298,7 @@ namespace TordeTix.Xml
                 {
                     foreach (XmlNode dest in destlist)
                     {
-                        if (lst?.Attributes?["id"]?.Value == dest?.Attributes?["id"]?.Value)
+                        if (lst?.Attributes?["id"]?.Value == dest?.Attributes?["id"]?.Value && dest?.Attributes?["value"] != null && lst?.SelectNodes("value")?.Count > 1)
 						{
 							XmlNodeList? values = lst?.SelectNodes("value");
 							dest!.Attributes!["value"]!.Value = $"{values?[0]?.InnerText}|{values?[1]?.InnerText}";
@@ -327,7 +327,7 @@ namespace TordeTix.Xml
 				{
 					foreach (XmlNode dest in destlist)
 					{
-						if (lst.Attributes!["id"]!.Value == dest.Attributes!["id"]!.Value)
+						if (lst.Attributes!["id"]!.Value == dest.Attributes!["id"]!.Value && dest.Attributes?["value"] != null && lst.SelectNodes("y")?.Count >= lst.SelectNodes("x")?.Count)
 						{
 							XmlNodeList? x = lst.SelectNodes("x");
 							XmlNodeList? y = lst.SelectNodes("y");

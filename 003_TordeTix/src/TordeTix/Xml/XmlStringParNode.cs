@@ -24,7 +24,7 @@ namespace TordeTix.Xml
 			// and address 0.
 			if (x != null)
 			{
-				Value = XmlUtils.GetAttribute(x, XmlAttributeNames.Value, "");
+				Value = FormatXmlEntities(XmlUtils.GetAttribute(x, XmlAttributeNames.Value, ""));
 				MaxLen = XmlUtils.GetS32(x, XmlAttributeNames.Max, 0);
 				MinLen = XmlUtils.GetS32(x, XmlAttributeNames.Min, 0);
 				// The byte size is rounded up to an even count: a MaxLen of 5 reserves 6 bytes and
