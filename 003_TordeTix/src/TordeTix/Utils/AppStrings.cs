@@ -183,7 +183,7 @@ public static class AppStrings
 
     public static string NetworkAvailable = Lang("Netzwerk verfügbar", "Network available");
 
-    public static string NoUpdatesAvailable = Lang("Es sind keine Updates vorhanden.\nSollen die Daten aktualisiert werden?",
+    public static string NoUpdatesAvailable = Lang("Es sind keine Updates vorhanden.",
         "There are no updates available.");
 
     public static string OverwriteApplicationData = Lang("Sollen die Programmdaten mit den Gerätedaten überschrieben werden?",
@@ -230,7 +230,7 @@ public static class AppStrings
 
     public static string UpdateCheckUpdateRecommended = Lang("UPDATE EMPFOHLEN.", "UPDATE RECOMMENDED.");
 
-    public static string UpdateCheckUpdateRequired = Lang("UPDATE EMPFOHLEN.", "UPDATE RECOMMENDED.");
+    public static string UpdateCheckUpdateRequired = Lang("UPDATE ERFORDERLICH.", "UPDATE REQUIRED.");
 
     public static string UpdateCheckClarificationRequired = Lang("BITTE RÜCKSPRACHE MIT DEM HERSTELLER.",
         "PLEASE CONSULT THE MANUFACTURER.");
