@@ -254,6 +254,18 @@ namespace Tests.Evrerix
                 Assert.False(aborted);
                 Assert.Equal(app.Device.DataSizeTotal, app.Device.DataSizeProgress);
                 Assert.Equal(written, paths.Select(p => Value(app, p).InnerText));
+
+                // a signed byte and a date with time, written and read back
+                foreach (var (id, type, value, read) in new[] { ("setpoint", "s08", "-12", "-12"), ("name", "datetime", "01.01.2013 06:27:20", "01.01.2013 06:27:") })
+                {
+                    XmlNode n = Value(app, $"//data[@id='{id}']");
+                    n["type"].InnerText = type;
+                    n["value"].InnerText = value;
+                    Assert.True(app.Device.WriteNode(n));
+                    n["value"].InnerText = "";
+                    Assert.True(app.Device.ReadNode(ref n));
+                    Assert.StartsWith(read, n["value"].InnerText);
+                }
             }
         }
 
@@ -280,7 +292,7 @@ namespace Tests.Evrerix
             JalteZaApp app = NewApp();
             app.OpenDevice(Path.Combine(app.ConfigPath, "admodbus.xml"), 1);
             string[] list = { "[Info]", "MB100", "0", "0", "0", "0", "[Tabelle]", "100=300", "101=2", "102=-50", "103=900", "110=500", "111=20",
-                "112=1800", "113=950", "120=Kessel", "130=3.5", "210=1", "[Ende]" };
+                "112=1800", "113=950", "120=Kessel=1", "130=3.5", "210=1", "[Ende]" };
             string dat = Path.Combine(Path.GetTempPath(), "mb100.dat");
             File.WriteAllLines(dat, list.Take(list.Length - 1).Concat(new[] { "200=251", "202=17", "[Ende]" }));
 
@@ -298,6 +310,13 @@ namespace Tests.Evrerix
             new DeviceAdModbusFile(app, dat).Download();
             using (StreamWriter sw = new StreamWriter(dat, true)) sw.WriteLine("[Ende]");
             Assert.Equal(list, File.ReadAllLines(dat));
+
+            // a date with time from the parameter list
+            XmlNode name = Value(app, "//data[@id='name']");
+            name["type"].InnerText = "datetime";
+            File.WriteAllLines(dat, new[] { "[Info]", "MB100", "[Tabelle]", "120=01.01.2013 06:27:20", "[Ende]" });
+            Assert.True(new DeviceAdModbusFile(app, dat).ReadNode(ref name));
+            Assert.Equal("01.01.2013 06:27:20", name["value"].InnerText);
             File.Delete(dat);
         }
 
@@ -316,8 +335,15 @@ namespace Tests.Evrerix
             // the pages as preview and print draw them, on bitmaps: Mono's print controllers need an installed printer
             PrintDocument doc = Field<PrintDocument>(form, "printDocument");
             MethodInfo onPrintPage = typeof(PrintDocument).GetMethod("OnPrintPage", BindingFlags.NonPublic | BindingFlags.Instance);
-            List<Bitmap> pages = new List<Bitmap>();
+            // print preview draws all pages first, then print from it draws them again
+            MethodInfo onBeginPrint = typeof(PrintDocument).GetMethod("OnBeginPrint", BindingFlags.NonPublic | BindingFlags.Instance);
             PrintPageEventArgs e;
+            onBeginPrint.Invoke(doc, new object[] { new PrintEventArgs() });
+            using (Graphics g = Graphics.FromImage(new Bitmap(827, 1169)))
+                do onPrintPage.Invoke(doc, new object[] { e = new PrintPageEventArgs(g, new Rectangle(80, 80, 667, 1009), new Rectangle(0, 0, 827, 1169), null) });
+                while (e.HasMorePages);
+            onBeginPrint.Invoke(doc, new object[] { new PrintEventArgs() });
+            List<Bitmap> pages = new List<Bitmap>();
             do
             {
                 Bitmap page = new Bitmap(827, 1169);
@@ -365,7 +391,10 @@ namespace Tests.Evrerix
             Assert.Equal(File.ReadAllText(Path.Combine(EvrerixStandIns.Web, "firmware", "MB.hex")), File.ReadAllText(hex));
 
             JalteZaApp ad = Select("R232", Ad232Port, 1);
-            foreach (var (app, file, standIn, flash) in new[] { (mb, hex, si.Modbus, 512), (ad, Path.Combine(EvrerixStandIns.Web, "firmware", "R232.hex"), si.Ad232, 384) })
+            // a hex file with a gap between its records: the bytes stay at their addresses
+            string gap = Path.Combine(Path.GetTempPath(), "mb_gap.hex");
+            File.WriteAllLines(gap, File.ReadAllLines(hex).Where((l, i) => i == 0 || i >= 16));
+            foreach (var (app, file, standIn, flash) in new[] { (mb, hex, si.Modbus, 512), (ad, Path.Combine(EvrerixStandIns.Web, "firmware", "R232.hex"), si.Ad232, 384), (mb, gap, si.Modbus, 512) })
             {
                 string aborted = null;
                 int pages = 0;
@@ -434,6 +463,13 @@ namespace Tests.Evrerix
             Assert.Equal("305", Value(app, "//data[@id='setpoint']/value").InnerText);
             Assert.Equal("2", Value(app, "//list[@id='mode']/value").InnerText);
             Assert.Equal("960", Value(app, "//table[@id='curve']/y[2]").InnerText);
+
+            // a value that does not fit its type is not written; a date before 1970 is no timestamp
+            Value(app, "//data[@id='setpoint']/value").InnerText = "30,5";
+            Assert.False(app.Device.WriteNode(Value(app, "//data[@id='setpoint']")));
+            XmlNode hours = Value(app, "//data[@id='hours']");
+            hours["type"].InnerText = "timestamp";
+            Assert.True(System.Threading.Tasks.Task.Run(() => app.Device.DeviceFile.Parse(hours, "01.01.1969 00:00:00", 0)).Wait(5000));
         }
 
         [Fact]

@@ -116,6 +116,7 @@ namespace Evrerix.Classes
                     p.StartInfo.Arguments = args;
                     p.Start();
 
+                    System.Threading.Tasks.Task<string> errorRead = p.StandardError.ReadToEndAsync();
                     string output = p.StandardOutput.ReadToEnd();
                     if (string.IsNullOrWhiteSpace(output) == false)
                     {
@@ -126,7 +127,7 @@ namespace Evrerix.Classes
                         }
                     }
 
-                    string error = p.StandardError.ReadToEnd();
+                    string error = errorRead.Result;
                     if (string.IsNullOrWhiteSpace(error) == false)
                     {
                         string[] lines = error.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);

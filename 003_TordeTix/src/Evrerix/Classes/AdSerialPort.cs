@@ -12,6 +12,8 @@ namespace Evrerix.Classes
 
         public void Init(string initstr)
         {
+            this.Status = "OK.";
+
             try
             {
                 if (this.IsOpen)
@@ -35,8 +37,9 @@ namespace Evrerix.Classes
 
                 this.Open();
             }
-            catch
+            catch (Exception ex)
             {
+                this.Status = ex.Message;
                 this.Close();
             }
         }

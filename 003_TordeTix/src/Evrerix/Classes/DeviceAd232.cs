@@ -82,6 +82,8 @@ namespace Evrerix.Classes
         {
             ushort address = DeviceFile.GetAdress(xn);
             string type = AdUtils.GetType(xn);
+            if (type.Equals("datetime"))
+                return FunctionReadDateTime(ref xn);
             int size = AdUtils.GetTypeSize(xn, -1);
             byte[] val = new byte[size];
             if (ReadEEPROM(ref val, address, size))
@@ -424,8 +426,10 @@ namespace Evrerix.Classes
             switch (type)
             {
                 case "u08":
-                case "s08":
                     Result = data[0].ToString();
+                    break;
+                case "s08":
+                    Result = ((sbyte)data[0]).ToString();
                     break;
                 case "u16":
                     Result = BitConverter.ToUInt16(data, 0).ToString();
@@ -517,7 +521,7 @@ namespace Evrerix.Classes
                     bytes[0] = Convert.ToByte(data);
                     break;
                 case "s08":
-                    bytes = BitConverter.GetBytes(Convert.ToChar(data));
+                    bytes[0] = (byte)Convert.ToSByte(data);
                     break;
                 case "u16":
                     bytes = BitConverter.GetBytes(Convert.ToUInt16(data));

@@ -559,6 +559,8 @@ namespace Evrerix.Classes
                     return AdXmlFile.ToString(ToSingle(data));
                 case "string":
                     return ToString(data);
+                case "datetime":
+                    return String.Format("{0:D2}.{1:D2}.{2:D4} {3:D2}:{4:D2}:{5:D2}", data[0], data[1], data[2], data[3], data[4], data[5]);
             }
             return "";
         }
@@ -686,6 +688,8 @@ namespace Evrerix.Classes
         /// <returns>True, if no errors occurred</returns>
         bool WriteMultipleRegisters(byte slave, ushort startAdress, ushort[] writeData, bool readresponse = true)
         {
+            if (writeData == null)
+                return false;
 
             byte[] request = new byte[9 + 2 * writeData.Length];
             byte[] response = new byte[8];

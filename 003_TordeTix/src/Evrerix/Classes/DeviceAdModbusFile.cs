@@ -255,7 +255,7 @@ namespace Evrerix.Classes
                 if (line.StartsWith(adr + "="))
                 {
                     file.Close();
-                    string[] keyValue = line.Split('=');
+                    string[] keyValue = line.Split(new char[] { '=' }, 2);
                     val = GetModbusData(keyValue[1], type);
                     return true;
                 }
@@ -498,6 +498,7 @@ namespace Evrerix.Classes
                         return data ;
                     }
                 case "timestamp":
+                case "datetime":
                     data = data.Trim();
                     return data;
             }

@@ -180,9 +180,12 @@ namespace Evrerix.Classes
 
             if (record.RecordTyp == RecordTypes.DataRecord)
             {
+                int adress = record.USBA + record.Offset;
+                while (mByteBuffer.Count < adress + record.RecordLength)
+                    mByteBuffer.Add(0xFF);
                 for (int i = 0; i < record.RecordLength; i++)
                 {
-                    mByteBuffer.Add(record[i]);
+                    mByteBuffer[adress + i] = record[i];
                 } 
             }
 

@@ -43,6 +43,9 @@ namespace Evrerix.Classes
                 case RecordTypes.ExtendedSegmentAddressRecord:
                     this.mUSBA = Convert.ToInt32(NewRecord.Substring(9, 4), 16) << 4;
                     break;
+                case RecordTypes.ExtendedLinearAddressRecord:
+                    this.mUSBA = Convert.ToInt32(NewRecord.Substring(9, 4), 16) << 16;
+                    break;
             }
             
             this.mRecordData = new byte[this.mRecordLength];

@@ -61,6 +61,7 @@ namespace Evrerix.Classes
             foreach (string item in items)
             {
                 string[] kv = item.Split('=');
+                if (kv.Length < 2) continue;
                 string key = kv[0].Trim().ToLower();
                 string value = kv[1].Trim();
                 if (search == key) return value; 

@@ -91,7 +91,7 @@ namespace Evrerix.Classes
         {
             DateTime d;
 
-            if (!DateTime.TryParse(str, out d))
+            if (!DateTime.TryParse(str, out d) || d.Year < _DEFAULT_BASE_YEAR)
             {
                 return false;
             }

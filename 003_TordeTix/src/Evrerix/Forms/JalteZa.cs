@@ -1528,6 +1528,7 @@ namespace Evrerix.Forms
                 #region event transmitstate update
 
                 printDocument.PrintPage += new PrintPageEventHandler(EvrerixStudio_PrintPage);
+                printDocument.BeginPrint += delegate (object sender, PrintEventArgs e) { InitPrintJob(); };
 
                 #region Logging Button
                 UpdateLogstatusText("");
