@@ -259,6 +259,32 @@ public sealed class DeviceJobTests : IDisposable
         form.Hide();
     }
 
+    [Fact]
+    public void SortedSearchRowsOpenTheirOwnDriverAndResetReportsAClosedPort()
+    {
+        StandIn("--fwid AD100-P-0100 --tcp 502");
+        var search = DeviceSearchForm.Instance;
+        var functions = DeviceFunctionForm.Instance;
+        functions.Show();
+        Dm.Search();
+        var rtu = Dm.DeviceDriver;
+        var tcp = DeviceManager.CreateModbusIpDriver(new EndPointInfo("AD100-P-0100 00-00-00-00-00-00 127.0.0.1:502", new IPEndPoint(IPAddress.Loopback, 502), new IPEndPoint(IPAddress.Loopback, 0)));
+        Assert.True(tcp.TestConnection() && tcp.Ping());
+        Dm.AddDriver(tcp);
+        var grid = Field<DataGridView>(search, "dgvDevices");
+        grid.Sort(grid.Columns[4], System.ComponentModel.ListSortDirection.Descending); // "lo" before "/dev/ttyUSB90"
+        Invoke<object>(search, "SelectionChanged", 0, 0);
+        Assert.Same(tcp, Dm.DeviceDriver);
+        Invoke<object>(search, "SelectionChanged", 1, 0);
+        Assert.Same(rtu, Dm.DeviceDriver);
+
+        rtu.Close();
+        Field<GroupButton>(functions, "buttonReset").PerformClick();
+        Assert.NotEqual("OK.", functions.Message);
+        functions.Hide();
+        Dm.ClearDrivers();
+    }
+
     /// <summary>
     /// FirmwareForm's 'Öffnen und Update' below its file dialog (CheckZipfile), then DevManStateTransmit.BootloaderFirmwareUpdate
     /// below its question: MessageUtils.Warning offers no way to answer without a dialog.

@@ -156,5 +156,11 @@ public sealed class UpdateTests : IDisposable
         Assert.Equal(new[] { Path.Combine(dir, "ad100.zip") }, zips);
         Assert.Equal(ListDate, File.GetLastWriteTime(zips[0]));
         Assert.True((bool)typeof(FirmwareForm).GetMethod("CheckZipfile", flags)!.Invoke(form, new object[] { zips[0] }));
+
+        // an address the server lacks is reported; the others are still downloaded
+        DeviceManager.Instance.DeviceFile.FirmwareUri.Insert(0, new Uri("http://127.0.0.1:8000/firmware/none.zip"));
+        form.ClearMessage();
+        Assert.Single((string[])typeof(FirmwareForm).GetMethod("DownloadZipFiles", flags)!.Invoke(form, new object[] { dir }));
+        Assert.Contains("404", form.Message);
     }
 }

@@ -70,5 +70,12 @@ public sealed class VarioViewTests : IDisposable
         Assert.True(new FileInfo(png).Length > 5000);
         using var image = new Bitmap(png);
         Assert.True(image.Width > 100 && image.Height > 100);
+
+        // opening again adds no further mouse handlers to the chart
+        var events = (System.ComponentModel.EventHandlerList)typeof(System.ComponentModel.Component).GetProperty("Events", flags)!.GetValue(form.Controls.Find("scottPlot", true)[0]);
+        var mouseMove = typeof(Control).GetField("MouseMoveEvent", BindingFlags.NonPublic | BindingFlags.Static)!.GetValue(null);
+        int handlers = events[mouseMove]!.GetInvocationList().Length;
+        typeof(VarioViewForm).GetMethod("InitChart", flags)!.Invoke(form, null);
+        Assert.Equal(handlers, events[mouseMove]!.GetInvocationList().Length);
     }
 }

@@ -5,7 +5,7 @@
  * BindingSources. The state handler later puts the real file and driver objects into those
  * sources. On each state change the handler rebuilds the link list through CreateLink, reloads the
  * device picture and shows or hides the progress panel. Clicking a link downloads a PDF or text
- * file into the download folder before opening it, or opens an HTML address directly.
+ * file into the download folder before opening it, or opens any other address directly.
  */
 using garnolia.Interfaces;
 using garnolia.Net;
@@ -277,8 +277,8 @@ namespace TordeTix.Forms
                 // The lowercased extension of the last path segment picks the action. For
                 // ".../Manual.PDF" the extension is ".pdf": any earlier copy in the download
                 // folder is deleted, the file is downloaded under that segment's name, and then it
-                // is opened. For .html the address itself is opened. Any other extension leaves
-                // file empty.
+                // is opened. For .html, and for any other extension such as a site root ending
+                // in a slash, the address itself is opened.
                 ext = System.IO.Path.GetExtension(uri.Segments[uri.Segments.Length - 1]).ToLower();
                 switch (ext)
                 {
@@ -293,9 +293,8 @@ namespace TordeTix.Forms
                         catch { }
                         break;
                     case ".html":
-                        file = uri.AbsoluteUri;
-                        break;
                     default:
+                        file = uri.AbsoluteUri;
                         break;
                 }
                 try { FileUtils.TryOpenFile(file, out var error_text); } 

@@ -5,8 +5,8 @@
  * groups via CreateTreeViewTree and tagging each tree item with its parameter node. Selecting an
  * item runs SetupWorkspace, which clears the panel and adds an editor either for a single value or
  * for each direct non-group child of a group. Every editor's ValueChanged sets DataChanged, and
- * SaveWorkspace calls Save on every editor, resets DataChanged and rebuilds the panel from the
- * current selection.
+ * SaveWorkspace calls Save on every editor and, when none failed, resets DataChanged and rebuilds
+ * the panel from the current selection.
  */
 using AdSharpControls;
 using garnolia.Interfaces;
@@ -31,10 +31,12 @@ namespace TordeTix.Forms
         /// <summary>
         /// Walks the workspace panel in control order and saves each known editor type; controls of
         /// any other type are passed over. Each save sits in its own try, so an editor that throws
-        /// does not keep the remaining editors from saving.
+        /// does not keep the remaining editors from saving; the last error is then shown and the
+        /// edits stay in the editors.
         /// </summary>
         public override void SaveWorkspace()
         {
+            Exception error = null;
             foreach (System.Windows.Forms.Control control in WorkspaceTablePanel.Controls)
             {
                 if (control is AdScalarControl scalarControl)
@@ -43,9 +45,9 @@ namespace TordeTix.Forms
                     {
                         scalarControl.Save();
                     }
-                    catch
+                    catch (Exception ex)
                     { 
-                        
+                        error = ex;
                     }
                 }
                 else if (control is AdScalarRangeControl scalarRangeControl)
@@ -54,9 +56,9 @@ namespace TordeTix.Forms
                     {
                         scalarRangeControl.Save();
                     }
-                    catch
+                    catch (Exception ex)
                     { 
-                        
+                        error = ex;
                     }
                 }
                 else if (control is AdListControl listControl)
@@ -65,9 +67,9 @@ namespace TordeTix.Forms
                     {
                         listControl.Save();
                     }
-                    catch
+                    catch (Exception ex)
                     { 
-                        
+                        error = ex;
                     }
                     
                 }
@@ -77,9 +79,9 @@ namespace TordeTix.Forms
                     {
                         checkControl.Save();
                     }
-                    catch 
+                    catch (Exception ex)
                     { 
-                        
+                        error = ex;
                     }
                     
                 }
@@ -89,9 +91,9 @@ namespace TordeTix.Forms
                     {
                         tableControl.Save();
                     }
-                    catch 
+                    catch (Exception ex)
                     {
-                        
+                        error = ex;
                     }
                     
                 }
@@ -101,9 +103,9 @@ namespace TordeTix.Forms
                     {
                         ip4Control.Save();
                     }
-                    catch
+                    catch (Exception ex)
                     { 
-                        
+                        error = ex;
                     }
                 }
                 else if (control is AdTimestampControl timestampControl)
@@ -112,9 +114,9 @@ namespace TordeTix.Forms
                     {
                         timestampControl.Save();
                     }
-                    catch
+                    catch (Exception ex)
                     { 
-                        
+                        error = ex;
                     }
                 }
                 else if (control is AdStringControl stringControl)
@@ -123,7 +125,7 @@ namespace TordeTix.Forms
                     {
                         stringControl.Save();
                     }
-                    catch { }
+                    catch (Exception ex) { error = ex; }
                 }
                 else if (control is AdDocControl docControl)
                 {
@@ -131,15 +133,20 @@ namespace TordeTix.Forms
                     {
                         docControl.Save();
                     }
-                    catch
+                    catch (Exception ex)
                     { 
-                        
+                        error = ex;
                     }
                     
                 }
             }
-            // DataChanged is cleared once every editor has been tried, whatever their outcome.
-            // SetupWorkspace then discards the editors and recreates them from the selected node.
+            if (error != null)
+            {
+                garnolia.Utils.MessageUtils.Error(error, false);
+                return;
+            }
+            // DataChanged is cleared once every editor has been saved. SetupWorkspace then
+            // discards the editors and recreates them from the selected node.
             this.DataChanged = false;
             this.SetupWorkspace();
         }

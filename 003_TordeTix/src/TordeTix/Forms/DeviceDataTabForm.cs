@@ -79,7 +79,7 @@ namespace TordeTix.Forms
             {
                 if (form.Equals(tab.Controls[0]))
                 {
-                    tab.Select();
+                    this.tabControl1.SelectedTab = tab;
                     return;
                 }
             }

@@ -126,10 +126,17 @@ namespace TordeTix.Forms
         private void buttonReset_Click(object sender, EventArgs e)
         {
             // Message is cleared first so an earlier result is not left showing, and the call is
-            // skipped when no driver is set.
+            // skipped when no driver is set. An exception puts its own text into Message.
             Message = "";
-            DeviceManager.DeviceDriver?.ResetDevice();
-            Message = "OK.";
+            try
+            {
+                DeviceManager.DeviceDriver?.ResetDevice();
+                Message = "OK.";
+            }
+            catch (Exception ex)
+            {
+                Message = ex.Message;
+            }
         }
 
         private void buttonWerkswerte_Click(object sender, EventArgs e)

@@ -128,6 +128,7 @@ namespace TordeTix.Forms
                     default:
                         throw new NotImplementedException();
                 }
+                dgvDevices.Rows[index].Tag = driver;
             }
             return index;
         }
@@ -166,9 +167,9 @@ namespace TordeTix.Forms
                     }
                     else
                     {
-                        // The grid row index is used directly as the index into
-                        // DeviceManager.DeviceDrivers.
-                        var driver = DeviceManager.DeviceDrivers[rowIndex];
+                        // Each row keeps its driver in Tag, so sorting the grid keeps row and
+                        // driver together.
+                        var driver = (garnolia.Interfaces.IDeviceDriver)dgvDevices.Rows[rowIndex].Tag;
                         try
                         {
                             DeviceManager.OpenFileFromDriver(driver);

@@ -47,11 +47,11 @@ namespace TordeTix.Forms
         /// <summary>
         /// Pads the panel by half of the free space on each side to centre the image. For an 800 by
         /// 500 panel and a 200 by 100 image, the padding is 300 left and right and 200 top and
-        /// bottom. Nothing happens until a picture has been created.
+        /// bottom. Nothing happens until a picture with an image has been created.
         /// </summary>
         private void DeviceTreeViewFormLayout()
         {
-            if (Pic != null)
+            if (Pic?.Image != null)
             {
                 var displacementX = (WorkspaceTablePanel.Width - Pic.Image.Width) / 2;
                 var displacementY = (WorkspaceTablePanel.Height - Pic.Image.Height) / 2;

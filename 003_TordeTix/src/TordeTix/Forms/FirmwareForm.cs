@@ -82,7 +82,8 @@ namespace TordeTix.Forms
 				try
 				{
 					string[] download = DownloadUpdates();
-					AppendMessage("Die Datei(en) wurde unter '" + string.Join(", ", download) + "' gespeichert.");
+					if (download?.Length > 0)
+						AppendMessage("Die Datei(en) wurde unter '" + string.Join(", ", download) + "' gespeichert.");
 				}
 				catch (Exception exc)
 				{
@@ -245,9 +246,10 @@ namespace TordeTix.Forms
 					var _ = GetFirmwareInfoFromZip(zip);
 					resultlist.Add(zip);
 				}
-				catch (Exception)
+				catch (Exception exc)
 				{
-
+					AppendMessage(exc);
+					Log.Error(exc, "");
 				}
 			}
 

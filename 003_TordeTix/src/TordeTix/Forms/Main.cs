@@ -582,13 +582,15 @@ namespace TordeTix.Forms
                 msg = AppStrings.DeviceWriteCanceled + "\n\nDetails:\n" + msg + "\n\nErneut versuchen ?";
                 Log.Error(msg);
                 // Answering yes retries by calling this handler again, which asks for confirmation
-                // again when bit 2 is set. After the retry returns, or when the retry is declined,
-                // the device is disconnected.
+                // again when bit 2 is set. When the retry is declined, the device is disconnected.
                 if (MessageUtils.Error(msg, true))
                 {
                     tbDeviceWrite_Click(null, null);
                 }
-                DeviceManager.Disconnect();
+                else
+                {
+                    DeviceManager.Disconnect();
+                }
             }
         }
 

@@ -76,6 +76,8 @@ namespace TordeTix.Forms
             DeviceManager.StateChanged += DeviceManager_StateChanged;
             checkedListSignals.ItemCheck += CheckedListSignals_ItemCheck;
             checkedListSignals.SelectedValueChanged += CheckedListSignals_SelectedValueChanged;
+            // ItemCheck comes before the item changes, so the count is taken once the change is done.
+            checkedListSignals.ItemCheck += (s, e) => checkedListSignals.BeginInvoke(new EventHandler(CheckedListSignals_SelectedValueChanged), s, e);
             checkBoxAllSignals.CheckStateChanged += CheckBoxAllSignals_CheckStateChanged;
 
             // The mouse position is converted to plot coordinates, so X is an OLE date value like
@@ -575,8 +577,9 @@ namespace TordeTix.Forms
                     DeviceManager.Disconnect();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageUtils.Error(ex, false);
             }
         }
         private void buttonStopLog_Click(object sender, EventArgs e)

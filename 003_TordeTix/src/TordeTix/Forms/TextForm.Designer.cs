@@ -53,6 +53,7 @@ partial class TextForm
         textBoxContent.Size = new Size(740, 366);
         textBoxContent.TabIndex = 3;
         textBoxContent.Text = "about...";
+        textBoxContent.LinkClicked += textBoxContent_LinkClicked;
         // 
         // TextForm
         // 

@@ -155,6 +155,7 @@ namespace TordeTix.Forms
 			scottPlot.Plot.XAxis.DateTimeFormat(true);
 			scottPlot.Plot.Legend(location: Alignment.LowerRight);
 
+			bool firstChart = CrossHair == null;
 			CrossHair = scottPlot.Plot.AddCrosshair(0, 0);
 			CrossHair.LineStyle = LineStyle.Solid;
 			CrossHair.LineColor = Color.DarkBlue;
@@ -163,26 +164,29 @@ namespace TordeTix.Forms
 			CrossHair.VerticalLine.PositionFormatter = pos => DateTime.FromOADate(pos).ToString("dd.MM.yyyy H:mm:ss");
 
 			// The handlers read the CrossHair field when an event fires, so they use whichever
-			// crosshair was created last.
-			scottPlot.MouseMove += (s, e) =>
+			// crosshair was created last; they are attached with the first chart only.
+			if (firstChart)
 			{
-				(double mouseCoordX, double mouseCoordY) = scottPlot.GetMouseCoordinates();
-				CrossHair.X = mouseCoordX;
-				CrossHair.Y = mouseCoordY;
-				scottPlot.Refresh();
-			};
+				scottPlot.MouseMove += (s, e) =>
+				{
+					(double mouseCoordX, double mouseCoordY) = scottPlot.GetMouseCoordinates();
+					CrossHair.X = mouseCoordX;
+					CrossHair.Y = mouseCoordY;
+					scottPlot.Refresh();
+				};
 
-			scottPlot.MouseEnter += (s, e) =>
-			{
-				CrossHair.IsVisible = true;
-				scottPlot.Refresh();
-			};
+				scottPlot.MouseEnter += (s, e) =>
+				{
+					CrossHair.IsVisible = true;
+					scottPlot.Refresh();
+				};
 
-			scottPlot.MouseLeave += (s, e) =>
-			{
-				CrossHair.IsVisible = false;
-				scottPlot.Refresh();
-			};
+				scottPlot.MouseLeave += (s, e) =>
+				{
+					CrossHair.IsVisible = false;
+					scottPlot.Refresh();
+				};
+			}
 
 			scottPlot.Refresh();
 		}
@@ -309,11 +313,12 @@ namespace TordeTix.Forms
 			{
 				try
 				{
-					// Save failures are only logged, and the user is not told.
+					// Save failures are shown to the user and logged.
 					Csv.Save(dlgSaveAs.FileName);
 				}
 				catch (Exception ex)
 				{
+					MessageUtils.Error(ex, false);
 					Log.Error(ex, nameof(zusammenfügenundspeichernToolStripMenuItem_Click));
 				}
 			}
@@ -347,6 +352,7 @@ namespace TordeTix.Forms
 				}
 				catch (Exception ex)
 				{
+					MessageUtils.Error(ex, false);
 					Log.Error(ex, nameof(exportPictureToolStripMenuItem_Click));
 				}
 			}
