@@ -1,4 +1,5 @@
 using garnolia.Utils;
+using System.Globalization;
 using Xunit;
 
 namespace Tests.Garnolia;
@@ -45,6 +46,7 @@ public class ConversionTests
     public void TimestampFormatsAndParsesBack(int ts, string text)
     {
         using var _ = new GermanCulture();
+        CultureInfo.CurrentCulture = new CultureInfo("en-US");   // month first: the text stays day first
         Assert.Equal(text, TimeUtils.FormatTimestamp(ts));
         Assert.Equal(ts, TimeUtils.ParseTimestamp(text));
     }
@@ -53,6 +55,7 @@ public class ConversionTests
     public void RtcFormatsAndParsesBack()
     {
         using var _ = new GermanCulture();
+        CultureInfo.CurrentCulture = new CultureInfo("en-US");
         Assert.Equal(new[] { 29, 2, 2024, 13, 5, 9 }, TimeUtils.ParseRtc("29.02.2024 13:05:09"));
         Assert.Equal("29.02.2024 13:05:09", TimeUtils.FormatRtc(new[] { 29, 2, 2024, 13, 5, 9 }));
         Assert.Equal("", TimeUtils.FormatRtc(new[] { 1, 13, 2024, 0, 0, 0 }));

@@ -35,10 +35,12 @@ public sealed class CsvTests : IDisposable
         Assert.Equal(new[] { "Zeit", "T", "T_1" }, csv.Header.Cells);
         Assert.Equal(new[] { 1.5, 2.5, 3.5 }, csv.GetDataColumn(1));
         Assert.Equal(new DateTime(2024, 5, 1, 12, 0, 2), csv.GetTimestampColumn()[2]);
+        csv[2, "T_1"] = "5";
+        Assert.Equal(("2,5", "5"), (csv[1, "T"], csv[2, 2]));
 
         var merged = Path.Combine(dir, csv.FileName);
         csv.Save(merged);
-        Assert.Equal(new[] { "Zeit;T;T_1", "01.05.2024 12:00:00;1,5;2", "01.05.2024 12:00:01;2,5;3", "01.05.2024 12:00:02;3,5;4" },
+        Assert.Equal(new[] { "Zeit;T;T_1", "01.05.2024 12:00:00;1,5;2", "01.05.2024 12:00:01;2,5;3", "01.05.2024 12:00:02;3,5;5" },
             File.ReadAllLines(merged));
     }
 

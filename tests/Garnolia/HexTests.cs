@@ -25,6 +25,13 @@ public class HexTests
             Assert.True(hex.Verify(image));
             image[0x8000] ^= 1;
             Assert.False(hex.Verify(image));
+
+            // records out of order, a gap (erased 0xFF) and an extended linear address record
+            File.WriteAllLines(file, new[] { lines[0], lines[2], lines[1], ":020000040001F9", lines[4098], lines.Last() });
+            hex = new HexFile(file);
+            var expected = Enumerable.Repeat((byte)0xFF, 0x10020).ToArray();
+            foreach (var a in new[] { 0, 0x10, 0x20, 0x10010 }) Array.Copy(image, a, expected, a, 16);
+            Assert.Equal(expected, hex.GetData(0, hex.Size));
         }
         finally { File.Delete(file); }
     }

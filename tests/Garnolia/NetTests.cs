@@ -33,6 +33,11 @@ public sealed class UpdaterTests : IDisposable
         Assert.Equal(new[] { "current.bin" }, Names(Updater.Instance.UpdatesCurrent));
         Assert.Equal(new[] { "missing.bin", "old.bin" }, Names(Updater.Instance.UpdatesAvailable));
         Assert.Equal(new[] { "newer.bin" }, Names(Updater.Instance.DowngradesAvailable));
+
+        var missing = new Uri(Path.Combine(dir, "none.csv")).AbsoluteUri;   // the list download fails
+        Updater.Instance.CreateUpdateInfos(missing, dir);
+        Assert.Equal(4, Updater.Instance.UpdateInfos.Count);
+        Assert.ThrowsAny<WebException>(() => Updater.Instance.DownloadUpdates(missing, dir));
     }
 
     [Fact]

@@ -43,6 +43,7 @@ public class XmlDataTests
         Assert.Equal(new[] { 1.5, 0, 2 }, XmlUtils.GetDoubles(x, "doubles", new double[0]));
         Assert.Empty(XmlUtils.GetS32(x, "list"));
         Assert.Equal(7, XmlUtils.GetAddress(x, "address", 7));
+        Assert.Equal(7u, XmlUtils.GetU32(x, "list", 7));
         Assert.Equal(DataTypes.s16, XmlUtils.GetDataType(x));
         Assert.True(XmlUtils.GetBoolFromAttribute(x, "absent"));
     }
@@ -51,6 +52,7 @@ public class XmlDataTests
     [InlineData(2.6, DataTypes.u16, 3)]
     [InlineData(300, DataTypes.u08, 300)]   // out of range: value kept
     [InlineData(-1, DataTypes.u32, -1)]
+    [InlineData(-2.6, DataTypes.s32, -3)]
     public void AdjustTypeRoundsIntoTheType(double value, DataTypes type, double expected)
     {
         Assert.Equal(expected, DataUtils.AdjustType(value, type));
@@ -69,6 +71,7 @@ public class XmlDataTests
     [Theory]
     [InlineData("9600,8,o,2", 9600, 8, Parity.Odd, StopBits.Two)]
     [InlineData("115200,7,n,1", 115200, 7, Parity.None, StopBits.One)]
+    [InlineData("9600, 8, o, 2", 9600, 8, Parity.Odd, StopBits.Two)]
     [InlineData("9600,8", 19200, 8, Parity.Even, StopBits.One)]
     [InlineData("fast,8,o,2", 19200, 8, Parity.Even, StopBits.One)]
     public void SerialSettingsParseFromBitProtocol(string text, int baud, int databits, Parity parity, StopBits stopbits)

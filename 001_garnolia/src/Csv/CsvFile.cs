@@ -367,14 +367,14 @@ public class CsvFile : PropertyChangedComponent
     {
         get
         {
-            // col_name is matched exactly against the cells of Rows[0]; with no match FindIndex
+            // col_name is matched exactly against the header cells; with no match FindIndex
             // gives -1, so the getter returns "" and the setter changes nothing.
-            int col = Rows[0].Cells.FindIndex(x => x.Equals(col_name));
+            int col = Header.Cells.FindIndex(x => x.Equals(col_name));
             return Rows[row][col];
         }
         set
         {
-            int col = Rows[0].Cells.FindIndex(x => x.Equals(col_name));
+            int col = Header.Cells.FindIndex(x => x.Equals(col_name));
             Rows[row][col] = value;
         }
     }

@@ -72,6 +72,7 @@ public class ProgressData : PropertyChangedComponent
             if (total != value)
             {
                 total = value;
+                ValuePercent = total > 0 ? (100 * val) / total : 0;
                 Verbose = getVerbose();
                 OnPropertyChanged();
             }

@@ -129,7 +129,7 @@ namespace garnolia.Hex
         }
 
         /// <summary>
-        /// Fügt einen Record im Intel-Hex-String-Format hinzu und hängt dessen Daten an den ByteBuffer an.
+        /// Fügt einen Record im Intel-Hex-String-Format hinzu und legt dessen Daten an ihrer Adresse (ab dem ersten Record) in den ByteBuffer, Lücken mit 0xFF.
         /// </summary>
         /// <param name="newRecord"></param>
         private HexRecord AddRecord(string newRecord)
@@ -139,7 +139,12 @@ namespace garnolia.Hex
             Records.Add(record);
             if (record.RecordTyp == RecordTypes.DataRecord)
                 for (int i = 0; i < record.RecordLength; i++)
-                    ByteBuffer.Add(record[i]);
+                {
+                    int index = record.USBA + record.Offset + i - Records[0].USBA - DataOffset;
+                    while (ByteBuffer.Count <= index)
+                        ByteBuffer.Add(0xFF);
+                    ByteBuffer[index] = record[i];
+                }
             return record;
         }
 

@@ -42,6 +42,9 @@ namespace garnolia.Hex
                 case RecordTypes.ExtendedSegmentAddressRecord:
                     mUSBA = (Convert.ToInt32(NewRecord.Substring(9, 4), 16) << 4);
                     break;
+                case RecordTypes.ExtendedLinearAddressRecord:
+                    mUSBA = (Convert.ToInt32(NewRecord.Substring(9, 4), 16) << 16);
+                    break;
                 default:
                     break;
             }

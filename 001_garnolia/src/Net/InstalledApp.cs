@@ -38,7 +38,7 @@ namespace garnolia.Net
 
         private static void GetInstalledApps(RegistryKey regkey, string search, ref List<InstalledApp> apps)
         {
-            RegistryKey? key = regkey.OpenSubKey(search);
+            using RegistryKey? key = regkey.OpenSubKey(search);
 
             if (key is null)
                 return;

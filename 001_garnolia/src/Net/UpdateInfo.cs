@@ -60,9 +60,9 @@ namespace garnolia.Net
         /// <returns></returns>
         public DateTime ToUtcDateTime(string dateTime)
         {
-            DateTime val = new DateTime(2011, 11, 11);
-            DateTime.TryParse(dateTime, null, DateTimeStyles.AdjustToUniversal, out val);
-            return val;
+            if (DateTime.TryParse(dateTime, null, DateTimeStyles.AdjustToUniversal, out DateTime val))
+                return val;
+            return new DateTime(2011, 11, 11);
         }
 
         public DateTime ToUtcDateTime(DateTime dateTime)

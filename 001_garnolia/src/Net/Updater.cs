@@ -139,14 +139,9 @@ namespace garnolia.Net
             string csvString = "";
 
  
-            // INTERNET spefiische ausnahmebehandlung
-            try
-            {
-                csvString = NetUtils.Instance.DownloadString(updateUri);
-                csv = CreateCsvFromString(csvString);
-            }
-            // INTERNET spefiische ausnahmebehandlung
-            catch (Exception) { }
+            // A failed download throws to the caller, so no empty list stands in for it.
+            csvString = NetUtils.Instance.DownloadString(updateUri);
+            csv = CreateCsvFromString(csvString);
 
             return csv;
         }

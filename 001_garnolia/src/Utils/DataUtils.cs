@@ -128,6 +128,9 @@ public static class DataUtils
                 case DataTypes.u32:
                     return Convert.ToUInt32(value);
 
+                case DataTypes.s32:
+                    return Convert.ToInt32(value);
+
                 case DataTypes.single:
                     return Convert.ToSingle(value);
 

@@ -142,8 +142,9 @@ public static class TimeUtils
 
     public static int ParseTimestamp(string str)
     {
-        // Parsing follows the current culture and throws FormatException on text it cannot read.
-        DateTime d = System.DateTime.Parse(str);
+        // Read day first as FormatTimestamp writes it, in any culture; text it cannot read throws
+        // FormatException.
+        DateTime d = System.DateTime.Parse(str, new System.Globalization.CultureInfo("de", false));
         int ts = 0;
         byte i = 0;
         int year = d.Year - _DEFAULT_BASE_YEAR;
@@ -196,8 +197,9 @@ public static class TimeUtils
     {
         int[] datetime = new int[6];
         DateTime d;
-        // Unreadable text falls back to the current local time instead of throwing.
-        if (DateTime.TryParse(str, out d) == false)
+        // Read day first as FormatRtc writes it; unreadable text falls back to the current local
+        // time instead of throwing.
+        if (DateTime.TryParse(str, new System.Globalization.CultureInfo("de", false), System.Globalization.DateTimeStyles.None, out d) == false)
         {
             d = DateTime.Now;
         }

@@ -111,7 +111,7 @@ public static class XmlUtils
 
     /// <summary>
     /// Accepts decimal text, or hexadecimal with a 0x prefix in either case, after trimming, so
-    /// "0x1F" and "31" both give 31. def applies when the node is null.
+    /// "0x1F" and "31" both give 31. def applies when the node is null or the text is no number.
     /// </summary>
     public static uint GetU32(XmlNode x, string attr, uint def = 0)
     {
@@ -122,11 +122,11 @@ public static class XmlUtils
             if (value.StartsWith("0X"))
             {
                 value = value.Remove(0, 2);
-                uint.TryParse(value, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out n);
+                if (!uint.TryParse(value, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out n)) n = def;
             }
             else
             {
-                uint.TryParse(value, out n);
+                if (!uint.TryParse(value, out n)) n = def;
             }
         }
 

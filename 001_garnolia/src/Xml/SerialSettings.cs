@@ -39,8 +39,8 @@ public class SerialSettings : ISerialSettings, ICloneable
             Baud = int.Parse(splitted[0].Trim());
             Databits = int.Parse(splitted[1].Trim());
             // The parity code is compared after ToLower, so "E" and "e" both give Even.
-            if (splitted[2].ToLower() == "e") Parity = Parity.Even;
-            else if (splitted[2].ToLower() == "o") Parity = Parity.Odd;
+            if (splitted[2].Trim().ToLower() == "e") Parity = Parity.Even;
+            else if (splitted[2].Trim().ToLower() == "o") Parity = Parity.Odd;
             else Parity = Parity.None;
             if (int.Parse(splitted[3].Trim()) == (int)StopBits.Two) Stopbits = StopBits.Two;
             else Stopbits = StopBits.One;
