@@ -296,6 +296,7 @@ public sealed class DeviceJobTests : IDisposable
         var transmit = Dm.DeviceManagerStateTransmit;
         var info = Invoke<IFirmwareInfo>(transmit, "GetFirmwareInfoFromZip", zip);
         var bld = Dm.CreateBootloader(Invoke<string>(transmit, "GetFileFromZip", zip, info.Name, PathSettings.DownloadPath), info);
+        Assert.False(bld.Verify()); // the stand-in's flash is still empty
         bld.Update(Dm.DeviceFile.VariantInfo.FwId);
         Assert.True(Dm.CheckConnection());
         return bld;
@@ -304,10 +305,16 @@ public sealed class DeviceJobTests : IDisposable
     [Fact]
     public void FirmwareUpdateThroughTheAd232BootloaderFlashesTheImage()
     {
-        StandIn("--fwid AD100-P-0100 --version 0.1.0 --bootloader ad232");
+        StandIn("--fwid AD100-P-0100 --version 0.1.0 --bootloader ad232 --boot-id BootL:AD232////;I");
         Dm.Search();
+        int baud = ((IDeviceDriverSerial)Dm.DeviceDriver).Port.BaudRate;
+        var infos = new List<string>();
+        Dm.Info += (s, e) => infos.Add(e.Message);
         var bld = Assert.IsType<BootloaderAd232>(FirmwareUpdate("ad100.zip"));
         Assert.True(standIn!.Said("application, flash image 128 bytes"));
+        // the ID's '/' doubles the baud rate for flashing; afterwards the port is back at its own
+        Assert.Contains(infos, m => m.StartsWith("Setup Port") && m.Contains($"'{2 * baud}'"));
+        Assert.Contains(infos, m => m.StartsWith("Restore Port") && m.Contains($"'{baud}'"));
         Assert.True(bld.Verify());
     }
 
@@ -318,10 +325,6 @@ public sealed class DeviceJobTests : IDisposable
         Dm.Search();
         var bld = Assert.IsType<BootloaderAvr109>(FirmwareUpdate("ad200.zip"));
         Assert.True(standIn!.Said("application, flash image 128 bytes"));
-        // read back as its Verify does; Verify itself (no caller) compares whole pages with the image length
-        bld.SetupPort(bld.DeviceDriver.CallBootLoader());
-        var image = bld.Hex.GetData(0, bld.Hex.GetBytesToWrite());
-        Assert.Equal(image, bld.ReadFlash(image.Length).Take(image.Length));
-        bld.Exit();
+        Assert.True(bld.Verify());
     }
 }

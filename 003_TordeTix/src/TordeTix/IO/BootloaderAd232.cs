@@ -75,12 +75,12 @@ public class BootloaderAd232(string hexfile, int flashsize, int flashpage, IDevi
             DeviceDriver.Port.Duplex = bootId[0] == 'I';
             if (bootId.Contains("/"))
             {
-                // Sending '/' and discarding one reply byte precede doubling the baud rate and
-                // reopening the port; for example, 9600 becomes 19200.
+                // Sending '/' and discarding one reply byte precede reopening the port and
+                // doubling its baud rate; for example, 9600 becomes 19200 until RestorePort.
                 DeviceDriver.WriteRaw([47]);    // '/' wechsle auf einfache Gegenstelle
                 _ = DeviceDriver.ReadRaw(1);
-                DeviceDriver.Port.BaudRate *= 2;
                 DeviceDriver.Open();
+                DeviceDriver.Port.BaudRate *= 2;
             }
 
             OnInfo($"Setup Port: '{DeviceDriver.Port}'.");
@@ -92,6 +92,7 @@ public class BootloaderAd232(string hexfile, int flashsize, int flashpage, IDevi
             WriteFlash(flash, Hex.DataOffset);
 
             Exit();
+            DeviceDriver.RestorePort();
 
             OnInfo($"Restore Port: '{DeviceDriver.Port}'.");
             OnProcessStateChanged("Update beendet.", ProcessType.FirmwareUpdate, ProcessState.Finished, pagecount);
@@ -171,7 +172,7 @@ public class BootloaderAd232(string hexfile, int flashsize, int flashpage, IDevi
         }
         catch (Exception)
         {
-            // Any read failure makes the result null, and Verify then skips the comparison.
+            // Any read failure makes the result null, and Verify then reports failure.
             flash = null!;
         }
         return flash;
@@ -203,7 +204,7 @@ public class BootloaderAd232(string hexfile, int flashsize, int flashpage, IDevi
             }
         }
         Exit();
-        return true;
+        return readBack is not null;
     }
     /// <summary></summary>
     public override string ToString() => "BootloaderAd232";

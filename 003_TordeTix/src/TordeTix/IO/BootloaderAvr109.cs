@@ -138,12 +138,12 @@ public class BootloaderAvr109(string hexfile, int flashsize, int flashpage, IDev
         
         readback = ReadFlash(flsh.Length);
         
-        // The result is true only when the read-back length equals the image length and every byte
-        // matches; the first difference ends the loop.
-        if (readback.Length == flsh.Length)
+        // ReadFlash returns whole pages, so the result is true when the read-back covers the image
+        // and every image byte matches; the first difference ends the loop.
+        if (readback.Length >= flsh.Length)
         {
             retVal = true;
-            for (int i = 0; i < readback.Length; i++)
+            for (int i = 0; i < flsh.Length; i++)
             {
                 if (readback[i] != flsh[i])
                 {

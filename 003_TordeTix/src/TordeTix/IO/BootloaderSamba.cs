@@ -97,7 +97,7 @@ namespace TordeTix.IO
         public event EventHandler<MessageEventArgs> Error;
         protected void OnError(string msg)
         {
-            Info?.Invoke(this, new MessageEventArgs(msg));
+            Error?.Invoke(this, new MessageEventArgs(msg));
         }
 
         public string GetId()
@@ -168,7 +168,7 @@ namespace TordeTix.IO
                 + "echo.\r\n\r\n"
                 + $"{SambaExe} -p serial:{((SerialPort)DeviceDriver.Port).PortName} -d samv71 -a internalflash -c erase\r\n"
                 + "echo.\r\n\r\n"
-                + $"{SambaExe} -p serial:{((SerialPort)DeviceDriver.Port).PortName} -d samv71 -a internalflash -c write:{bin}\r\n"
+                + $"{SambaExe} -p serial:{((SerialPort)DeviceDriver.Port).PortName} -d samv71 -a internalflash -c \"write:{bin}\"\r\n"
                 + "echo.\r\n\r\n"
                 + $"{SambaExe} -p serial:{((SerialPort)DeviceDriver.Port).PortName} -d samv71 -a bootconfig -c writecfg:bootmode:1\r\n"
                 + "echo.\r\n\r\n"

@@ -59,7 +59,7 @@ namespace TordeTix.IO
         public event EventHandler<MessageEventArgs> Error;
         protected void OnError(string msg)
         {
-            Info?.Invoke(this, new MessageEventArgs(msg));
+            Error?.Invoke(this, new MessageEventArgs(msg));
         }
 
         public int FlashSize { get; }

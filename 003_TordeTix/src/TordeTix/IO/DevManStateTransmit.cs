@@ -22,7 +22,7 @@ namespace TordeTix.IO
     {
         /// <summary>
         /// Shared by all jobs. Each job replaces it with a fresh object whose Total is the expected
-        /// byte count and whose Value grows as nodes are transferred.
+        /// byte count and whose Value grows as nodes are transferred; the firmware update clears it.
         /// </summary>
         private ProgressData? Progress;
         /// <summary>
@@ -100,7 +100,7 @@ namespace TordeTix.IO
 
             foreach (var signal in signals)
             {
-                if (signal.ScalarPar.Enable && signal.ScalarPar.LogEnable)
+                if (signal.ScalarPar.Enable && signal.ScalarPar.LogEnable && signal.ScalarPar.Read)
                 {
                     Context?.DeviceDriver?.ReadParNode(signal.ScalarPar);
                     Context?.OnProgressChanged(Progress.Inc(signal.ScalarPar.ReadByteSize));
@@ -291,6 +291,7 @@ namespace TordeTix.IO
         /// </summary>
         private void BootloaderFirmwareUpdate(string zipFileName)
         {
+            Progress = null;
             try
             {
                 var deviceFile = Context.DeviceFile;
@@ -331,7 +332,7 @@ namespace TordeTix.IO
         }
         /// <summary>
         /// Extracts one entry into destpath under its entry name and returns the full path; a
-        /// missing entry throws.
+        /// missing entry, or a name that leads out of destpath, throws.
         /// </summary>
         private string GetFileFromZip(string zipPath, string file, string destpath)
         {
@@ -342,7 +343,11 @@ namespace TordeTix.IO
                 throw new Exception($"Die Datei '{file}' wurde nicht im Archiv '{zipPath}' gefunden.");
             }
 
-            string targetFilePath = Path.Combine(destpath, file);
+            string targetFilePath = Path.GetFullPath(Path.Combine(destpath, file));
+            if (!targetFilePath.StartsWith(Path.GetFullPath(Path.Combine(destpath, ".")).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.Ordinal))
+            {
+                throw new Exception($"Die Datei '{file}' liegt nicht im Ordner '{destpath}'.");
+            }
 
             // ExtractToFile without overwrite fails on an existing file, so an earlier copy is
             // deleted first. Extracting from the same archive twice therefore replaces the file.
