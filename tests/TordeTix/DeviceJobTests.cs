@@ -281,6 +281,8 @@ public sealed class DeviceJobTests : IDisposable
         rtu.Close();
         Field<GroupButton>(functions, "buttonReset").PerformClick();
         Assert.NotEqual("OK.", functions.Message);
+        Field<GroupButton>(functions, "buttonWerkswerte").PerformClick();
+        Assert.NotEqual("OK.", functions.Message);
         functions.Hide();
         Dm.ClearDrivers();
     }

@@ -205,7 +205,11 @@ namespace TordeTix.Forms
 				{
 					throw new Exception($"Die Datei '{file}' wurde nicht im Archiv '{zipPath}' gefunden.");
 				}
-				resultfile = System.IO.Path.Combine(destpath, file);
+				resultfile = System.IO.Path.GetFullPath(System.IO.Path.Combine(destpath, file));
+				if (!resultfile.StartsWith(System.IO.Path.GetFullPath(System.IO.Path.Combine(destpath, ".")).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar, StringComparison.Ordinal))
+				{
+					throw new Exception($"Die Datei '{file}' liegt nicht im Ordner '{destpath}'.");
+				}
 				if (System.IO.File.Exists(resultfile))
 					System.IO.File.Delete(resultfile);
 				entry.ExtractToFile(resultfile);

@@ -63,7 +63,9 @@ namespace TordeTix.Forms
 
         private void buttonDownloadUpdates_Click(object? sender, EventArgs e)
         {
-            Updater.DownloadUpdates(XmlHeaderFile.Oem.UpdateUriScript, PathSettings.ProgramDataPath);
+            // A failed download of the update list is shown, not passed over.
+            try { Updater.DownloadUpdates(XmlHeaderFile.Oem.UpdateUriScript, PathSettings.ProgramDataPath); }
+            catch (Exception ex) { garnolia.Utils.MessageUtils.Error(ex, false); }
             // Refreshes right after downloading so the grid and subtitle reflect the newly stored
             // files.
             CheckUpdates();

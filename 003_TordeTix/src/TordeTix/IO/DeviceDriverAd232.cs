@@ -193,7 +193,7 @@ namespace TordeTix.IO
             ((SerialPort)Port).Write(new byte[] { ((byte)'a'), (byte)0, (byte)0 }, 0, 3);
         }
         /// <summary>
-        /// Reads two answer bytes and discards them; any error, including a timeout, is swallowed.
+        /// Reads two answer bytes and discards them; any error, including a timeout, is passed on to the caller.
         /// </summary>
         public override void SetFactorySettings()
         {
@@ -203,7 +203,10 @@ namespace TordeTix.IO
                 byte[] answ = new byte[] { (byte)((SerialPort)Port).ReadByte(), 0 };
                 answ[1] = (byte)((SerialPort)Port).ReadByte();
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                throw new Exception(ex.Message);
+            }
         }
         public override Version ReadSlaveVersion()
         {

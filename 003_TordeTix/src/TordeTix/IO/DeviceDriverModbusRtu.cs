@@ -275,7 +275,7 @@ namespace TordeTix.IO
         }
 
         /// <summary>
-        /// Goes through the master; any error, including a missing reply, is swallowed.
+        /// Goes through the master; any error, including a missing reply, is passed on to the caller.
         /// </summary>
         public override void SetFactorySettings()
         {
@@ -283,7 +283,7 @@ namespace TordeTix.IO
             {
                 ModbusMaster.WriteMultipleRegisters(SlaveAddress, 0xBFD0, new ushort[] { 0 });
             }
-            catch { }
+            catch { throw; }
         }
     }
 }
