@@ -139,9 +139,14 @@ namespace garnolia.Net
             string csvString = "";
 
  
-            // A failed download throws to the caller, so no empty list stands in for it.
-            csvString = NetUtils.Instance.DownloadString(updateUri);
-            csv = CreateCsvFromString(csvString);
+            // INTERNET spefiische ausnahmebehandlung
+            try
+            {
+                csvString = NetUtils.Instance.DownloadString(updateUri);
+                csv = CreateCsvFromString(csvString);
+            }
+            // A failed download goes on to the caller, so no empty list stands in for it.
+            catch (Exception) { throw; }
 
             return csv;
         }

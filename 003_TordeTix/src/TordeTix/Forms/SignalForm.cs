@@ -76,8 +76,6 @@ namespace TordeTix.Forms
             DeviceManager.StateChanged += DeviceManager_StateChanged;
             checkedListSignals.ItemCheck += CheckedListSignals_ItemCheck;
             checkedListSignals.SelectedValueChanged += CheckedListSignals_SelectedValueChanged;
-            // ItemCheck comes before the item changes, so the count is taken once the change is done.
-            checkedListSignals.ItemCheck += (s, e) => checkedListSignals.BeginInvoke(new EventHandler(CheckedListSignals_SelectedValueChanged), s, e);
             checkBoxAllSignals.CheckStateChanged += CheckBoxAllSignals_CheckStateChanged;
 
             // The mouse position is converted to plot coordinates, so X is an OLE date value like
@@ -244,6 +242,8 @@ namespace TordeTix.Forms
             Signal signal = Signals[e.Index];
             signal.ScalarPar.LogEnable = logEnable && signal.ScalarPar.Enable;
             signal.ScalarPar.Read = logEnable;
+            // ItemCheck comes before the item changes, so the count is taken once the change is done.
+            checkedListSignals.BeginInvoke(new EventHandler(CheckedListSignals_SelectedValueChanged), sender, e);
         }
 
         /// <summary>
