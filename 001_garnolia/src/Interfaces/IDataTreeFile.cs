@@ -7,7 +7,7 @@ using System.ComponentModel;
 
 namespace garnolia.Interfaces;
 
-public interface IDataTreeFile_ : INotifyPropertyChanged
+public interface IDataTreeFile : INotifyPropertyChanged
 {
     List<IRevision> Revisions { get; }
     string FileName { get; set; }
