@@ -329,15 +329,15 @@ public static class XmlUtils
         double[,] res = new double[0, 0];
         if ((xa != null) && (string.IsNullOrEmpty(xa.Value) == false))
         {
-            string[] s1 = xa.Value.Split('|');
-            int sc = s1[0].Split(';').Length;
-            res = new double[s1.Length, sc];
-            for (int r = 0; r < s1.Length; r++)
+            string[] rows = xa.Value.Split('|');
+            int columnCount = rows[0].Split(';').Length;
+            res = new double[rows.Length, columnCount];
+            for (int r = 0; r < rows.Length; r++)
             {
-                string[] s2 = s1[r].Split(';');
-                for (int c = 0; c < s2.Length; c++)
+                string[] cells = rows[r].Split(';');
+                for (int c = 0; c < cells.Length; c++)
                 {
-                    if (double.TryParse(s2[c], NumberStyles.Any, DefaultCulture.NumberFormat, out res[r, c]) == false && def != null)
+                    if (double.TryParse(cells[c], NumberStyles.Any, DefaultCulture.NumberFormat, out res[r, c]) == false && def != null)
                         res[r, c] = def[r, c];
                 }
             }
@@ -354,22 +354,21 @@ public static class XmlUtils
     {
         int r = values.GetLength(0);
         int c = values.GetLength(1);
-        string[] s1 = new string[r];
+        string[] rows = new string[r];
         for (int i = 0; i < r; i++)
         {
-            string[] s2 = new string[c];
+            string[] cells = new string[c];
             for (int j = 0; j < c; j++)
             {
-                s2[j] = values[i, j].ToString("G7", DefaultCulture);
+                cells[j] = values[i, j].ToString("G7", DefaultCulture);
             }
 
-            s1[i] = string.Join(";", s2);
+            rows[i] = string.Join(";", cells);
         }
 
         try
         {
-            string s = string.Join("|", s1);
-            x.Attributes[attr].Value = s;
+            x.Attributes[attr].Value = string.Join("|", rows);
         }
         catch (Exception)
         {
@@ -383,22 +382,21 @@ public static class XmlUtils
     {
         int r = values.GetLength(0);
         int c = values.GetLength(1);
-        string[] s1 = new string[r];
+        string[] rows = new string[r];
         for (int i = 0; i < r; i++)
         {
-            string[] s2 = new string[c];
+            string[] cells = new string[c];
             for (int j = 0; j < c; j++)
             {
-                s2[j] = values[i, j].ToString("G7", DefaultCulture);
+                cells[j] = values[i, j].ToString("G7", DefaultCulture);
             }
 
-            s1[i] = string.Join(";", s2);
+            rows[i] = string.Join(";", cells);
         }
 
         try
         {
-            string s = string.Join("|", s1);
-            x.Attributes[attr].Value = s;
+            x.Attributes[attr].Value = string.Join("|", rows);
         }
         catch (Exception)
         {
@@ -415,15 +413,15 @@ public static class XmlUtils
         ushort[,] res = null;
         if ((xa != null) && (string.IsNullOrEmpty(xa.Value) == false))
         {
-            string[] s1 = xa.Value.Split('|');
-            int sc = s1[0].Split(';').Length;
-            res = new ushort[s1.Length, sc];
-            for (int r = 0; r < s1.Length; r++)
+            string[] rows = xa.Value.Split('|');
+            int columnCount = rows[0].Split(';').Length;
+            res = new ushort[rows.Length, columnCount];
+            for (int r = 0; r < rows.Length; r++)
             {
-                string[] s2 = s1[r].Split(';');
-                for (int c = 0; c < s2.Length; c++)
+                string[] cells = rows[r].Split(';');
+                for (int c = 0; c < cells.Length; c++)
                 {
-                    res[r, c] = ushort.Parse(s2[c]);
+                    res[r, c] = ushort.Parse(cells[c]);
                 }
             }
         }
@@ -475,12 +473,12 @@ public static class XmlUtils
     /// Only the first matching subnode is used. Text that is not an absolute URI makes new Uri
     /// throw, which is caught, and the result stays null.
     /// </summary>
-    public static Uri GetUriFromSubnode(XmlNode x, string uri)
+    public static Uri GetUriFromSubnode(XmlNode x, string subnodeName)
     {
         Uri u = null;
         string lang = CultureInfo.CurrentCulture.TwoLetterISOLanguageName;
-        XmlNode xNode = x.SelectSingleNode(uri + "[@lang='" + lang + "']");
-        if (xNode == null) xNode = x.SelectSingleNode(uri);
+        XmlNode xNode = x.SelectSingleNode(subnodeName + "[@lang='" + lang + "']");
+        if (xNode == null) xNode = x.SelectSingleNode(subnodeName);
         if (xNode != null)
         {
             string s = xNode.InnerText;
@@ -501,11 +499,11 @@ public static class XmlUtils
     /// that name, so languages are never mixed. Entries that are not valid URIs are skipped. A null
     /// node gives an empty list.
     /// </summary>
-    public static List<Uri> GetUrisFromSubnode(XmlNode x, string uri)
+    public static List<Uri> GetUrisFromSubnode(XmlNode x, string subnodeName)
     {
         List<Uri> uris = new List<Uri>();
         string lang = CultureInfo.CurrentCulture.TwoLetterISOLanguageName;
-        XmlNodeList xList = x?.SelectNodes(uri + "[@lang='" + lang + "']");
+        XmlNodeList xList = x?.SelectNodes(subnodeName + "[@lang='" + lang + "']");
         if (xList != null)
         {
             if (xList.Count > 0)
@@ -524,7 +522,7 @@ public static class XmlUtils
             }
             else
             {
-                xList = x.SelectNodes(uri);
+                xList = x.SelectNodes(subnodeName);
                 if ((xList != null) && (xList.Count > 0))
                 {
                     foreach (XmlNode node in xList)
@@ -549,11 +547,11 @@ public static class XmlUtils
     /// Selects nodes the same way as GetUrisFromSubnode and returns each one's label attribute, or
     /// an empty string if it has none.
     /// </summary>
-    public static List<string> GetUriLabelsFromSubnode(XmlNode x, string uri)
+    public static List<string> GetUriLabelsFromSubnode(XmlNode x, string subnodeName)
     {
         List<string> labels = new List<string>();
         string lang = CultureInfo.CurrentCulture.TwoLetterISOLanguageName;
-        XmlNodeList xList = x?.SelectNodes(uri + "[@lang='" + lang + "']");
+        XmlNodeList xList = x?.SelectNodes(subnodeName + "[@lang='" + lang + "']");
         if (xList != null)
         {
             if (xList.Count > 0)
@@ -562,7 +560,6 @@ public static class XmlUtils
                 {
                     try
                     {
-                        string s = node.InnerText;
                         labels.Add(node.Attributes?["label"]?.Value ?? "");
                     }
                     catch
@@ -572,14 +569,13 @@ public static class XmlUtils
             }
             else
             {
-                xList = x.SelectNodes(uri);
+                xList = x.SelectNodes(subnodeName);
                 if ((xList != null) && (xList.Count > 0))
                 {
                     foreach (XmlNode node in xList)
                     {
                         try
                         {
-                            string s = node.InnerText;
                             labels.Add(node.Attributes?["label"]?.Value ?? "");
                         }
                         catch
@@ -697,20 +693,17 @@ public static class XmlUtils
 
     public static string GetLabelFromSubnode(XmlNode x)
     {
-        string s = GetLangInnerTextFromSubnode(x, "label");
-        return s;
+        return GetLangInnerTextFromSubnode(x, "label");
     }
 
     public static string GetTextFromSubnode(XmlNode x)
     {
-        string s = GetLangInnerTextFromSubnode(x, "text");
-        return s;
+        return GetLangInnerTextFromSubnode(x, "text");
     }
 
     public static string GetAddressFromSubnode(XmlNode x)
     {
-        string s = GetInnerTextFromSubnode(x, "address", "");
-        return s;
+        return GetInnerTextFromSubnode(x, "address", "");
     }
 
     /// <summary>
