@@ -26,15 +26,15 @@ namespace garnolia.Utils
         {
             if (register == null) return "";
             StringBuilder b = new StringBuilder();
-            byte d1, d2;
+            byte highByte, lowByte;
             foreach (ushort u in register)
             {
-                d1 = (byte)(u >> 8);
-                d2 = (byte)(u & 0xff);
-                if (d1 == 0) break;
-                b.Append(Convert.ToChar(d1));
-                if (d2 == 0) break;
-                b.Append(Convert.ToChar(d2));
+                highByte = (byte)(u >> 8);
+                lowByte = (byte)(u & 0xff);
+                if (highByte == 0) break;
+                b.Append(Convert.ToChar(highByte));
+                if (lowByte == 0) break;
+                b.Append(Convert.ToChar(lowByte));
             }
             return b.ToString();
         }
@@ -233,15 +233,15 @@ namespace garnolia.Utils
         }
 
         /// <summary>
-        /// b3 is the first and most significant register. Its bytes go last, so BitConverter treats
+        /// word3 is the first and most significant register. Its bytes go last, so BitConverter treats
         /// them as the top of the value.
         /// </summary>
-        public static double GetDouble(ushort b3, ushort b2, ushort b1, ushort b0)
+        public static double GetDouble(ushort word3, ushort word2, ushort word1, ushort word0)
         {
-            return BitConverter.ToDouble(BitConverter.GetBytes(b0)
-                .Concat(BitConverter.GetBytes(b1))
-                .Concat(BitConverter.GetBytes(b2))
-                .Concat(BitConverter.GetBytes(b3)).ToArray(), 0);
+            return BitConverter.ToDouble(BitConverter.GetBytes(word0)
+                .Concat(BitConverter.GetBytes(word1))
+                .Concat(BitConverter.GetBytes(word2))
+                .Concat(BitConverter.GetBytes(word3)).ToArray(), 0);
         }
 
         /// <summary>
