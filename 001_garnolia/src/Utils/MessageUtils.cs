@@ -83,16 +83,16 @@ public static class MessageUtils
     }
 
     /// <summary>
-    /// Lists the values of hack's public properties; new { a = 1, b = "x" } gives "(1, x)". Null
+    /// Lists the values of paramValues's public properties; new { a = 1, b = "x" } gives "(1, x)". Null
     /// values are skipped, and a null methodbase gives "".
     /// </summary>
-    public static string BuildMessage(MethodBase methodbase, object hack, Exception ex)
+    public static string BuildMessage(MethodBase methodbase, object paramValues, Exception ex)
     {
         if (methodbase == null) return "";
         List<string> param_list = [];
-        foreach (PropertyInfo p in hack.GetType().GetProperties())
+        foreach (PropertyInfo p in paramValues.GetType().GetProperties())
         {
-            object value = p.GetValue(hack);
+            object value = p.GetValue(paramValues);
             if (value != null)
                 param_list.Add(value.ToString() ?? "");
         }
