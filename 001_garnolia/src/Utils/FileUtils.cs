@@ -64,11 +64,11 @@ public static class FileUtils
         int count = 0;
         do
         {
-            string ts = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
-            string c = (count > 0 ? $"-{count}" : "");
-            result = Path.GetFileNameWithoutExtension(file.FileName) + $"{c}";
+            string documentsFolder = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+            string suffix = (count > 0 ? $"-{count}" : "");
+            result = Path.GetFileNameWithoutExtension(file.FileName) + $"{suffix}";
             result = Path.ChangeExtension(result, "pdf");
-            result = Path.Combine(ts, result);
+            result = Path.Combine(documentsFolder, result);
             count++;
         } while (FileUsed(result) || count == 100);
         return result;
