@@ -222,16 +222,16 @@ public static class DataUtils
     /// </summary>
     public static String StringToHex(String input, string sep)
     {
-        String st = "";
+        String result = "";
         if (!String.IsNullOrEmpty(input))
         {
-            String[] hv = new String[input.Length];
+            String[] hexValues = new String[input.Length];
             for (int i = 0; i < input.Length; i++)
             {
-                hv[i] = String.Format("{0:X}", Convert.ToInt32(input[i]));
+                hexValues[i] = String.Format("{0:X}", Convert.ToInt32(input[i]));
             }
-            st = String.Join(sep, hv);
+            result = String.Join(sep, hexValues);
         }
-        return (st);
+        return (result);
     }
 }
