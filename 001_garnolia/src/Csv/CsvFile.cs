@@ -188,8 +188,8 @@ public class CsvFile : PropertyChangedComponent
                     {
                         // Header cells keep surrounding spaces, unlike data rows, which CsvRow
                         // trims.
-                        var dict = MakeUnique(lines[row].Split(';'));
-                        Header = new CsvRow(dict);
+                        var headerCells = MakeUnique(lines[row].Split(';'));
+                        Header = new CsvRow(headerCells);
                         return row;
                     }
                 }
@@ -232,8 +232,7 @@ public class CsvFile : PropertyChangedComponent
     public void AppendRows(string rows)
     {
         // A '\r' left at line ends is removed by trimming, and empty pieces are skipped.
-        var r = rows.Split('\n');
-        AppendRows(r);
+        AppendRows(rows.Split('\n'));
     }
 
     public void AppendRows(string[] rows)
@@ -344,8 +343,7 @@ public class CsvFile : PropertyChangedComponent
         for (var i = 0; i < RowCount; i++)
         {
             // Parses column 0 and throws FormatException on the first cell that is not a date.
-            var dt = DateTime.Parse(this[i][0]);
-            result[i] = dt;
+            result[i] = DateTime.Parse(this[i][0]);
         }
         return result;
     }
