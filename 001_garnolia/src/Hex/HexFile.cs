@@ -117,15 +117,15 @@ namespace garnolia.Hex
         {
             if ((startAdress > 0xffff) && (startAdress % 0x10000) == 0)
             {
-                var sesr = new HexRecord(0, new byte[2]);
-                sesr[0] = (byte)(startAdress >> 12);
-                sesr[1] = (byte)(startAdress >> 4);
-                sesr.RecordTyp = RecordTypes.ExtendedSegmentAddressRecord;
-                Records.Add(sesr);
+                var segmentRecord = new HexRecord(0, new byte[2]);
+                segmentRecord[0] = (byte)(startAdress >> 12);
+                segmentRecord[1] = (byte)(startAdress >> 4);
+                segmentRecord.RecordTyp = RecordTypes.ExtendedSegmentAddressRecord;
+                Records.Add(segmentRecord);
             }
-            HexRecord neu_record = new HexRecord(startAdress, data);
-            Records.Add(neu_record);
-            return neu_record;
+            HexRecord record = new HexRecord(startAdress, data);
+            Records.Add(record);
+            return record;
         }
 
         /// <summary>
