@@ -55,9 +55,9 @@ namespace garnolia.Net
         public static List<IPAddress> GetLocalIPv4()
         {
             List<IPAddress> validIPs = new List<IPAddress>();
-            var Addr = NetworkInterface.GetAllNetworkInterfaces();
+            var interfaces = NetworkInterface.GetAllNetworkInterfaces();
 
-            foreach (var network_interface in Addr)
+            foreach (var network_interface in interfaces)
             {
                 if (network_interface.OperationalStatus == OperationalStatus.Up && network_interface.NetworkInterfaceType != NetworkInterfaceType.Loopback)
                 {
@@ -145,8 +145,8 @@ namespace garnolia.Net
 
                                     byte[] responded = udp.Receive(ref resolved);
 
-                                    var Message2 = Encoding.Default.GetString(responded);
-                                    OnEndpointInfoFound(new EndPointInfo(Message2, resolved!, local));
+                                    var reply = Encoding.Default.GetString(responded);
+                                    OnEndpointInfoFound(new EndPointInfo(reply, resolved!, local));
                                 }
                                 catch
                                 {
