@@ -66,8 +66,8 @@ namespace garnolia.Net
         {
             Client.Headers["user-agent"] = UserAgent;
             Client.DownloadFile(uri, fileName);
-            var stat = Client?.ResponseHeaders?["Last-Modified"];
-            if (DateTime.TryParse(stat, null, DateTimeStyles.AdjustToUniversal, out DateTime dt))
+            var lastModified = Client?.ResponseHeaders?["Last-Modified"];
+            if (DateTime.TryParse(lastModified, null, DateTimeStyles.AdjustToUniversal, out DateTime dt))
             {
                 File.SetLastWriteTimeUtc(fileName, dt);
             }
@@ -93,8 +93,8 @@ namespace garnolia.Net
                     return;
                 }
             }
-            var stat = Client?.ResponseHeaders?["Last-Modified"];
-            if (DateTime.TryParse(stat, null, DateTimeStyles.AdjustToUniversal, out DateTime dt))
+            var lastModified = Client?.ResponseHeaders?["Last-Modified"];
+            if (DateTime.TryParse(lastModified, null, DateTimeStyles.AdjustToUniversal, out DateTime dt))
             {
                 File.SetLastWriteTimeUtc(updateInfo.LocalFileName, dt);
             }
@@ -146,7 +146,7 @@ namespace garnolia.Net
                     if ((n.OperationalStatus == OperationalStatus.Up) &&
                         (n.NetworkInterfaceType != NetworkInterfaceType.Loopback) &&
                         (n.NetworkInterfaceType != NetworkInterfaceType.Tunnel) &&
-                        ((long)n.Speed >= 0L) &&
+                        (n.Speed >= 0L) &&
                         !n.Description.Equals("Microsoft Loopback Adapter", StringComparison.OrdinalIgnoreCase))
                     {
                         validNetInterfaces.Add(n);
