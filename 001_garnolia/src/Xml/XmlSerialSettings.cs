@@ -40,7 +40,7 @@ public class XmlSerialSettings : SerialSettings
             // The default is (int)StopBits.One, which is 1; only the value 2 selects two stop
             // bits, and any other number gives one.
             int stopbits = XmlUtils.GetS32(node, "stopbits", (int)StopBits.One);
-            Stopbits = stopbits == 2 ? StopBits.Two : StopBits.One;
+            Stopbits = stopbits == (int)StopBits.Two ? StopBits.Two : StopBits.One;
             // The codes are lowercase letters: "e" (also the default) gives Even and "o" gives
             // Odd; anything else, including "E" or "n", gives None.
             string p = XmlUtils.GetAttribute(node, "parity", "e");
