@@ -118,19 +118,19 @@ namespace AdSharpControls
         {
             // BaseParNode is the node passed to the constructor. The cast gives access to the
             // table indexer and the per-column Parse and Format.
-            var baseParNode = BaseParNode as ITableParNode;
+            var tableParNode = BaseParNode as ITableParNode;
 
-            for (var r = 0; r < baseParNode.RowCount; r++)
+            for (var r = 0; r < tableParNode.RowCount; r++)
             {
                 // Each cell's text is parsed with its column index and stored at [row, column]. A
                 // parse exception is not caught here, so rows earlier in the loop stay stored when
                 // it is thrown.
-                baseParNode[r, 0] = baseParNode.Parse(dataGridView1[0, r].Value.ToString(), 0);
-                baseParNode[r, 1] = baseParNode.Parse(dataGridView1[1, r].Value.ToString(), 1);
+                tableParNode[r, 0] = tableParNode.Parse(dataGridView1[0, r].Value.ToString(), 0);
+                tableParNode[r, 1] = tableParNode.Parse(dataGridView1[1, r].Value.ToString(), 1);
                 // Writing the formatted stored value back shows the user the normalized form.
                 // These assignments also raise CellValueChanged.
-                dataGridView1[0, r].Value = baseParNode.Format(baseParNode[r, 0], 0);
-                dataGridView1[1, r].Value = baseParNode.Format(baseParNode[r, 1], 1);
+                dataGridView1[0, r].Value = tableParNode.Format(tableParNode[r, 0], 0);
+                dataGridView1[1, r].Value = tableParNode.Format(tableParNode[r, 1], 1);
             }
         }
         /// <summary>
