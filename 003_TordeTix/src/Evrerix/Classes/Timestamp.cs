@@ -147,33 +147,33 @@ namespace Evrerix.Classes
             byte iter_minutes = 0;
             uint i = ts;
 
-            uint t1 = 0;
-            uint t2 = 0;
+            uint secsInYear = 0;
+            uint secsInMonth = 0;
 
             /* Years */
             while (true)
             {
-                t1 = LEAP_YEAR(iter_year) ? _SECS_IN_LEAP_YEAR : _SECS_IN_NON_LEAP_YEAR;
+                secsInYear = LEAP_YEAR(iter_year) ? _SECS_IN_LEAP_YEAR : _SECS_IN_NON_LEAP_YEAR;
 
-                if (i < t1)
+                if (i < secsInYear)
                 {
                     break;
                 }
 
-                i = i - t1;
+                i = i - secsInYear;
                 iter_year++;
             }
 
             /* Months */
             while (true)
             {
-                t2 = _get_secs_in_month(iter_year, iter_month);
+                secsInMonth = _get_secs_in_month(iter_year, iter_month);
 
-                if (i < t2)
+                if (i < secsInMonth)
                 {
                     break;
                 }
-                i = i - t2;
+                i = i - secsInMonth;
                 iter_month++;
             }
 
