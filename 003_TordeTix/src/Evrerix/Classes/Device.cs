@@ -546,10 +546,10 @@ namespace Evrerix.Classes
                 OnMessage(new AdMessageEventArgs("UpdateFirmwareXboot()", bootloader.ToString()));
 
                 OnMessage(new AdMessageEventArgs("UpdateFirmwareXboot()", "Calling Bootloader ..."));
-                String i_oc_ok = FunctionCallBootLoader();
+                String bootEcho = FunctionCallBootLoader();
 
-                OnMessage(new AdMessageEventArgs("UpdateFirmwareXboot()", string.Format("Echo Bootloader '{0}'.", i_oc_ok)));
-                bootloader.SetupPort(i_oc_ok);
+                OnMessage(new AdMessageEventArgs("UpdateFirmwareXboot()", string.Format("Echo Bootloader '{0}'.", bootEcho)));
+                bootloader.SetupPort(bootEcho);
 
                 byte[] rawData;
                 rawData = hexFile.GetData(0, hexFile.GetBytesToWrite());
@@ -587,23 +587,23 @@ namespace Evrerix.Classes
 
         public void UpdateFirmware(String fileName)
         {
-            String t = DeviceFile.ControllerNode.Bootloader;
+            String bootloader = DeviceFile.ControllerNode.Bootloader;
             OnBeginTransmitData(new AdBeginTransmitEventArgs("Firmwareupdate"));
-            if (t == "")
+            if (bootloader == "")
             {
                 UpdateFirmwareAd232(fileName);
             }
-            else if (t.ToLower() == "xboot")
+            else if (bootloader.ToLower() == "xboot")
             {
                 UpdateFirmwareXboot(fileName);
             }
-            else if (t.ToLower() == "samba")
+            else if (bootloader.ToLower() == "samba")
             {
                 UpdateFirmwareSamba(fileName);
             }
             else
             {
-                OnError(new AdErrorEventArgs(System.Reflection.MethodInfo.GetCurrentMethod(), string.Format("Unbekannter Bootloader '{0}'", t)));
+                OnError(new AdErrorEventArgs(System.Reflection.MethodInfo.GetCurrentMethod(), string.Format("Unbekannter Bootloader '{0}'", bootloader)));
             }
             OnEndTransmit(new AdEndTransmitEventArgs("Firmwareupdate"));
         }
