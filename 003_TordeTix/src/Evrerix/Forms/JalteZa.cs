@@ -461,16 +461,16 @@ namespace Evrerix.Forms
             XmlNodeList nodeList = inXmlNode.SelectNodes("datagroup | data | list | datarange | table | signal | doc | ip | timestamp");
             if (nodeList.Count > 0)
             {
-                foreach (XmlNode xingnode in nodeList)
+                foreach (XmlNode childNode in nodeList)
                 {
-                    if (App.Device.DeviceFile.GetEnable(xingnode) && App.Device.IsInVariant(xingnode))
-                        if (!AdUtils.IsUserElement(xingnode))
+                    if (App.Device.DeviceFile.GetEnable(childNode) && App.Device.IsInVariant(childNode))
+                        if (!AdUtils.IsUserElement(childNode))
                         {
-                            tNode = inTreeNode.Nodes.Add(App.Device.DeviceFile.GetLabel(xingnode));
-                            tNode.Name = xingnode.Attributes["id"].Value;
+                            tNode = inTreeNode.Nodes.Add(App.Device.DeviceFile.GetLabel(childNode));
+                            tNode.Name = childNode.Attributes["id"].Value;
 
-                            tNode.Tag = xingnode;
-                            AddNode(xingnode, tNode);
+                            tNode.Tag = childNode;
+                            AddNode(childNode, tNode);
                             System.Windows.Forms.Application.DoEvents();
                         }
                 }
@@ -1316,14 +1316,14 @@ namespace Evrerix.Forms
         }
         string GetComboDescription(AdComboBox adcb)
         {
-            string k = App.Device.DeviceFile.GetText(adcb.Node);
+            string description = App.Device.DeviceFile.GetText(adcb.Node);
             try
             {
-                string[] acvs = App.Device.DeviceFile.GetListText(adcb.Node);
-                k += "\r\n\n" + acvs[adcb.SelectedIndex];
+                string[] listTexts = App.Device.DeviceFile.GetListText(adcb.Node);
+                description += "\r\n\n" + listTexts[adcb.SelectedIndex];
             }
             catch { }
-            return k;
+            return description;
         }
         #endregion
 
