@@ -25,14 +25,14 @@ namespace Evrerix.Classes
             this.OnMessage(new AdMessageEventArgs("WriteFlash()", string.Format("Programsize {0} < Flashsize {1}. OK.", flash.Length, this.FlashSize)));
             // Flash erase
             WriteRaw(new byte[] { (int)'e' });
-            if (ReadRaw(1)[0] != (int)0x0D)
+            if (ReadRaw(1)[0] != 0x0D)
             {
                 throw new Exception("'WriteFlash()', Error erasing flash.");
             }
 
             // Flash-Adresse = (0,0,0);
             WriteRaw(new byte[] { (int)'A', 0, 0 });
-            if (ReadRaw(1)[0] != (int)0x0D)
+            if (ReadRaw(1)[0] != 0x0D)
             {
                 throw new Exception("'WriteFlash()', After attempting to set address the micro controller did not reply correctly.");
             }
@@ -60,7 +60,7 @@ namespace Evrerix.Classes
                     WriteRaw(new byte[] { write });
                 }
 
-                if (ReadRaw(1)[0] != (int)0x0D)
+                if (ReadRaw(1)[0] != 0x0D)
                 {
                     throw new Exception(string.Format("'WriteFlash()', page {0} of {1}", i, pagecount));
                 }
@@ -100,7 +100,7 @@ namespace Evrerix.Classes
             byte[] recv = ReadRaw(1);
             this.read(1); // Das Leerzeichen auch noch vom Port-Buffer lesen, sonst bekommt Atmel-Studio beim Laden von hex-file nehmlich die EOF: 1B und meint, es wäre ein Fehler aufgetreten.
 
-            if (recv[0] != (int)0x0D)
+            if (recv[0] != 0x0D)
             {
                 throw new Exception("Error trying to exit bootloader.");
             }
