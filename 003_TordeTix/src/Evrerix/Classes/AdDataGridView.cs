@@ -41,17 +41,17 @@ namespace Evrerix.Classes
 
             for (int i = 0; i < xnlx.Count; i++)
             {
-                string[] arr = new string[2];
+                string[] cells = new string[2];
 
                 double val = AdXmlFile.ToDouble(xn_array[0][i].InnerText);
                 val /= factors[0];
-                arr[0] = xFile.GetFormatedValue(val, factors[0]);
+                cells[0] = xFile.GetFormatedValue(val, factors[0]);
 
                 val = AdXmlFile.ToDouble(xn_array[1][i].InnerText);
                 val /= factors[1];
-                arr[1] = xFile.GetFormatedValue(val, factors[1]);
+                cells[1] = xFile.GetFormatedValue(val, factors[1]);
 
-                this.Rows.Add(arr);
+                this.Rows.Add(cells);
                 this.Rows[i].HeaderCell.Value = (i + 1).ToString();
             }
         }
