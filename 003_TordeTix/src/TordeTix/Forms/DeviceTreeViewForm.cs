@@ -70,14 +70,14 @@ namespace TordeTix.Forms
             {
                 foreach (IDeviceGroup group in deviceGroups)
                 {
-                    var n1 = CreateTreeNode(group);
-                    nodes.Add(n1);
+                    var groupItem = CreateTreeNode(group);
+                    nodes.Add(groupItem);
                     foreach (var variant in group.DeviceList)
                     {
-                        var n2 = CreateTreeNode(variant);
-                        n1.Items.Add(n2);
+                        var variantItem = CreateTreeNode(variant);
+                        groupItem.Items.Add(variantItem);
                     }
-                    CreateDeviceTree(n1.Items, group.DeviceGroup);
+                    CreateDeviceTree(groupItem.Items, group.DeviceGroup);
                 }
             }
             catch (Exception e)
@@ -92,7 +92,7 @@ namespace TordeTix.Forms
         /// </summary>
         private System.Windows.Controls.TreeViewItem CreateTreeNode(object node)
         {
-            var n = new System.Windows.Controls.TreeViewItem()
+            var item = new System.Windows.Controls.TreeViewItem()
             {
                 Tag = node
             };
@@ -100,25 +100,25 @@ namespace TordeTix.Forms
             switch (node)
             {
                 case IVariantInfo variant:
-                    n.Header = variant.Label;
-                    n.Selected += Mouse_LeftButtonDown1;
+                    item.Header = variant.Label;
+                    item.Selected += VariantItem_Selected;
                     break;
                 case IDeviceGroup devicegroup:
-                    n.Header = devicegroup.Label;
+                    item.Header = devicegroup.Label;
                     break;
                 default:
                     throw new NotImplementedException();
             }
 
-            return n;
+            return item;
         }
 
         public override void SetupWorkspace()
         {
             ClearWorkspace();
-            var hf = Tree.SelectedItem as System.Windows.Controls.TreeViewItem;
+            var selectedItem = Tree.SelectedItem as System.Windows.Controls.TreeViewItem;
             // With no selection, or with an unknown tag, the workspace stays cleared.
-            switch (hf?.Tag)
+            switch (selectedItem?.Tag)
             {
                 case IVariantInfo device:
                     SetupDeviceWorkspace(device);
@@ -165,10 +165,10 @@ namespace TordeTix.Forms
             // A missing or unreadable picture path leaves the box without an image.
             try
             {
-                var content = DeviceManager.DeviceFile?.VariantInfo?.Pic;
-                if (!string.IsNullOrEmpty(content))
+                var picturePath = DeviceManager.DeviceFile?.VariantInfo?.Pic;
+                if (!string.IsNullOrEmpty(picturePath))
                 {
-                    Pic.Image = System.Drawing.Image.FromFile(content);
+                    Pic.Image = System.Drawing.Image.FromFile(picturePath);
                 }
             }
             catch
@@ -263,14 +263,14 @@ namespace TordeTix.Forms
         /// handled so it stops bubbling to ancestor items. It then focuses the item and sets it
         /// selected again.
         /// </summary>
-        private void Mouse_LeftButtonDown1(object s, System.Windows.RoutedEventArgs e)
+        private void VariantItem_Selected(object s, System.Windows.RoutedEventArgs e)
         {
             SetupWorkspace();
             e.Handled = true;
             var currentControl = s as TreeViewItem;
-            if (s is TreeViewItem tb)
+            if (s is TreeViewItem item)
             {
-                tb.Focus();
+                item.Focus();
             }
             currentControl.IsSelected = true;
         }
