@@ -60,7 +60,7 @@ namespace TordeTix.Forms
 
 			checkedListSignals.ItemCheck += CheckedListSignals_ItemCheck;
 			checkBoxAllSignals.CheckedChanged += CheckBoxAllSignals_CheckedChanged;
-			scottPlot.MouseMove += formsPlot1_MouseMove;
+			scottPlot.MouseMove += scottPlot_MouseMove;
 
 			// An empty CsvFile gives the grid a binding source before any file is opened.
 			Csv = new CsvFile();
@@ -71,7 +71,7 @@ namespace TordeTix.Forms
 
 
 		//-----------------------------------------------------------------
-		private void formsPlot1_MouseMove(object sender, MouseEventArgs e)
+		private void scottPlot_MouseMove(object sender, MouseEventArgs e)
 		{
 			(double mouseCoordX, double mouseCoordY) = scottPlot.GetMouseCoordinates();
 			// The ratio of pixels per unit on the two axes lets the nearest-point search measure
@@ -116,8 +116,8 @@ namespace TordeTix.Forms
 		{
 			// ItemCheck fires before the check state changes, so CurrentValue is still the
 			// previous state; an item that was Checked gives false and its curve is hidden.
-			bool oldState = e.CurrentValue != CheckState.Checked;
-			(scottPlot.Plot.GetPlottables()[e.Index] as ScatterPlot).IsVisible = oldState;
+			bool visible = e.CurrentValue != CheckState.Checked;
+			(scottPlot.Plot.GetPlottables()[e.Index] as ScatterPlot).IsVisible = visible;
 			// Rescales both axes to the curves that are now visible.
 			scottPlot.Plot.AxisAuto();
 			scottPlot.Refresh();
@@ -135,12 +135,12 @@ namespace TordeTix.Forms
 			for (int i = 1; i < Csv.ColCount; i++)
 			{
 				double[] yData = Csv.GetDataColumn(i);
-				var plot = scottPlot.Plot.AddScatter(xData, yData, null, 1f, 5f, MarkerShape.filledCircle, LineStyle.Solid, null);
+				var scatter = scottPlot.Plot.AddScatter(xData, yData, null, 1f, 5f, MarkerShape.filledCircle, LineStyle.Solid, null);
 				// NaN values in a column are ignored instead of breaking the curve drawing.
-				plot.OnNaN = ScatterPlot.NanBehavior.Ignore;
+				scatter.OnNaN = ScatterPlot.NanBehavior.Ignore;
 				// Curves start hidden, matching the unchecked list built by InitSignalSelector.
-				plot.IsVisible = false;
-				plot.Label = Csv.Header[i];
+				scatter.IsVisible = false;
+				scatter.Label = Csv.Header[i];
 			}
 
 			// The marker is added after the scatters, so the scatters keep indices 0 to
