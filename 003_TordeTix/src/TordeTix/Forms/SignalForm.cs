@@ -287,7 +287,7 @@ namespace TordeTix.Forms
                 if (signal.ScalarPar.LogEnable)
                 {
                     Double now = timestamp.ToOADate();
-                    Double signalValue = (Double)signal.ScalarPar.Value;
+                    Double signalValue = signal.ScalarPar.Value;
 
                     switch (XmlAppSettings.Instance.SignalsGraphXaxis)
                     {
@@ -430,7 +430,7 @@ namespace TordeTix.Forms
         /// </summary>
         private void CreateSignalListRecursiv(IGroupNode signaltree, List<Signal> signals)
         {
-            if (((IBaseParNode)signaltree).IsInVariants())
+            if (signaltree.IsInVariants())
             {
                 foreach (IBaseParNode child in signaltree.Childs)
                 {
@@ -539,7 +539,7 @@ namespace TordeTix.Forms
                 DataGridViewRow row = new DataGridViewRow();
                 // Creates cells matching the grid's columns; only the label cell is then filled.
                 row.CreateCells(dgv, new double[6]);
-                row.Cells[0].Value = signal.ScalarPar.Header;
+                row.Cells[colLabel].Value = signal.ScalarPar.Header;
                 dgv.Rows.Add(row);
             }
         }
