@@ -163,9 +163,9 @@ namespace TordeTix.Forms
             object selectedItem = ((TreeViewItem)this.Tree.SelectedItem)?.Tag;
             // The group test must come first: group nodes also sit in Childs lists typed as
             // IBaseParNode, so testing IBaseParNode first would show a group as a single value.
-            if(selectedItem is IGroupNode groupNode1)
+            if(selectedItem is IGroupNode groupNode)
             {
-                this.SetupGroupNodeWorkspace(groupNode1);
+                this.SetupGroupNodeWorkspace(groupNode);
             }
             else if(selectedItem is IBaseParNode baseNode)
             {
@@ -217,9 +217,9 @@ namespace TordeTix.Forms
                         scalarControl.ValueChanged += (object s, EventArgs e) => { this.DataChanged = true; };
                         WorkspaceTablePanel.Controls.Add(scalarControl);
                     }
-                    else if (node is IScalarRangeParNode scalerRangeNode)
+                    else if (node is IScalarRangeParNode scalarRangeNode)
                     {
-                        AdScalarRangeControl scalarRangeControl = new AdScalarRangeControl(scalerRangeNode, this.DeviceDriver, isFunction);
+                        AdScalarRangeControl scalarRangeControl = new AdScalarRangeControl(scalarRangeNode, this.DeviceDriver, isFunction);
                         scalarRangeControl.ValueChanged += (object s, EventArgs e) => { this.DataChanged = true; };
                         WorkspaceTablePanel.Controls.Add(scalarRangeControl);
                     }
@@ -281,7 +281,7 @@ namespace TordeTix.Forms
         }
 
         /// <summary>
-        /// Erstellt aus dem DeviceManager Gerätebaum einen Trreeview Baum.
+        /// Erstellt aus dem DeviceManager Gerätebaum einen Treeview Baum.
         /// </summary>
         /// <param name="newTree"></param>
         /// <param name="expandTree"></param>
