@@ -209,19 +209,19 @@ namespace TordeTix.Forms
     /// </summary>
     private void ExpandAllRec(TreeViewItem item)
     {
-      foreach (TreeViewItem firstLevelNode in item.Items)
+      foreach (TreeViewItem childNode in item.Items)
       {
-        ExpandAllRec(firstLevelNode);
-        firstLevelNode.IsExpanded = true;
+        ExpandAllRec(childNode);
+        childNode.IsExpanded = true;
       }
     }
 
     private void CollapseAllRec(TreeViewItem item)
     {
-      foreach (TreeViewItem firstLevelNode in item.Items)
+      foreach (TreeViewItem childNode in item.Items)
       {
-        CollapseAllRec(firstLevelNode);
-        firstLevelNode.IsExpanded = false;
+        CollapseAllRec(childNode);
+        childNode.IsExpanded = false;
       }
     }
 
