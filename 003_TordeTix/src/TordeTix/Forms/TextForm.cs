@@ -36,7 +36,7 @@ public partial class TextForm : BaseForm
 
     public void HighlightPhrase(string phrase, Color color)
     {
-        int autoScroll = ContentTextBox.SelectionStart;
+        int caretPosition = ContentTextBox.SelectionStart;
 
         string text = ContentTextBox.Text;
         int pos = 0;
@@ -57,7 +57,7 @@ public partial class TextForm : BaseForm
 
         // Puts the caret back where it was and drops the selection, so the colors stay without any
         // text left selected.
-        ContentTextBox.SelectionStart = autoScroll;
+        ContentTextBox.SelectionStart = caretPosition;
         ContentTextBox.SelectionLength = 0;
     }
 
