@@ -30,7 +30,7 @@ namespace TordeTix.Forms
         /// <summary>
         /// One tooltip shared by every label that uses labelFileName_MouseEnter.
         /// </summary>
-        private ToolTip tt = new ToolTip();
+        private ToolTip toolTip = new ToolTip();
 
         #region Fields
 
@@ -181,10 +181,10 @@ namespace TordeTix.Forms
 
                         try
                         {
-                            var s = DeviceFile?.VariantInfo?.Pic;
+                            var picturePath = DeviceFile?.VariantInfo?.Pic;
                             // A null picture path clears the image. A failed load is logged as a
                             // warning and leaves the previous image in place.
-                            this.DeviceImage = s is not null ? Image.FromFile(s) : null;
+                            this.DeviceImage = picturePath is not null ? Image.FromFile(picturePath) : null;
                         }
                         catch(Exception ex)
                         {
@@ -245,11 +245,11 @@ namespace TordeTix.Forms
         /// </summary>
         private void labelFileName_MouseEnter(object sender, EventArgs e)
         {
-            Label l = (Label)sender;
-            if (TextRenderer.MeasureText(l.Text, l.Font).Width > l.Width)
-                tt.SetToolTip(l, l.Text);
+            Label label = (Label)sender;
+            if (TextRenderer.MeasureText(label.Text, label.Font).Width > label.Width)
+                toolTip.SetToolTip(label, label.Text);
             else
-                tt.SetToolTip(l, "");
+                toolTip.SetToolTip(label, "");
         }
 
         /// <summary>
@@ -261,7 +261,7 @@ namespace TordeTix.Forms
             if (uri == null) return null;
             if (text == null) text = uri.AbsoluteUri;
             string ext;
-            LinkLabel l = new()
+            LinkLabel link = new()
             {
                 Text = text,
                 AutoSize = true,
@@ -270,7 +270,7 @@ namespace TordeTix.Forms
                 Cursor = Cursors.Hand,
                 Margin = new Padding(0, 0, 0, 5)
             };
-            l.LinkClicked += new LinkLabelLinkClickedEventHandler((s, e) =>
+            link.LinkClicked += new LinkLabelLinkClickedEventHandler((s, e) =>
             {
                 string file = "";
 
@@ -300,7 +300,7 @@ namespace TordeTix.Forms
                 try { FileUtils.TryOpenFile(file, out var error_text); } 
                 catch (Exception ex) { MessageUtils.Error(ex, false); }
             });
-            return l;
+            return link;
         }
         /// <summary>
         /// Removes each control's data bindings before removing the controls, so no binding stays
@@ -308,9 +308,9 @@ namespace TordeTix.Forms
         /// </summary>
         public void ClearLinks()
         {
-            foreach (Control page in panelLinks.Controls)
+            foreach (Control control in panelLinks.Controls)
             {
-                page.DataBindings.Clear();
+                control.DataBindings.Clear();
             }
             panelLinks.Controls.Clear();
         }
