@@ -64,9 +64,6 @@ namespace TordeTix.Forms
         /// </summary>
         private void DeviceManager_StateChanged(object sender, IO.TransitionEventArgs e)
         {
-            var devclass = DeviceManager.DeviceFile;
-            var ddrv = DeviceManager.DeviceDriver;
-
             switch (e.Transition.To)
             {
                 case IO.DevManStateStart:
