@@ -89,17 +89,17 @@ namespace TordeTix.Forms
 
         /// <summary>
         /// Both grid handlers are detached while the row is added and selected, so this selection
-        /// made in code does not reach SelectionChanged and open a file. When a row was added (r
-        /// &gt; -1), the selection always goes to row 0, not to the new row.
+        /// made in code does not reach SelectionChanged and open a file. When a row was added
+        /// (rowIndex &gt; -1), the selection always goes to row 0, not to the new row.
         /// </summary>
         private void DeviceDriverFound(object sender, garnolia.Events.DeviceDriverEventArgs e)
         {
             dgvDevices.CellClick -= DgvDevices_CellClick;
             dgvDevices.RowEnter -= DgvDevices_RowEnter;
             {
-                int r = AddDeviceDriver(e.DeviceDriver);
+                int rowIndex = AddDeviceDriver(e.DeviceDriver);
                 dgvDevices.ClearSelection();
-                if (r > -1)
+                if (rowIndex > -1)
                 {
                     dgvDevices.Rows[0].Selected = true;
                 }
