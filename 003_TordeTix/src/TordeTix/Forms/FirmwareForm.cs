@@ -185,8 +185,7 @@ namespace TordeTix.Forms
 			try
 			{
 				var firmwareFile = GetFileFromZip(zip, "firmware.xml", PathSettings.DownloadPath);
-				var firmwareinfo = new TordeTix.Xml.XmlFirmwareInfo(firmwareFile);
-				return firmwareinfo;
+				return new TordeTix.Xml.XmlFirmwareInfo(firmwareFile);
 			}
 			catch (Exception exc)
 			{
@@ -223,8 +222,8 @@ namespace TordeTix.Forms
 
 		private string GetDownloadFilename(Uri uri, string downloadpath)
 		{
-			string[] files = uri.OriginalString.Split('/');
-			string filename = files[files.Length - 1];
+			string[] segments = uri.OriginalString.Split('/');
+			string filename = segments[segments.Length - 1];
 			filename = System.IO.Path.Combine(downloadpath, filename);
 			return filename;
 		}
@@ -303,8 +302,7 @@ namespace TordeTix.Forms
 						{
 							Version slaveversion = DeviceManager.DeviceDriver.ReadSlaveVersion();
 							Version fwVersion = firmwareinfo.CurrentRevision;
-							UpdateStates results = CheckVersions(slaveversion, fwVersion);
-							switch (results)
+							switch (CheckVersions(slaveversion, fwVersion))
 							{
 								case UpdateStates.Undefined:
 									message = AppStrings.UpdateCheckUndefined;
