@@ -94,13 +94,13 @@ namespace TordeTix.Forms
             {
                 if (NetUtils.Instance.IsNetworkAvailable())
                 {
-                    string UriScript = XmlHeaderFile.Instance.Oem.UpdateUriScript;
-                    NetUtils.Instance.CheckInternetAvailable(UriScript);
+                    string uriScript = XmlHeaderFile.Instance.Oem.UpdateUriScript;
+                    NetUtils.Instance.CheckInternetAvailable(uriScript);
                     string updatePath = PathSettings.ProgramDataPath;
 
                     if (NetUtils.Instance.InternetAvailable)
                     {
-                        Updater.Instance.CreateUpdateInfos(UriScript, updatePath);
+                        Updater.Instance.CreateUpdateInfos(uriScript, updatePath);
                         if (Updater.Instance.UpdateFilesAvailable())
                         {
                             // The report lists the updates with CRLF line breaks. Answering yes
@@ -109,8 +109,8 @@ namespace TordeTix.Forms
                             info = DeviceManager.Instance.GetUpdateReport("\r\n");
                             if (MessageUtils.Info(AppStrings.TemplateUpdatesAvailable, info, true))
                             {
-                                Updater.Instance.DownloadUpdates(UriScript, updatePath);
-                                Updater.Instance.CreateUpdateInfos(UriScript, updatePath);
+                                Updater.Instance.DownloadUpdates(uriScript, updatePath);
+                                Updater.Instance.CreateUpdateInfos(uriScript, updatePath);
                             }
                         }
                     }
@@ -178,8 +178,7 @@ namespace TordeTix.Forms
             DeviceManager.Error += (s, e) => { Log.Error($"{e.Message}"); MessageUtils.Error(e.Message); };
             ClearConsole();
             DeviceManager.ExecuteTransition(DeviceManager.DeviceManagerStateStart);
-            string text = GetStatusReport();
-            WriteConsole(text);
+            WriteConsole(GetStatusReport());
         }
 
         /// <summary>
@@ -196,8 +195,7 @@ namespace TordeTix.Forms
             list.Add("");
             list.Add(AppStrings.SelectDeviceOrOpenFile);
 
-            string statusReport = string.Join("\n", list);
-            return statusReport;
+            return string.Join("\n", list);
         }
 
         /// <summary>
@@ -320,9 +318,9 @@ namespace TordeTix.Forms
         /// </summary>
         private void OpenForm(BaseForm form, Panel panel, object caller = null)
         {
-            if (form is TreeViewForm frm)
+            if (form is TreeViewForm treeViewForm)
             {
-                if (!frm.Tree.HasItems)
+                if (!treeViewForm.Tree.HasItems)
                 {
                     return;
                 }
@@ -544,9 +542,9 @@ namespace TordeTix.Forms
             }
             catch (Exception ex)
             {
-                string exception = ExceptionUtils.UnpackExceptions(ex, "");
-                Log.Error(exception);
-                MessageUtils.Error(exception);
+                string message = ExceptionUtils.UnpackExceptions(ex, "");
+                Log.Error(message);
+                MessageUtils.Error(message);
             }
         }
 
@@ -621,8 +619,6 @@ namespace TordeTix.Forms
             string version = Updater.Instance.GetAssemblyVersion();
             TextForm.Instance.Subtitle = PathSettings.ExeNameWithoutExtension + " Version " + version;
             TextForm.Instance.Content = $"{XmlHeaderFile.Instance.Oem.Text}\r\n\r\nProgramData: '{PathSettings.ProgramDataPath}'\r\nDokumente: '{PathSettings.DocumentsPath}'\r\nDownloads: '{PathSettings.DownloadPath}'\r\n\r\n{XmlHeaderFile.Instance.Oem.Address}\r\n\r\n{content}\r\n";
-            ContextMenuStrip ctxMenu = (sender as ToolStripMenuItem)?.Owner as ContextMenuStrip;
-            Control sourceControl = ctxMenu?.SourceControl;
             OpenForm(TextForm.Instance, panWorkspace, sender as ToolStripMenuItem);
         }
 
