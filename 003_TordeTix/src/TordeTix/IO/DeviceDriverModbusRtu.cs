@@ -105,13 +105,13 @@ namespace TordeTix.IO
 
         public override Double Read(UInt16 startadress, DataTypes desired_type)
         {
-            UInt16 registeCount = ModbusUtils.GetNumberOfRegisters(desired_type);
-            UInt16[] data = ModbusMaster.ReadHoldingRegisters(SlaveAddress, startadress, registeCount);
+            UInt16 registerCount = ModbusUtils.GetNumberOfRegisters(desired_type);
+            UInt16[] data = ModbusMaster.ReadHoldingRegisters(SlaveAddress, startadress, registerCount);
             return ModbusUtils.ConvertRegistersToData(desired_type, data);
         }
         public override void Write(UInt16 startadress, DataTypes desired_type, Double data)
         {
-            UInt16 registeCount = ModbusUtils.GetNumberOfRegisters(desired_type);
+            UInt16 registerCount = ModbusUtils.GetNumberOfRegisters(desired_type);
             UInt16[] register = ModbusUtils.ConvertDataToRegisters(desired_type, data);
             ModbusMaster.WriteMultipleRegisters(SlaveAddress, startadress, register);
         }
@@ -120,14 +120,14 @@ namespace TordeTix.IO
         {
             // Each register holds two characters, and integer division drops the last one of an
             // odd length, so 11 gives 5 registers.
-            UInt16 nummberOfRegisters = (UInt16)(stringLen / 2);
-            return ModbusUtils.ConvertModbusRegistersToString(ModbusMaster.ReadHoldingRegisters(SlaveAddress, startadress, nummberOfRegisters));
+            UInt16 numberOfRegisters = (UInt16)(stringLen / 2);
+            return ModbusUtils.ConvertModbusRegistersToString(ModbusMaster.ReadHoldingRegisters(SlaveAddress, startadress, numberOfRegisters));
         }
 
         public override void WriteString(ushort startadress, ushort stringLen, string data)
         {
-            UInt16 nummberOfRegisters = (UInt16)(stringLen / 2);
-            UInt16[] register = ModbusUtils.ConvertStringToRegisters(data, nummberOfRegisters);
+            UInt16 numberOfRegisters = (UInt16)(stringLen / 2);
+            UInt16[] register = ModbusUtils.ConvertStringToRegisters(data, numberOfRegisters);
             ModbusMaster.WriteMultipleRegisters(SlaveAddress, startadress, register);
         }
 
@@ -192,8 +192,7 @@ namespace TordeTix.IO
 
             for (int i = 0; i < response[2] + 1; i++)
             {
-                byte lol = (byte)((SerialPort)Port).ReadByte();
-                response.Add(lol);
+                response.Add((byte)((SerialPort)Port).ReadByte());
             }
 
             crc = NModbus.Utility.ModbusUtility.CalculateCrc(response.ToArray());
