@@ -58,15 +58,15 @@ namespace TordeTix.IO
         /// </summary>
         private static string ByteArrayToString(byte[] ba)
         {
-            StringBuilder hex = new StringBuilder();
+            StringBuilder text = new StringBuilder();
             for (int i = 0; i < ba.Length; i++)
             {
                 if (ba[i] != 0)
-                    hex.Append(Convert.ToChar(ba[i]));
+                    text.Append(Convert.ToChar(ba[i]));
                 else
-                    return hex.ToString();
+                    return text.ToString();
             }
-            return hex.ToString();
+            return text.ToString();
         }
         /// <summary>
         /// A failure is logged and returns "N/A" instead of throwing.
@@ -236,9 +236,9 @@ namespace TordeTix.IO
             for (int i = 0; i < size; i++)
             {
                 // Befehl senden
-                byte[] b1 = new byte[] { ((byte)'c'), (byte)(adr >> 8), (byte)adr };
+                byte[] command = new byte[] { ((byte)'c'), (byte)(adr >> 8), (byte)adr };
                 // Byte abholen
-                ((SerialPort)Port).Write(b1, 0, 3);
+                ((SerialPort)Port).Write(command, 0, 3);
 
                 // Make sure command is on "the line"
                 do { } while (((SerialPort)Port).BytesToWrite > 0);
@@ -262,9 +262,9 @@ namespace TordeTix.IO
             for (int i = 0; i < size; i++)
             {
                 // Befehl senden
-                byte[] b1 = new byte[] { ((byte)'L'), (byte)(adr >> 8), (byte)adr, val[i] };
+                byte[] command = new byte[] { ((byte)'L'), (byte)(adr >> 8), (byte)adr, val[i] };
 
-                ((SerialPort)Port).Write(b1, 0, 4);
+                ((SerialPort)Port).Write(command, 0, 4);
 
                 // Make sure command is on "the line"
                 do { } while (((SerialPort)Port).BytesToWrite > 0);
