@@ -118,11 +118,11 @@ namespace TordeTix.IO
                 {
                     // Each address gets its own driver on the port, so a found driver keeps its
                     // SlaveAddress while the next addresses are probed.
-                    var droRtu = new DeviceDriverModbusRtu(port);
-                    droRtu.SetupPort(ss);
+                    var driver = new DeviceDriverModbusRtu(port);
+                    driver.SetupPort(ss);
                     // The cast keeps only the low byte, so an address of 300 is probed as 44.
-                    droRtu.SlaveAddress = (byte)address;
-                    found |= TryAddDriver(droRtu);
+                    driver.SlaveAddress = (byte)address;
+                    found |= TryAddDriver(driver);
                 }
                 // With ScanAllPorts off, the scan stops at the first port where a device answers,
                 // as the AD-232 scan does.
@@ -152,13 +152,13 @@ namespace TordeTix.IO
         {
             // Each endpoint found by UDP discovery gets a Modbus/TCP driver on port 502. Every
             // endpoint that answers is offered, with no early stop.
-            var dtfep = UdpDeviceFinder.GetAdDeviceEndpoints();
-            foreach (var ep in dtfep)
+            var endpoints = UdpDeviceFinder.GetAdDeviceEndpoints();
+            foreach (var ep in endpoints)
             {
-                var dio = DeviceManager.CreateModbusIpDriver(ep);
-                if (dio != null && dio.TestConnection() && dio.Ping())
+                var driver = DeviceManager.CreateModbusIpDriver(ep);
+                if (driver != null && driver.TestConnection() && driver.Ping())
                 {
-                    Context.AddDriver(dio);
+                    Context.AddDriver(driver);
                 }
             }
         }
@@ -166,13 +166,13 @@ namespace TordeTix.IO
         {
             // Same probing as the LAN scan, applied to the endpoints found by the gateway
             // discovery.
-            var dtfep = UdpDeviceFinder.GetNetGatewayEndpoints();
-            foreach (var ep in dtfep)
+            var endpoints = UdpDeviceFinder.GetNetGatewayEndpoints();
+            foreach (var ep in endpoints)
             {
-                var dio = DeviceManager.CreateModbusIpDriver(ep);
-                if (dio != null && dio.TestConnection() == true && dio.Ping() == true)
+                var driver = DeviceManager.CreateModbusIpDriver(ep);
+                if (driver != null && driver.TestConnection() == true && driver.Ping() == true)
                 {
-                    Context.AddDriver(dio);
+                    Context.AddDriver(driver);
                 }
             }
         }
