@@ -526,8 +526,8 @@ namespace TordeTix.IO
             res.Add("");
 
             res.Add("LAN");
-            string jn = isNetAvailable ? AppStrings.Yes : AppStrings.No;
-            res.Add($"{AppStrings.NetworkAvailable}: {jn}");
+            string yesNo = isNetAvailable ? AppStrings.Yes : AppStrings.No;
+            res.Add($"{AppStrings.NetworkAvailable}: {yesNo}");
 
             // The adapter list and the internet check are added only when the OS reports a network
             // as available.
@@ -554,8 +554,8 @@ namespace TordeTix.IO
                 // Speed is in bits per second, so 100000000 is shown as 0.1Gb/s.
                 ifs.ForEach(ni => res.Add($"{ni.Name}['{ni.Description}', Status:'{ni.OperationalStatus}', Speed:'{ni.Speed / 1000000000.0}Gb/s', Type:'{ni.NetworkInterfaceType}']"));
 
-                jn = NetUtils.Instance.InternetAvailable ? AppStrings.Yes : AppStrings.No;
-                res.Add($"{AppStrings.InternetAccess}: {jn}");
+                yesNo = NetUtils.Instance.InternetAvailable ? AppStrings.Yes : AppStrings.No;
+                res.Add($"{AppStrings.InternetAccess}: {yesNo}");
             }
             
             res.Add("");
