@@ -126,26 +126,26 @@ public class BootloaderAvr109(string hexfile, int flashsize, int flashpage, IDev
     /// <summary></summary>
     public override bool Verify()
     {
-        byte[] flsh = Hex.GetData(0, Hex.GetBytesToWrite());
+        byte[] flash = Hex.GetData(0, Hex.GetBytesToWrite());
         byte[] readback;
         bool retVal = false;
-        int pagecount = GetPageCount(flsh.Length);
+        int pagecount = GetPageCount(flash.Length);
         OnProcessStateChanged("Verify()", ProcessType.FirmwareUpdate, ProcessState.Started, pagecount);
 
         string bootecho = DeviceDriver.CallBootLoader();
-        flsh = Hex.GetData(0, Hex.GetBytesToWrite());
+        flash = Hex.GetData(0, Hex.GetBytesToWrite());
         SetupPort(bootecho);
         
-        readback = ReadFlash(flsh.Length);
+        readback = ReadFlash(flash.Length);
         
         // ReadFlash returns whole pages, so the result is true when the read-back covers the image
         // and every image byte matches; the first difference ends the loop.
-        if (readback.Length >= flsh.Length)
+        if (readback.Length >= flash.Length)
         {
             retVal = true;
-            for (int i = 0; i < flsh.Length; i++)
+            for (int i = 0; i < flash.Length; i++)
             {
-                if (readback[i] != flsh[i])
+                if (readback[i] != flash[i])
                 {
                     retVal = false;
                     break;
