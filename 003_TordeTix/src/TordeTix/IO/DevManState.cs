@@ -127,12 +127,12 @@ namespace TordeTix.IO
         }
 
         /// <summary>
-        /// The TryOpenFile.
+        /// The TryCreateDeviceFileFromFileSystem.
         /// </summary>
         /// <param name="path">The filePath<see cref="string"/>.</param>
         /// <param name="deviceFile">The deviceFile<see cref="IDeviceFile"/>.</param>
         /// <returns>The <see cref="bool"/>.</returns>
-        public bool TryCreateDeviceFileFromFileSytem(string path, out IDeviceFile deviceFile)
+        public bool TryCreateDeviceFileFromFileSystem(string path, out IDeviceFile deviceFile)
         {
             // Reads the variant id from the saved XML and finds the device description file for
             // that variant. It builds the device file, imports the saved values into it, and then
@@ -177,7 +177,7 @@ namespace TordeTix.IO
         }
 
         /// <summary>
-        /// The TryOpenFileTemplate.
+        /// The TryCreateDeviceFileFromTemplate.
         /// </summary>
         /// <param name="path">The path<see cref="string"/>.</param>
         /// <param name="variantStr">The variantStr<see cref="string"/>.</param>

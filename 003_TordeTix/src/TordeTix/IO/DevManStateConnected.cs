@@ -29,7 +29,7 @@ namespace TordeTix.IO
         {
             // When the file cannot be opened, the device file, the driver and the state are all
             // left unchanged. Either outcome of the check installs the new file.
-            if (TryCreateDeviceFileFromFileSytem(path, out var df))
+            if (TryCreateDeviceFileFromFileSystem(path, out var df))
             {
                 if (Context.CheckConnection(Context.DeviceDriver,df))
                 {

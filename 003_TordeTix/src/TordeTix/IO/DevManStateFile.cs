@@ -35,7 +35,7 @@ namespace TordeTix.IO
         public override void OpenFile(string path)
         {
             // When the file cannot be opened, the current file and state stay as they were.
-            if (TryCreateDeviceFileFromFileSytem(path, out var df))
+            if (TryCreateDeviceFileFromFileSystem(path, out var df))
             {
                 Context.DeviceFile = df;
                 Context.DeviceFile?.UpdateDependencies();
