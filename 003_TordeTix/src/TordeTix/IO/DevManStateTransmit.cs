@@ -29,7 +29,7 @@ namespace TordeTix.IO
         /// True when every expected byte was counted, e.g. 120 of 120. When Progress is still null,
         /// both sides are null and the comparison also yields true.
         /// </summary>
-        private bool TransmitSuccessfull => Progress?.Value == Progress?.Total;
+        private bool TransmitSuccessful => Progress?.Value == Progress?.Total;
 
         #region IDevManState Members
         /// <summary>
@@ -60,7 +60,7 @@ namespace TordeTix.IO
             // transition is executed.
             if (request != TransmitRequest.Logging)
             {
-                if (TransmitSuccessfull)
+                if (TransmitSuccessful)
                 {
                     Context.ExecuteTransition(Context.DeviceManagerStateConnected);
                 }
