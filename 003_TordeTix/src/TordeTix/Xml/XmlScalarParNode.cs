@@ -191,6 +191,6 @@ namespace TordeTix.Xml
 		/// The setter only multiplies by Factor. Unlike Parse, it applies neither AdjustType nor
 		/// the Min/Max check.
 		/// </summary>
-		public decimal DisplayValue { get => (decimal)(Value / Factor); set { if (DisplayValue != value) Value = (double)(double)value * Factor; } }
+		public decimal DisplayValue { get => (decimal)(Value / Factor); set { if (DisplayValue != value) Value = (double)value * Factor; } }
 	}
 }
