@@ -31,12 +31,12 @@ namespace TordeTix.Xml
             // The byte size is looked up once from the data type and does not change afterwards.
             TotalByteSize = DataUtils.DataSize[DataType]; // der Datentyp ist definiert
             Address = XmlUtils.GetAddress(x, XmlAttributeNames.Address, 0);
-            var node = xmlNode?.Attributes?["listitem"]?.Value;
+            var listItemId = xmlNode?.Attributes?["listitem"]?.Value;
             // "//listitems" searches from the document root, so the block can sit anywhere in the
             // device file. The first listitem with a matching id is used. No match gives null and
             // an empty Items array.
-            var items = xmlNode?.SelectSingleNode($"//listitems/listitem[@id='{node}']");
-            Items = XmlListEntry.CreateItems(items);
+            var listItemNode = xmlNode?.SelectSingleNode($"//listitems/listitem[@id='{listItemId}']");
+            Items = XmlListEntry.CreateItems(listItemNode);
             // Assigning the value just read is equal to the stored one, so the setter does
             // nothing.
             Value = XmlUtils.GetS32(x, XmlAttributeNames.Value, 0);
