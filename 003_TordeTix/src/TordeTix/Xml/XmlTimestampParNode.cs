@@ -1,6 +1,6 @@
 /*
  * Keeps a timestamp parameter as an unsigned 32-bit value in the "value" attribute, always typed
- * as DT_U32 and sized 4 bytes. Format and Parse pass through TimeUtils to convert between the
+ * as u32 and sized 4 bytes. Format and Parse pass through TimeUtils to convert between the
  * stored number and its text form. Any error in either direction is reported as FormatException. A
  * real change raises a "Value" notification and then runs the OnChange script.
  */
