@@ -40,15 +40,15 @@ namespace TordeTix.Xml
             // Attribute aus der XML-Datei einlesen
 			SyntaxVersion		= XmlUtils.GetS32(Root, "version", 2);
 
-            XmlNode? deviceInfoNode = Root.SelectSingleNode("connection");
-			SerialSettingId 	= XmlUtils.GetAttribute(deviceInfoNode, "serialsettingid", "modbussettings_default");
+            XmlNode? connectionNode = Root.SelectSingleNode("connection");
+			SerialSettingId 	= XmlUtils.GetAttribute(connectionNode, "serialsettingid", "modbussettings_default");
 			FirmwareUri.Clear();
-			XmlNodeList? uris = Root.SelectNodes("controller");
-			if (uris != null)
+			XmlNodeList? controllers = Root.SelectNodes("controller");
+			if (controllers != null)
 			{
-				foreach (XmlNode uri in uris)
+				foreach (XmlNode controller in controllers)
 				{
-					string fwUri = XmlUtils.GetAttribute(uri, "firmware-uri", "");
+					string fwUri = XmlUtils.GetAttribute(controller, "firmware-uri", "");
 					if (fwUri != "")
 					{
 						FirmwareUri.Add(new Uri(fwUri));
@@ -104,9 +104,9 @@ namespace TordeTix.Xml
 			}
 		}
 
-		public string GetDefaultFilenameFromVariant(string defaulFileName)
+		public string GetDefaultFilenameFromVariant(string defaultFileName)
 		{
-			string filename = defaulFileName;
+			string filename = defaultFileName;
 			if (VariantInfo is not null)
 			{
 				filename		= VariantInfo.Label.Replace(" ", "");
@@ -466,13 +466,13 @@ namespace TordeTix.Xml
 		{
 			get
 			{
-				return syncronized;
+				return synchronized;
 			}
 			set
 			{
-				if (syncronized != value)
+				if (synchronized != value)
 				{
-					syncronized = value;
+					synchronized = value;
 					OnPropertyChanged("Synchronized");
 				}
 			}
@@ -535,7 +535,7 @@ namespace TordeTix.Xml
 		}
 
 		private bool changed;
-		private bool syncronized;
+		private bool synchronized;
 		public XmlDocument XmlDoc = new XmlDocument();
 		public XmlElement? Root;
 		private string fileName = "unbenannt.xml";
