@@ -86,26 +86,26 @@ namespace TordeTix.Xml
                     var labels = GetListDetails(x, "listlabel");
                     var texts = GetListDetails(x, "listtext", labels.Length);
                     var ids = GetListDetails(x, "listid", labels.Length);
-                    var unit = GetListDetails(x, "listunit", labels.Length);
+                    var units = GetListDetails(x, "listunit", labels.Length);
                     var values = new double[labels.Length];
                     
-                    var helper = GetListDetails(x, "listvalue", labels.Length);
-                    List<double> helper_double = new List<double>();
-                    foreach (var h in helper)
+                    var valueTexts = GetListDetails(x, "listvalue", labels.Length);
+                    List<double> parsedValues = new List<double>();
+                    foreach (var h in valueTexts)
                     {
                         // A failed TryParse leaves val at 0. A comma is first changed to a point,
                         // so "1,5" becomes 1.5.
                         double.TryParse(h?.Replace(',','.'), NumberStyles.Float, CultureInfo.InvariantCulture, out var val);
-                        helper_double.Add(val);
+                        parsedValues.Add(val);
                     }
-                    values = helper_double.ToArray();
+                    values = parsedValues.ToArray();
 
                     items = new XmlListEntry[labels.Length];
                     for (int i = 0; i < labels.Length; i++)
                     {
                         // Every detail array has labels.Length entries, so index i is valid for
                         // all of them.
-                        items[i] = new XmlListEntry(labels[i], texts[i], ids[i], unit[i],values[i]);
+                        items[i] = new XmlListEntry(labels[i], texts[i], ids[i], units[i],values[i]);
                     }
                 }
                 catch
@@ -127,21 +127,21 @@ namespace TordeTix.Xml
         {
             // The XPath is relative to x, so only direct child elements of the listitem node are
             // read.
-            var nodes = x.SelectSingleNode($"{detail}[@lang='{Lang}']");
+            var node = x.SelectSingleNode($"{detail}[@lang='{Lang}']");
             // keine Sprache gefunden, dann einmal versuchen, es in 'de' zurück 
-            if (nodes == null)
+            if (node == null)
             {
-                nodes = x.SelectSingleNode($"{detail}[@lang='de']");
+                node = x.SelectSingleNode($"{detail}[@lang='de']");
                 // das auch nicht, dann ohne 'lang' 
-                if (nodes == null)
+                if (node == null)
                 {
-                    nodes = x.SelectSingleNode($"{detail}");
+                    node = x.SelectSingleNode($"{detail}");
                 }
             }
 
             // Split keeps empty pieces, so a trailing ';' as in "A;B;" gives a third, empty piece.
             // For labels this creates an extra entry.
-            string[]? data = nodes?.InnerText.Split(';');
+            string[]? data = node?.InnerText.Split(';');
             // Normale Bedienung: das XML-Accessmodul benötigt 'mindestlen' Einträge, damit einen Index zugeordnet werden kann.
             if (minlen > 0)
             {
@@ -149,7 +149,7 @@ namespace TordeTix.Xml
                 // empty strings.
                 var result = new string[minlen];
                 // wenn eine Liste nicht vorhanden ist, dann werden alle Einträge mit "" gefüllt.
-                if (nodes != null)
+                if (node != null)
                 {
                     // Ist hier geschachtelt, weil ich mir nicht sicher bin, ob die 'short circuit' Operatoren deterministisch sind.
                     for (int i = 0; i < minlen; i++)
