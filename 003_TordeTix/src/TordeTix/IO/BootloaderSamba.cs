@@ -202,7 +202,7 @@ namespace TordeTix.IO
         /// </summary>
         private int ShellCommandSync(string cmd, string args)
         {
-            int e = 0;
+            int exitCode = 0;
             Thread.Sleep(500);
             try
             {
@@ -222,14 +222,14 @@ namespace TordeTix.IO
                     process.StandardError.ReadToEnd();
 
                     do { } while (!process.HasExited);
-                    e = process.ExitCode;
+                    exitCode = process.ExitCode;
                 }
             }
             catch (Exception ex)
             {
                 throw new Exception($"AdBootloaderSamba.ShellCommand('{cmd}', '{args}')", ex);
             }
-            return e;
+            return exitCode;
         }
     }
 }
