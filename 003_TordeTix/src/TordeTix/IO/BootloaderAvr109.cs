@@ -58,9 +58,9 @@ public class BootloaderAvr109(string hexfile, int flashsize, int flashpage, IDev
             
             // The echo must contain a ';', or the Split indexing throws. The text after the first
             // ';', up to the next one, becomes the serial settings.
-            TordeTix.Xml.SerialSettings porttemp= new (bootecho.Split(';')[1]) { ReadTimeout = 5000 };
+            TordeTix.Xml.SerialSettings bootSettings= new (bootecho.Split(';')[1]) { ReadTimeout = 5000 };
             
-            DeviceDriver.SetupPort(porttemp);
+            DeviceDriver.SetupPort(bootSettings);
             DeviceDriver.Open();
             // Discarding the input buffer drops anything received before the port switch, so the
             // first acknowledgment read belongs to the erase command.
@@ -113,8 +113,8 @@ public class BootloaderAvr109(string hexfile, int flashsize, int flashpage, IDev
         {
             // Settings are derived the same way as in Update. Any failure is rethrown as a plain
             // Exception whose message is prefixed with the method name.
-            TordeTix.Xml.SerialSettings port = new (bootecho.Split(';')[1]){ ReadTimeout = 5000 };
-            DeviceDriver.SetupPort(port);
+            TordeTix.Xml.SerialSettings bootSettings = new (bootecho.Split(';')[1]){ ReadTimeout = 5000 };
+            DeviceDriver.SetupPort(bootSettings);
             DeviceDriver.Open();
         }
         catch(Exception ex)
