@@ -231,8 +231,7 @@ namespace TordeTix.IO
         private string CreateLogFileName(DateTime dateTime)
         {
             string filedate = dateTime.ToString("yyyyMMdd");
-            string filepath = Path.Combine(logPath, $"{deviceName}_{manufacturingNumber}_{filedate}.txt");
-            return filepath;
+            return Path.Combine(logPath, $"{deviceName}_{manufacturingNumber}_{filedate}.txt");
         }
         /// <summary>
         /// An empty row is returned when Signals is null.

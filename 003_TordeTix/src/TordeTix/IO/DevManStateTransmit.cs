@@ -320,8 +320,7 @@ namespace TordeTix.IO
             try
             {
                 var file = GetFileFromZip(zip, "firmware.xml", PathSettings.DownloadPath);
-                var info = new Xml.XmlFirmwareInfo(file);
-                return info;
+                return new Xml.XmlFirmwareInfo(file);
             }
             catch (Exception ex)
             {

@@ -108,8 +108,7 @@ namespace TordeTix.Xml
             try
             {
                 var b = IPAddress.Parse(fromGui).GetAddressBytes();
-                uint v = (uint)(b[3] + (b[2] << 8) + (b[1] << 16) + (b[0] << 24));
-                return v;
+                return (uint)(b[3] + (b[2] << 8) + (b[1] << 16) + (b[0] << 24));
             }
             catch
             {
