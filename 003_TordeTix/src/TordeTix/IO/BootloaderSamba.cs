@@ -64,8 +64,8 @@ namespace TordeTix.IO
         /// </summary>
         public void Exit()
         {
-            ShellCommandSync(SambaExe, $"--port serial:{((SerialPort)DeviceDriver.Port).PortName} -d samv71 -a bootconfig -c writecfg:bootmode:1");
-            ShellCommandSync(SambaExe, $"--port serial:{((SerialPort)DeviceDriver.Port).PortName} -d samv71 -a reset");
+            ShellCommandSync(SambaExe, $"--port serial:{DeviceDriver.Port.PortName} -d samv71 -a bootconfig -c writecfg:bootmode:1");
+            ShellCommandSync(SambaExe, $"--port serial:{DeviceDriver.Port.PortName} -d samv71 -a reset");
         }
 
 
@@ -166,13 +166,13 @@ namespace TordeTix.IO
                 + "echo.\r\n\r\n"
                 + $"{SambaExe} -v\r\n"
                 + "echo.\r\n\r\n"
-                + $"{SambaExe} -p serial:{((SerialPort)DeviceDriver.Port).PortName} -d samv71 -a internalflash -c erase\r\n"
+                + $"{SambaExe} -p serial:{DeviceDriver.Port.PortName} -d samv71 -a internalflash -c erase\r\n"
                 + "echo.\r\n\r\n"
-                + $"{SambaExe} -p serial:{((SerialPort)DeviceDriver.Port).PortName} -d samv71 -a internalflash -c \"write:{bin}\"\r\n"
+                + $"{SambaExe} -p serial:{DeviceDriver.Port.PortName} -d samv71 -a internalflash -c \"write:{bin}\"\r\n"
                 + "echo.\r\n\r\n"
-                + $"{SambaExe} -p serial:{((SerialPort)DeviceDriver.Port).PortName} -d samv71 -a bootconfig -c writecfg:bootmode:1\r\n"
+                + $"{SambaExe} -p serial:{DeviceDriver.Port.PortName} -d samv71 -a bootconfig -c writecfg:bootmode:1\r\n"
                 + "echo.\r\n\r\n"
-                + $"{SambaExe} -p serial:{((SerialPort)DeviceDriver.Port).PortName} -d samv71 -a reset\r\n"
+                + $"{SambaExe} -p serial:{DeviceDriver.Port.PortName} -d samv71 -a reset\r\n"
                 + "echo.\r\n\r\n"
                 + "echo Bitte Geraet aus-und wieder einschalten, um mit der neuen Firmware zu starten.\r\n"
                 + "echo.\r\n"

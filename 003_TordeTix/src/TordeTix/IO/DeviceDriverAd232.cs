@@ -2,8 +2,8 @@
  * Drives devices over a single-letter command protocol on the serial port. Numbers and strings are
  * read and written one EEPROM byte at a time: 'c' reads and 'L' writes, each followed by a
  * big-endian address. The bytes are then converted with BitConverter. The clock, the identity,
- * bootloader entry, reset and factory reset each use their own command letter. Every member casts
- * Port to SerialPort, and the base class supplies Port, WriteRaw and ReadRaw.
+ * bootloader entry, reset and factory reset each use their own command letter. The base class
+ * supplies Port, WriteRaw and ReadRaw.
  */
 using garnolia.IO;
 using garnolia.Utils;
@@ -121,8 +121,8 @@ namespace TordeTix.IO
         {
             byte[] cmd = new byte[] { ((byte)'7'), 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
             int[] ret = new int[6];
-            ((SerialPort)Port).DiscardInBuffer();
-            ((SerialPort)Port).DiscardOutBuffer();
+            Port.DiscardInBuffer();
+            Port.DiscardOutBuffer();
             WriteRaw(cmd);
             cmd = ReadRaw(7);
             ret[0] = cmd[3]; // day
@@ -145,8 +145,8 @@ namespace TordeTix.IO
         public override void WriteRtc(ushort startadress, int[] data)
         {
             byte[] cmd = new byte[] { ((byte)'7'), (byte)data[3], (byte)data[4], (byte)data[5], (byte)data[0], (byte)data[1], (byte)(data[2] - 2000) };
-            ((SerialPort)Port)?.DiscardInBuffer();
-            ((SerialPort)Port)?.DiscardOutBuffer();
+            Port?.DiscardInBuffer();
+            Port?.DiscardOutBuffer();
             WriteRaw(cmd);
         }
 
@@ -158,14 +158,14 @@ namespace TordeTix.IO
         {
             try
             {
-                ((SerialPort)Port).DiscardInBuffer();
-                ((SerialPort)Port).DiscardOutBuffer();
-                ((SerialPort)Port).Write(new byte[] { ((byte)'I') }, 0, 1);
+                Port.DiscardInBuffer();
+                Port.DiscardOutBuffer();
+                Port.Write(new byte[] { ((byte)'I') }, 0, 1);
 
                 // Make sure command is on "the line"
-                do { } while (((SerialPort)Port).BytesToWrite > 0);
+                do { } while (Port.BytesToWrite > 0);
 
-                return ((SerialPort)Port).ReadTo("\0");
+                return Port.ReadTo("\0");
             }
             catch (Exception ex)
             {
@@ -180,17 +180,17 @@ namespace TordeTix.IO
         /// </summary>
         public override string CallBootLoader()
         {
-            ((SerialPort)Port).Write(new byte[] { ((byte)'R'), 0 }, 0, 2);
-            string answer = ((SerialPort)Port).ReadTo("\0");
-            ((SerialPort)Port).Write("I");
-            return ((SerialPort)Port).ReadTo("\0");
+            Port.Write(new byte[] { ((byte)'R'), 0 }, 0, 2);
+            string answer = Port.ReadTo("\0");
+            Port.Write("I");
+            return Port.ReadTo("\0");
         }
         /// <summary>
         /// Sends three bytes and reads no reply.
         /// </summary>
         public override void ResetDevice()
         {
-            ((SerialPort)Port).Write(new byte[] { ((byte)'a'), (byte)0, (byte)0 }, 0, 3);
+            Port.Write(new byte[] { ((byte)'a'), (byte)0, (byte)0 }, 0, 3);
         }
         /// <summary>
         /// Reads two answer bytes and discards them; any error, including a timeout, is passed on to the caller.
@@ -199,9 +199,9 @@ namespace TordeTix.IO
         {
             try
             {
-                ((SerialPort)Port).Write(new byte[] { ((byte)'A'), (byte)0, (byte)0 }, 0, 3);
-                byte[] answ = new byte[] { (byte)((SerialPort)Port).ReadByte(), 0 };
-                answ[1] = (byte)((SerialPort)Port).ReadByte();
+                Port.Write(new byte[] { ((byte)'A'), (byte)0, (byte)0 }, 0, 3);
+                byte[] answ = new byte[] { (byte)Port.ReadByte(), 0 };
+                answ[1] = (byte)Port.ReadByte();
             }
             catch (Exception ex)
             {
@@ -230,19 +230,19 @@ namespace TordeTix.IO
             System.Collections.Generic.List<byte> b = new System.Collections.Generic.List<byte>();
 
             // Eingangspuffer leeren
-            ((SerialPort)Port).DiscardInBuffer();
-            ((SerialPort)Port).DiscardOutBuffer();
+            Port.DiscardInBuffer();
+            Port.DiscardOutBuffer();
 
             for (int i = 0; i < size; i++)
             {
                 // Befehl senden
                 byte[] command = new byte[] { ((byte)'c'), (byte)(adr >> 8), (byte)adr };
                 // Byte abholen
-                ((SerialPort)Port).Write(command, 0, 3);
+                Port.Write(command, 0, 3);
 
                 // Make sure command is on "the line"
-                do { } while (((SerialPort)Port).BytesToWrite > 0);
-                b.Add((byte)((SerialPort)Port).ReadByte());
+                do { } while (Port.BytesToWrite > 0);
+                b.Add((byte)Port.ReadByte());
                 // Being a ushort, the address wraps from 0xFFFF to 0.
                 adr++;
             }
@@ -256,19 +256,19 @@ namespace TordeTix.IO
         private void WriteEEPROM(byte[] val, uint adr, uint size)
         {
             // Eingangspuffer leeren
-            ((SerialPort)Port).DiscardInBuffer();
-            ((SerialPort)Port).DiscardOutBuffer();
+            Port.DiscardInBuffer();
+            Port.DiscardOutBuffer();
 
             for (int i = 0; i < size; i++)
             {
                 // Befehl senden
                 byte[] command = new byte[] { ((byte)'L'), (byte)(adr >> 8), (byte)adr, val[i] };
 
-                ((SerialPort)Port).Write(command, 0, 4);
+                Port.Write(command, 0, 4);
 
                 // Make sure command is on "the line"
-                do { } while (((SerialPort)Port).BytesToWrite > 0);
-                ((SerialPort)Port).ReadByte();
+                do { } while (Port.BytesToWrite > 0);
+                Port.ReadByte();
                 adr++;
             }
         }

@@ -38,7 +38,7 @@ namespace TordeTix.IO
                 if (modbusmaster == null)
                 {
                     NModbus.ModbusFactory modbusFactory = new NModbus.ModbusFactory();
-                    modbusmaster = (NModbus.Device.ModbusSerialMaster)modbusFactory.CreateRtuMaster((SerialPort)Port);
+                    modbusmaster = (NModbus.Device.ModbusSerialMaster)modbusFactory.CreateRtuMaster(Port);
                     modbusmaster.Transport.ReadTimeout = 500;
                     modbusmaster.Transport.WriteTimeout = 500;
                     modbusmaster.Transport.Retries = 0;
@@ -168,8 +168,8 @@ namespace TordeTix.IO
         private string ReadSlaveId17()
         {
             StringBuilder devinfo = new StringBuilder();
-            ((SerialPort)Port).DiscardOutBuffer();
-            ((SerialPort)Port).DiscardInBuffer();
+            Port.DiscardOutBuffer();
+            Port.DiscardInBuffer();
 
             List<byte> Command = new List<byte>();
             Command.Add(((byte)SlaveAddress));
@@ -181,24 +181,24 @@ namespace TordeTix.IO
             Command.Add(crc[0]);
             Command.Add(crc[1]);
 
-            ((SerialPort)Port).Write(Command.ToArray(), 0, Command.Count);
+            Port.Write(Command.ToArray(), 0, Command.Count);
             // Make sure command is on "the line"
-            do { } while (((SerialPort)Port).BytesToWrite > 0);
+            do { } while (Port.BytesToWrite > 0);
 
             List<byte> response = new List<byte>();
-            response.Add(((byte)((SerialPort)Port).ReadByte()));
-            response.Add(((byte)((SerialPort)Port).ReadByte()));
-            response.Add(((byte)((SerialPort)Port).ReadByte()));
+            response.Add(((byte)Port.ReadByte()));
+            response.Add(((byte)Port.ReadByte()));
+            response.Add(((byte)Port.ReadByte()));
 
             for (int i = 0; i < response[2] + 1; i++)
             {
-                response.Add((byte)((SerialPort)Port).ReadByte());
+                response.Add((byte)Port.ReadByte());
             }
 
             crc = NModbus.Utility.ModbusUtility.CalculateCrc(response.ToArray());
 
-            response.Add((byte)((SerialPort)Port).ReadByte());
-            response.Add((byte)((SerialPort)Port).ReadByte());
+            response.Add((byte)Port.ReadByte());
+            response.Add((byte)Port.ReadByte());
 
             if ((crc[0] != response[response.Count - 2])
              || (crc[1] != response[response.Count - 1]))
@@ -225,8 +225,8 @@ namespace TordeTix.IO
         {
             try
             {
-                if (!((SerialPort)Port).IsOpen)
-                    ((SerialPort)Port).Open();
+                if (!Port.IsOpen)
+                    Port.Open();
                 return ReadSlaveId17();
             }
             catch (Exception)
@@ -253,11 +253,11 @@ namespace TordeTix.IO
             NModbus.Message.WriteMultipleRegistersRequest writeRegister = new NModbus.Message.WriteMultipleRegistersRequest(SlaveAddress, 0xBFCF, registers);
             // Calculate CRC.  
             byte[] crc = NModbus.Utility.ModbusUtility.CalculateCrc(writeRegister.MessageFrame);
-            ((SerialPort)Port).Write(writeRegister.MessageFrame, 0, writeRegister.MessageFrame.Length);
-            ((SerialPort)Port).Write(crc, 0, 2);
+            Port.Write(writeRegister.MessageFrame, 0, writeRegister.MessageFrame.Length);
+            Port.Write(crc, 0, 2);
             // Make sure command is on "the line"
-            do { } while (((SerialPort)Port).BytesToWrite > 0);
-            return ((SerialPort)Port).ReadTo("\0");
+            do { } while (Port.BytesToWrite > 0);
+            return Port.ReadTo("\0");
         }
 
         /// <summary>
@@ -269,8 +269,8 @@ namespace TordeTix.IO
             NModbus.Message.WriteMultipleRegistersRequest writeRegister = new NModbus.Message.WriteMultipleRegistersRequest(SlaveAddress, 0xBFCE, registers);
             // Calculate CRC.  
             byte[] crc = NModbus.Utility.ModbusUtility.CalculateCrc(writeRegister.MessageFrame);
-            ((SerialPort)Port).Write(writeRegister.MessageFrame, 0, writeRegister.MessageFrame.Length);
-            ((SerialPort)Port).Write(crc, 0, 2);
+            Port.Write(writeRegister.MessageFrame, 0, writeRegister.MessageFrame.Length);
+            Port.Write(crc, 0, 2);
         }
 
         /// <summary>
