@@ -136,7 +136,7 @@ namespace TordeTix.IO
         /// </summary>
         public override int[] ReadRtc(ushort startadress)
         {
-            ushort[] data = ModbusMaster.ReadHoldingRegisters(((Byte)SlaveAddress), startadress, 6);
+            ushort[] data = ModbusMaster.ReadHoldingRegisters(SlaveAddress, startadress, 6);
             int[] res = new int[data.Length];
             for (int i = 0; i < data.Length; i++)
             {
@@ -156,7 +156,7 @@ namespace TordeTix.IO
             {
                 datatosend[i] = (UInt16)datetime[i];
             }
-            ModbusMaster.WriteMultipleRegisters(((byte)SlaveAddress), startadress, datatosend);
+            ModbusMaster.WriteMultipleRegisters(SlaveAddress, startadress, datatosend);
         }
 
         /// <summary>
@@ -172,7 +172,7 @@ namespace TordeTix.IO
             Port.DiscardInBuffer();
 
             List<byte> Command = new List<byte>();
-            Command.Add(((byte)SlaveAddress));
+            Command.Add(SlaveAddress);
             Command.Add(0x11);
             // Calculate CRC.  
             byte[] crc = NModbus.Utility.ModbusUtility.CalculateCrc(Command.ToArray());
