@@ -107,13 +107,13 @@ namespace TordeTix.IO
                 }
                 // A SlaveId with no matching firmware entry skips the block and returns false with
                 // a null file.
-                var id = XmlHeaderFile.Instance.GetDeviceByFwId(driver.SlaveId);
-                if (id != null)
+                var variant = XmlHeaderFile.Instance.GetDeviceByFwId(driver.SlaveId);
+                if (variant != null)
                 {
-                    string fn = XmlHeaderFile.Instance.GetFullDeviceFilename(id.FileId);
+                    string fn = XmlHeaderFile.Instance.GetFullDeviceFilename(variant.FileId);
                     // When the connection check fails, the method returns false but the out file
                     // stays set. Callers that test only the result drop it.
-                    deviceFile = new XmlDeviceFile(fn, id.Id);
+                    deviceFile = new XmlDeviceFile(fn, variant.Id);
                     // CheckConnection() ändert den Status des Treibers und des Devicefiles !!
                     // Deswegen muß die Datei zurückgegeben werden, unabhängig vom Ergebnis !!
                     return CheckConnection(driver, deviceFile);
