@@ -29,7 +29,7 @@ namespace Tests.Evrerix
     {
         public const string Ad232Port = "/dev/ttyUSB95", ModbusPort = "/dev/ttyUSB96";
         public const byte Slave = 5;
-        public static readonly string Web = Path.Combine(ProgramData.Repo, "003_TordeTix", "src", "Evrerix", "WebServer");
+        public static readonly string Web = Path.Combine(ProgramData.Repo, "TordeTix", "src", "Evrerix", "WebServer");
         public readonly string Data = Path.Combine(Path.GetTempPath(), "EvrerixJobTests");
         public StandInProcess Ad232, Modbus;
         readonly HttpListener http = new HttpListener();

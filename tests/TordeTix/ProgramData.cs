@@ -3,14 +3,14 @@ using global::TordeTix.IO;
 namespace Tests.TordeTix;
 
 /// <summary>
-/// Puts the data shipped in 003_TordeTix/src/TordeTix/Data where PathSettings looks, as the README's start does;
+/// Puts the data shipped in TordeTix/src/TordeTix/Data where PathSettings looks, as the README's start does;
 /// the header takes the name of the running exe (under the test host: testhost.xml).
 /// </summary>
 public static class ProgramData
 {
     public static string Repo { get; } = FindRepo();
-    public static string DataDir => Path.Combine(Repo, "003_TordeTix", "src", "TordeTix", "Data");
-    public static string WebDir => Path.Combine(Repo, "003_TordeTix", "src", "TordeTix", "WebServer");
+    public static string DataDir => Path.Combine(Repo, "TordeTix", "src", "TordeTix", "Data");
+    public static string WebDir => Path.Combine(Repo, "TordeTix", "src", "TordeTix", "WebServer");
 
     static string FindRepo()
     {
